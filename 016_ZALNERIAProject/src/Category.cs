@@ -1,0 +1,7 @@
+namespace ZALNERIA.Project
+{
+    public enum Category
+    {
+        A, B, C, D
+    }
+}
