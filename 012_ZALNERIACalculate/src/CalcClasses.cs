@@ -99,12 +99,12 @@ namespace ZALNERIA.Calculate
         public Project.BorderType type;
 
         /// <summary>
-        /// Each edge starts as a free width edge until the project data sets its side and type.
+        /// Each edge starts as a free left border until the project data sets its side and type.
         /// </summary>
         public CalcProjectEdge()
         {
-            border = Project.BorderSide.Width;
-            type = Project.BorderType.Free;
+            border = Project.BorderSide.LEFT;
+            type = Project.BorderType.BORDER;
         }
     }
 

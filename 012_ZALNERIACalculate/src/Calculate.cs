@@ -392,7 +392,7 @@ namespace ZALNERIA.Calculate
                         case BorderSide.LEFT:
                             borderLeft = true;
                             break;
-                        case BorderSide.DOWN:
+                        case BorderSide.BOTTOM:
                             borderDown = true;
                             break;
                     }
@@ -707,13 +707,13 @@ namespace ZALNERIA.Calculate
             switch (projectData.frameCond)
             {
 
-                case FrameCondition.SINGLE_SPAN:
+                case FrameCondition.HH:
                     defls = 0 * qs * Math.Pow(ls, 4) / (zone.elasticModulus * zone.inertiaMomentum * 10000);
                     break;
-                case FrameCondition.DOUBLE_SPAN:
+                case FrameCondition.CH:
                     defls = 0 * qs * Math.Pow(ls, 4) / (zone.elasticModulus * zone.inertiaMomentum * 10000);
                     break;
-                case FrameCondition.TRIPLE_SPAN:
+                case FrameCondition.CC:
                     defls = 0 * qs * Math.Pow(ls, 4) / (zone.elasticModulus * zone.inertiaMomentum * 10000);
                     break;
             }
