@@ -14,11 +14,11 @@ namespace ZALNERIA.Graphics2D
         public int _mouseStartX = 0;
         public int _mouseStartY = 0;
 
-        public Boolean mouseup = false;
+        public bool mouseup = false;
         private double t = 0;
         private double p = 0;
         private double r = 0;
-        private Boolean designMode = false;
+        private bool designMode = false;
 
         //---------------------------------------
 
@@ -26,9 +26,9 @@ namespace ZALNERIA.Graphics2D
         public String openGLversion;
 
         //Diagnostic
-        public Boolean GLVersionOK = true;
-        public Boolean FBOSupport = true;
-        public Boolean NPOTSupport = true;
+        public bool GLVersionOK = true;
+        public bool FBOSupport = true;
+        public bool NPOTSupport = true;
 
         //Camera
         public Camera camera;

@@ -34,16 +34,16 @@ namespace ZALNERIA.Graphics2D
         {
             switch (gFrames.type)
             {
-                case FrameType.Horizontal:
+                case FrameType.H1:
                     DrawHorizontalFP(gFrames.framesNumber, gFrames.framesSpacing, gFrames.firstFrameY);
                     break;
-                case FrameType.Double:
+                case FrameType.H2:
                     DrawHorizontalFP(gFrames.framesNumber2, gFrames.framesSpacing2, gFrames.firstFrameY);
                     break;
-                case FrameType.Vertical:
+                case FrameType.V1:
                     DrawVerticalFP(gFrames.framesNumber, gFrames.framesSpacing, gFrames.firstFrameX);
                     break;
-                case FrameType.OpposDouble:
+                case FrameType.V2:
                     DrawVerticalFP(gFrames.framesNumber, gFrames.framesSpacing, gFrames.firstFrameX);
                     break;
             }

@@ -43,15 +43,15 @@ namespace ZALNERIA.Graphics2D
         /// </summary>
         public void DrawFrames(Vector2 startingPoint, float dimension, float dimension2)
         {
-            if (this.type == FrameType.Horizontal)
+            if (this.type == FrameType.H1)
             {
                 this.DrawHorizontalFrames(startingPoint, this.framesNumber, this.framesSpacing, dimension, dimension2);
             }
-            else if (this.type == FrameType.Vertical)
+            else if (this.type == FrameType.V1)
             {
                 this.DrawVerticalFrames(startingPoint, this.framesNumber, this.framesSpacing, dimension, dimension2);
             }
-            else if (this.type == FrameType.Double)
+            else if (this.type == FrameType.H2)
             {
                 this.DrawHorizontalFrames(startingPoint, this.framesNumber2, this.framesSpacing2, dimension, dimension2);
                 this.DrawVerticalFrames(startingPoint, this.framesNumber, this.framesSpacing, dimension, dimension2, true);

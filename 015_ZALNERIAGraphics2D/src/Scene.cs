@@ -183,11 +183,11 @@ namespace ZALNERIA.Graphics2D
         private Frames DrawFrames(Project.Zone zone, Project.Base projectData, ZALNERIA.Graphics2D.Zone graphicZone)
         {
             Frames gFrames;
-            if (zone.frame.type == FrameType.ONE)
+            if (zone.frame.type == FrameType.H1)
             {
                 gFrames = new Frames(zone.frame.type, zone.frame.n2, (float)zone.frame.s2 / this.scalingFactor);
             }
-            else if (zone.frame.type == FrameType.TWO)
+            else if (zone.frame.type == FrameType.V1)
             {
                 gFrames = new Frames(zone.frame.type, zone.frame.n1, (float)zone.frame.s1 / this.scalingFactor);
             }
