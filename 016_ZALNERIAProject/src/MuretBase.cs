@@ -144,11 +144,16 @@ namespace ZALNERIA.Project
                 System.IO.StreamReader file = new System.IO.StreamReader(filename);
 
                 Base json = JsonConvert.DeserializeObject<Base>(file.ReadToEnd());
-                // Only material, area and note are taken from the file; safety factors, tension
-                // limits, flags and filter keep their current values.
+                // Material, area, note, safety factors, tension limits and frame checks are taken
+                // from the file; the filter keeps its current value.
                 this.material = new BaseMaterial(json.material);
                 this.projectArea = new MacroRectangle(json.projectArea);
                 this.projectNote = new ProjectNote(json.projectNote);
+                this.safetyFactors = json.safetyFactors;
+                this.maxDesignTensionValue = json.maxDesignTensionValue;
+                this.frameBendingResistanceVerification = json.frameBendingResistanceVerification;
+                this.frameElasticDeflectionVerification = json.frameElasticDeflectionVerification;
+                this.frameCondition = json.frameCondition;
 
                 file.Close();
             }
