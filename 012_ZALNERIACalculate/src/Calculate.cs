@@ -22,6 +22,7 @@ namespace ZALNERIA.Calculate
         public int StartCalc(string prog)
         {
             int res = 0;
+            lengthScale = prog.Equals("zalneria") ? 1000 : 1;
 
             // A negative material id selects the concrete route; any other id selects the
             // non-concrete route.
@@ -360,7 +361,7 @@ namespace ZALNERIA.Calculate
                 {
                     for (int k = 0; k < resultData.frames[i].beams[j].support.Count; k++)
                     {
-                        resultData.frames[i].beams[j].support[k].shearRectanglesList = CreateAnchorAreas(resultData.frames[i].beams[j].support[k], anchorData.ccrn, anchorData.ccrn);
+                        resultData.frames[i].beams[j].support[k].shearRectanglesList = CreateAnchorAreas(resultData.frames[i], resultData.frames[i].beams[j].support[k], anchorData.ccrn, anchorData.ccrn);
 
                         CreateAnchorGroups(ref resultData.frames[i].beams[j].support[k].shearRectanglesList, ref resultData.frames[i].beams[j].support[k].concreteEdgeFailure.anchorGroups, resultData.frames[i].beams[j].support[k].loadedInShearAnchorsId);
 
@@ -404,12 +405,9 @@ namespace ZALNERIA.Calculate
                     {
                         for (int z = 0; z < resultData.frames[i].beams[j].support[k].concreteEdgeFailure.anchorGroups.Count; z++)
                         {
-                            // One edgeGroup object is reused for every border of the group, so
-                            // each Add stores the same object and later c1 and c2 values overwrite
-                            // earlier ones.
+                            // Each border checked gets its own edgeGroup, and ok is reset before
+                            // each of the right and left checks.
                             ShearEdgeGroup edgeGroup = new ShearEdgeGroup();
-                            // ok is not reset between the right and left checks, so a true from
-                            // the right check also admits the left one.
                             bool ok = false;
 
                             // A group pushed downward (negative y shear) is checked against the
@@ -433,6 +431,7 @@ namespace ZALNERIA.Calculate
                             {
                                 if (borderRight)
                                 {
+                                    edgeGroup = new ShearEdgeGroup();
                                     edgeGroup.c1 = resultData.frames[i].beams[j].support[k].concreteEdgeFailure.anchorGroups[z].gcdxn * 1000;
                                     edgeGroup.c2 = Math.Min(resultData.frames[i].beams[j].support[k].concreteEdgeFailure.anchorGroups[z].gcdyn, resultData.frames[i].beams[j].support[k].concreteEdgeFailure.anchorGroups[z].gcdyp) * 1000;
 
@@ -451,6 +450,8 @@ namespace ZALNERIA.Calculate
                                 }
                                 if (borderLeft)
                                 {
+                                    edgeGroup = new ShearEdgeGroup();
+                                    ok = false;
                                     edgeGroup.c1 = resultData.frames[i].beams[j].support[k].concreteEdgeFailure.anchorGroups[z].gcdxp * 1000;
                                     edgeGroup.c2 = Math.Min(resultData.frames[i].beams[j].support[k].concreteEdgeFailure.anchorGroups[z].gcdyn, resultData.frames[i].beams[j].support[k].concreteEdgeFailure.anchorGroups[z].gcdyp) * 1000;
                                     
@@ -559,7 +560,7 @@ namespace ZALNERIA.Calculate
                 {
                     for (int k = 0; k < resultData.frames[i].beams[j].support.Count; k++)
                     {
-                        resultData.frames[i].beams[j].support[k].tensionRectanglesList = CreateAnchorAreas(resultData.frames[i].beams[j].support[k], anchorData.ccrn, anchorData.ccrn);
+                        resultData.frames[i].beams[j].support[k].tensionRectanglesList = CreateAnchorAreas(resultData.frames[i], resultData.frames[i].beams[j].support[k], anchorData.ccrn, anchorData.ccrn);
 
                         CreateAnchorGroups(ref resultData.frames[i].beams[j].support[k].tensionRectanglesList, ref resultData.frames[i].beams[j].support[k].concreteConeFailure.anchorGroups, resultData.frames[i].beams[j].support[k].loadedInTensionAnchorsId);
 
@@ -939,7 +940,7 @@ namespace ZALNERIA.Calculate
                 {
                     for (int k = 0; k < resultData.frames[i].beams[j].support.Count; k++)
                     {
-                        resultData.frames[i].beams[j].support[k].tensionRectanglesList = CreateAnchorAreas(resultData.frames[i].beams[j].support[k], anchorData.scrn1, anchorData.scrn2);
+                        resultData.frames[i].beams[j].support[k].tensionRectanglesList = CreateAnchorAreas(resultData.frames[i], resultData.frames[i].beams[j].support[k], anchorData.scrn1, anchorData.scrn2);
                         
                         // Union keeps each anchor once even when loaded in both tension and shear.
                         List<int> tot = resultData.frames[i].beams[j].support[k].loadedInTensionAnchorsId.Union(resultData.frames[i].beams[j].support[k].loadedInShearAnchorsId).ToList();
@@ -1067,10 +1068,10 @@ namespace ZALNERIA.Calculate
       
         /// <summary>
         /// Each anchor gets a rectangle of half-size refVariableX by refVariableY around its
-        /// position, clipped to the fixing point bounds cxn..cxp and cyn..cyp. E.g. X 0.1, ref
+        /// position, clipped to the frame's zone bounds cxn..cxp and cyn..cyp. E.g. X 0.1, ref
         /// 0.15, cxn 0 gives x 0 and, with cxp 1, width 0.25.
         /// </summary>
-        public List<CalcRectangle> CreateAnchorAreas(CalcFixingPoints fixingPoint, double refVariableX, double refVariableY)
+        public List<CalcRectangle> CreateAnchorAreas(CalcFrame frame, CalcFixingPoints fixingPoint, double refVariableX, double refVariableY)
         {
             double x;
             double y;
@@ -1083,10 +1084,13 @@ namespace ZALNERIA.Calculate
 
             double cxn, cxp, cyn, cyp;
 
-            cxn = fixingPoint.cxn;
-            cxp = fixingPoint.cxp;
-            cyn = fixingPoint.cyn;
-            cyp = fixingPoint.cyp;
+            cxn = frame.cxn;
+            cxp = frame.cxp;
+            cyn = frame.cyn;
+            cyp = frame.cyp;
+            // For "zalneria" the positions are in m and the distances in mm.
+            refVariableX /= lengthScale;
+            refVariableY /= lengthScale;
 
             for (int g = 0; g < fixingPoint.anchors.Count; g++)
             {
@@ -1243,6 +1247,7 @@ namespace ZALNERIA.Calculate
         #region newFrData
         public double ls, bs, lc, bc, tribareas, tribareac, qs, qc, defls, deflc, ratios, ratioc, msds, msdc, mrdc;
         private double hf = 1.25;
+        private double lengthScale = 1;
 
         #endregion
 
