@@ -12,7 +12,7 @@ CREATE TABLE BaseMaterial (ID INTEGER PRIMARY KEY, Name TEXT, Category TEXT, Ima
 CREATE TABLE Bulk_Strenght (ID INTEGER PRIMARY KEY, BaseMaterialID INTEGER, CompStrFb REAL, StrenghtClass TEXT);
 CREATE TABLE helpfiles (ID INTEGER PRIMARY KEY, wordID INTEGER);
 
-INSERT INTO datafile VALUES (1, 0, 'Sample MU datafile', 'engine 1');
+INSERT INTO datafile VALUES (1, 0, 'Sample MU datafile', 'engine 1.0');
 
 -- Base materials: category a = concrete (prestressed slabs; concrete by class has no row), b-d = masonry.
 INSERT INTO BaseMaterial VALUES (1, 'Solid clay brick', 'b', 0), (2, 'Vertically perforated clay brick', 'c', 0), (3, 'Autoclaved aerated concrete', 'd', 0), (4, 'Prestressed hollow core slab', 'a', 0);
