@@ -126,9 +126,7 @@ namespace ZALDETIX.Pdf
 			{
 				edge.shearFailBodyList.ForEach(shear =>
 				{
-					// The shifted list is neither assigned nor kept, so shearFailBodyList anchor
-					// ids stay zero-based here.
-					shear.anchorId.Select(anchor => anchor + 1).ToList();
+					shear.anchorId = shear.anchorId.Select(anchor => anchor + 1).ToList();
 				});
 			});
 
@@ -359,16 +357,16 @@ namespace ZALDETIX.Pdf
 
 			switch (projectData.material.joints_type)
 			{
-				case Joints.ToothedSideCrack:
+				case Joints.FILLED:
 					pdfWords.Joints_condition = Helper.Helper.getWords("841");
 					break;
-				case Joints.ToothedCrack:
+				case Joints.NOT_FILLED:
 					pdfWords.Joints_condition = Helper.Helper.getWords("842");
 					break;
-				case Joints.ToothedCrackLoosened:
+				case Joints.INTERLOCKING:
 					pdfWords.Joints_condition = Helper.Helper.getWords("843");
 					break;
-				case Joints.ToothedCrackLoadBearing:
+				case Joints.GLUED:
 					pdfWords.Joints_condition = Helper.Helper.getWords("844");
 					break;
 				// Joint types with no listed text print an empty condition.

@@ -22,8 +22,8 @@ namespace ZALDETIX.Pdf
 
 		public PdfBaseMaterial(BaseMaterial baseMaterial)
 		{
-			// isConcrete holds only for Category.Concrete; category keeps the enum name as text.
-			this.isConcrete = baseMaterial.category == Category.Concrete;
+			// isConcrete holds only for Category.A (concrete); category keeps the enum name as text.
+			this.isConcrete = baseMaterial.category == Category.A;
 			this.category = baseMaterial.category.ToString();
 			this.concreteClass = baseMaterial.concreteClass;
 			this.longTermTemp = baseMaterial.longTermTemp;

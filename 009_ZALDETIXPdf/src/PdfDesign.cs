@@ -17,11 +17,11 @@ namespace ZALDETIX.Pdf
 
 		public PdfDesign(DesignData designData)
 		{
-			// Ceiling and Beam get their own labels; every other design case takes the label of
+			// CEILING and RIB_CEILING get their own labels; every other design case takes the label of
 			// key 833.
-			if (designData.designCase == DesignCase.Ceiling)
+			if (designData.designCase == DesignCase.CEILING)
 				this.designCase = Helper.Helper.getWords("830");
-			else if (designData.designCase == DesignCase.Beam)
+			else if (designData.designCase == DesignCase.RIB_CEILING)
 				this.designCase = Helper.Helper.getWords("831");
 			else
 				this.designCase = Helper.Helper.getWords("833");

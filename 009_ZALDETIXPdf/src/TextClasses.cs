@@ -72,12 +72,12 @@ namespace ZALDETIX.Pdf
         /// </summary>
         public PdfSupport(Support support)
         {
-            // Only strut and weldedChannel are matched. Every other SupportType value, including
+            // Only SINGLE and DOUBLE are matched. Every other SupportType value, including
             // any added to the enum later, gets the text of word "838". A new support type
             // therefore needs its own branch here, or it will be labelled with that fallback text.
-            if (support.type == SupportType.strut)
+            if (support.type == SupportType.SINGLE)
                 this.type = Helper.Helper.getWords("836");
-            else if (support.type == SupportType.weldedChannel)
+            else if (support.type == SupportType.DOUBLE)
                 this.type = Helper.Helper.getWords("837");
             else
                 this.type = Helper.Helper.getWords("838");

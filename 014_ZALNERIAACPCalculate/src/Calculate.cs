@@ -295,7 +295,7 @@ namespace ZALNERIA.ACP.Calculate
         private List<int> loadedInShearAnchorsId;
         private List<int> loadedInCombinationAnchorsId;
         private List<Rectangle> rectanglesList;
-        private List<AnchorGroup> anchorGroups;
+        private List<CalcAnchorGroup> anchorGroups;
 
         // From Concrete/Asphalt edge verifications
         private List<int> ynEdgeFrontAnchors;
@@ -491,7 +491,8 @@ namespace ZALNERIA.ACP.Calculate
                     }
                     else
                     {
-                        if (nrkks > 0.7f * nrkkpb[i] / gamma2) { return false; }
+                        // An anchor in no group is held against every group, as outside Diviation 29.
+                        if (nrkks > 0.7f * nrkkpb.Min() / gamma2) { return false; }
                     }
 
                 }
@@ -515,7 +516,7 @@ namespace ZALNERIA.ACP.Calculate
                     }
                     else
                     {
-                        if (nrkks > 0.7f * nrkkc[i] / gamma2) { return false; }
+                        if (nrkks > 0.7f * nrkkc.Min() / gamma2) { return false; }
                     }
 
                 }
@@ -679,10 +680,10 @@ namespace ZALNERIA.ACP.Calculate
                     if (finalData.methodBVerifications.concreteConeFailureGroup[j].anchorId.Contains(i))
                     {
                         // CONTROLLO LEVA
-                        if (localAcpProject.Leverarm && (finalData.tensionLoadOnAnchor[j] / (finalData.methodBVerifications.concreteConeFailureGroup[j].TensConFailVal.f0rd) < 1) && program != "zaldetix")
+                        if (localAcpProject.Leverarm && (finalData.tensionLoadOnAnchor[i] / (finalData.methodBVerifications.concreteConeFailureGroup[j].TensConFailVal.f0rd) < 1) && program != "zaldetix")
                         {
 
-                            vrksla = (localAcpProject.LeverarmAlpham * m0rks * (1 - (finalData.tensionLoadOnAnchor[j] / 
+                            vrksla = (localAcpProject.LeverarmAlpham * m0rks * (1 - (finalData.tensionLoadOnAnchor[i] / 
                                                     (finalData.methodBVerifications.concreteConeFailureGroup[j].TensConFailVal.f0rd))) / (e1 + a3));
 
                             // The cap keeps vrksla · 1000 / gammam0rks at or below the group frd.
@@ -1220,13 +1221,13 @@ namespace ZALNERIA.ACP.Calculate
 
             switch (projectData.frameCond)
             {
-                case FrameCondition.Point:
+                case FrameCondition.CH:
                     defls = 0 * qs * Math.Pow(ls, 4) / (zone.elasticModulus * zone.inertiaMomentum * 10000);
                     break;
-                case FrameCondition.Fixed:
+                case FrameCondition.CC:
                     defls = 0 * qs * Math.Pow(ls, 4) / (zone.elasticModulus * zone.inertiaMomentum * 10000);
                     break;
-                case FrameCondition.Simple:
+                case FrameCondition.HH:
                     defls = 0 * qs * Math.Pow(ls, 4) / (zone.elasticModulus * zone.inertiaMomentum * 10000);
                     break;
             }
@@ -2904,19 +2905,19 @@ namespace ZALNERIA.ACP.Calculate
             {
                 switch (edgeList[j].border)
                 {
-                    case BorderSide.Top:
+                    case BorderSide.TOP:
                         yn = true;
                         break;
 
-                    case BorderSide.Bottom:
+                    case BorderSide.BOTTOM:
                         yp = true;
                         break;
 
-                    case BorderSide.Left:
+                    case BorderSide.LEFT:
                         xp = true;
                         break;
 
-                    case BorderSide.Right:
+                    case BorderSide.RIGHT:
                         xn = true;
                         break;
                 }
@@ -3119,7 +3120,7 @@ namespace ZALNERIA.ACP.Calculate
                 {
                     if (arm.x[tmp] > arm.x[tmpArr[i]])
                     {
-                        tmp = i;
+                        tmp = tmpArr[i];
                     }
                 }
 
@@ -3148,7 +3149,7 @@ namespace ZALNERIA.ACP.Calculate
                 {
                     if (arm.x[tmp] < arm.x[tmpArr[i]])
                     {
-                        tmp = i;
+                        tmp = tmpArr[i];
                     }
                 }
 
@@ -3176,7 +3177,7 @@ namespace ZALNERIA.ACP.Calculate
                 {
                     if (arm.y[tmp] > arm.y[tmpArr[i]])
                     {
-                        tmp = i;
+                        tmp = tmpArr[i];
                     }
                 }
 
@@ -3205,7 +3206,7 @@ namespace ZALNERIA.ACP.Calculate
                 {
                     if (arm.y[tmp] < arm.y[tmpArr[i]])
                     {
-                        tmp = i;
+                        tmp = tmpArr[i];
                     }
                 }
 
@@ -4411,6 +4412,11 @@ namespace ZALNERIA.ACP.Calculate
 
         private bool Shear(string p)
         {
+            // The design shear and its torsion about the plate centroid (xg, yg = 0), which
+            // ShearLoadDistribution shares out, are those of the anchor loads.
+            vsd1d = finalData.ShearLoadX.Sum();
+            vsd2d = finalData.ShearLoadY.Sum();
+            mtsdd = Enumerable.Range(0, arm.numarm).Sum(i => arm.x[i] * finalData.ShearLoadY[i] - arm.y[i] * finalData.ShearLoadX[i]);
             ShearLoads shearLoadData = new ShearLoads();
             shearLoadData = ShearLoadDistribution();
 
@@ -4878,7 +4884,7 @@ namespace ZALNERIA.ACP.Calculate
                     }
                     else
                     {
-                        psius = 1;
+                        psisus = 1;
                         if ((double)localAcpProject.Eurocode.alphasus > psi0sus)
                         {
                             psisus = psi0sus + 1 - (double)localAcpProject.Eurocode.alphasus;
@@ -5417,7 +5423,7 @@ namespace ZALNERIA.ACP.Calculate
             // single-anchor groups, appended after the clusters in refId order. rectanglesList is
             // indexed by anchor id, so CreateAnchorAreas must have run first for the current
             // reference distance.
-            anchorGroups = new List<AnchorGroup>();
+            anchorGroups = new List<CalcAnchorGroup>();
 
             // Building the groups
             for (int i = 0; i < refId.Count - 1; i++)
@@ -5468,7 +5474,7 @@ namespace ZALNERIA.ACP.Calculate
                         }
                         else if (first == -1 && second == -1)
                         {
-                            AnchorGroup newAnchorGroup = new AnchorGroup();
+                            CalcAnchorGroup newAnchorGroup = new CalcAnchorGroup();
                             newAnchorGroup.anchorsInvolved.Add(refId[i]);
                             newAnchorGroup.anchorsInvolved.Add(refId[j]);
                             anchorGroups.Add(newAnchorGroup);
@@ -5493,7 +5499,7 @@ namespace ZALNERIA.ACP.Calculate
 
                 if (presente == -1)
                 {
-                    AnchorGroup newAnchorGroup = new AnchorGroup();
+                    CalcAnchorGroup newAnchorGroup = new CalcAnchorGroup();
                     newAnchorGroup.anchorsInvolved.Add(refId[i]);
                     anchorGroups.Add(newAnchorGroup);
                 }
@@ -6000,7 +6006,7 @@ namespace ZALNERIA.ACP.Calculate
             xnFailureFrontAnchors = new List<int>();
 
             rectanglesList = new List<Rectangle>();
-            anchorGroups = new List<AnchorGroup>();
+            anchorGroups = new List<CalcAnchorGroup>();
         }
 
         /// <summary>
