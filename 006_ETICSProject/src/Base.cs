@@ -71,8 +71,7 @@ namespace ETICS.Project
             // Save has no try/catch, so a bad path or locked file throws to the caller rather than
             // returning false.
             StreamWriter data_out = new StreamWriter(filename);
-            // Only public fields and properties are written. Every BaseMaterial field is written,
-            // including ones the copy constructors do not carry.
+            // Only public fields and properties are written.
             var json_out = JsonConvert.SerializeObject(this);
             data_out.WriteLine(json_out);
             data_out.Close();
@@ -164,7 +163,12 @@ namespace ETICS.Project
             bulkDensity = sourceData.bulkDensity;
             compressiveStrengthFb = sourceData.compressiveStrengthFb;
             thickness = sourceData.thickness;
+            specialCase = sourceData.specialCase;
             drillMode = sourceData.drillMode;
+            fccyl = sourceData.fccyl;
+            fccube = sourceData.fccube;
+            expansion = sourceData.expansion;
+            hefreal = sourceData.hefreal;
         }
     }
     public class Loads
