@@ -19,20 +19,20 @@ namespace ETICS.Calculate
         /// </summary>
         public ResultData StartCalc(Project.Base projectData, Data.Anchor_BulkStrength ancBM)
         {
-            evalData.gammaM = ancBM.GammaM;
+            evalData.gammaM = (double)ancBM.GammaM;
 
             //resistance determination
             if (projectData.baseMaterial.specialCase)
             {
                 // Special-case base material uses NrkTS instead of Nrk; design resistance is the
                 // characteristic value divided by GammaM.
-                resultData.nrd = ancBM.NrkTS / ancBM.GammaM;
-                evalData.nrk = ancBM.NrkTS;
+                resultData.nrd = (double)(ancBM.NrkTS / ancBM.GammaM);
+                evalData.nrk = (double)ancBM.NrkTS;
             }
             else
             {
-                resultData.nrd = ancBM.Nrk / ancBM.GammaM;
-                evalData.nrk = ancBM.Nrk;
+                resultData.nrd = (double)(ancBM.Nrk / ancBM.GammaM);
+                evalData.nrk = (double)ancBM.Nrk;
             }
 
             // Utilisation in percent, e.g. ned 2.0 and nrd 4.0 give 50. ned is never set here and
