@@ -90,15 +90,15 @@ namespace ETICS.Pdf
 
             // Only the listed categories get a label; any other category value leaves
             // materialCategory null, and the report shows nothing for it.
-            if (projectData.baseMaterial.category == Project.Category.Concrete)
+            if (projectData.baseMaterial.category == Project.Category.A)
                 this.pdfWords.materialCategory   = Helper.Helper.getWords("0763");
-            else if (projectData.baseMaterial.category == Project.Category.Bricks)
+            else if (projectData.baseMaterial.category == Project.Category.B)
                 this.pdfWords.materialCategory   = Helper.Helper.getWords("0766");
-            else if (projectData.baseMaterial.category == Project.Category.Blocks)
+            else if (projectData.baseMaterial.category == Project.Category.C)
                 this.pdfWords.materialCategory   = Helper.Helper.getWords("0767");
-            else if (projectData.baseMaterial.category == Project.Category.Stones)
+            else if (projectData.baseMaterial.category == Project.Category.D)
                 this.pdfWords.materialCategory   = Helper.Helper.getWords("971");
-            else if (projectData.baseMaterial.category == Project.Category.None)
+            else if (projectData.baseMaterial.category == Project.Category.E)
                 this.pdfWords.materialCategory   = Helper.Helper.getWords("0768");
 
             this.pdfWords.eticsLayers        = Helper.Helper.getWords("967");
