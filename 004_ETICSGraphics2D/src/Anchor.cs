@@ -19,7 +19,7 @@ namespace ETICS.Graphics2D
 
     /// <summary>
     /// Draws a bar 0.2 high from startX to endX, first transparent and then opaque. It adds the end
-    /// segment of anchorEndLength at endX and a head at startX, which is an arc for Generic and a
+    /// segment of anchorEndLength at endX and a head at startX, which is an arc for ETICS and a
     /// 0.2 by 0.6 plate otherwise.
     /// </summary>
     internal virtual void DrawElement(float startX, float endX, ApplicationType type)
@@ -44,6 +44,7 @@ namespace ETICS.Graphics2D
       generalGeom.DisableTransparency();
 
       //Anchor area
+      p = new List<Vector3>();
       points.Y = -0.1f;
       points.X = endX;
       p.Add(points);
@@ -70,7 +71,7 @@ namespace ETICS.Graphics2D
       generalGeom.DrawParallelepiped(p, p, this.alpha, 255, 255, 255, true);
       generalGeom.DrawBorder(p, p, 0, 255, 0, 0, 0);
 
-      if (type == ApplicationType.Generic)
+      if (type == ApplicationType.ETICS)
       {
         //DRAW SEMICIRCLE
         Vector2 center = new Vector2(startX - 5 + (float)Math.Cos(1.256f), 0);

@@ -156,7 +156,7 @@ namespace ETICS.Graphics2D
 			#region Hd
 
 			lblHdTitle = new Label("h", (int)EtchingType.Title);
-			lblHdSub = new Label("d", (int)EtchingType.Title);
+			lblHdSub = new Label("d", (int)EtchingType.Sub);
 			lblHd = new Label(projectData.projectArea.eticsLayers.hd, "hd");
 
 			lblHdTitle.SetLabelParameters(
@@ -198,8 +198,8 @@ namespace ETICS.Graphics2D
 
 			#region Tprofile
 
-            // The profile labels and the bottom dimension exist only for Skeleton walls.
-            if (projectData.applicationType == ApplicationType.Skeleton)
+            // The profile labels and the bottom dimension exist only for PROFILES walls.
+            if (projectData.applicationType == ApplicationType.PROFILES)
             {
                 lblTprofileTitle = new Label("t", (int)EtchingType.Title);
                 lblTprofileSub = new Label("profile", (int)EtchingType.ProfileSub);
@@ -281,7 +281,7 @@ namespace ETICS.Graphics2D
 
 			quote.DrawQuote(firstPoint, secondPoint, "y+", (int)QuoteType.Title);
 
-            if (projectData.applicationType == ApplicationType.Skeleton)
+            if (projectData.applicationType == ApplicationType.PROFILES)
             {
                 firstPoint.X = structure.h + structure.ttol - structure.totalWidth / 2;
                 secondPoint.X = structure.h + structure.ttol + structure.tprofile - structure.totalWidth / 2;
@@ -301,9 +301,8 @@ namespace ETICS.Graphics2D
 			structure.ttol = (float)projectData.projectArea.eticsLayers.tTol / inputedScaledBy;
 			structure.height = 5.0f;
 			structure.totalWidth = structure.h + structure.ttol + structure.hd;
-            // tprofile is refreshed only for Skeleton. Other application types keep whatever value
-            // it last held, and DrawElement below reads it for every non-Etics type.
-            if (projectData.applicationType == ApplicationType.Skeleton)
+            // tprofile is refreshed only for PROFILES, the one type DrawElement below reads it for.
+            if (projectData.applicationType == ApplicationType.PROFILES)
             {
                 structure.tprofile = (float)projectData.projectArea.eticsLayers.tProfile / inputedScaledBy;
             }
@@ -314,7 +313,7 @@ namespace ETICS.Graphics2D
 			anchor.anchorEndLength = structure.h / 2;
 			anchor.anchorTotalLength = anchor.anchorEndLength + anchor.stretchingPortionLength;
 
-            if (projectData.applicationType == ApplicationType.Etics)
+            if (projectData.applicationType == ApplicationType.ETICS)
             {
                 // The second argument, totalWidth / 2 - hd - ttol, equals h - totalWidth / 2, the
                 // wall/tolerance boundary (2 in the example).
@@ -325,7 +324,7 @@ namespace ETICS.Graphics2D
                 anchor.DrawElement(structure.h + structure.ttol + structure.tprofile - structure.totalWidth / 2, structure.totalWidth / 2 - structure.hd - structure.ttol, projectData.applicationType);
             }
 
-            if (projectData.applicationType == ApplicationType.Skeleton)
+            if (projectData.applicationType == ApplicationType.PROFILES)
             {
                 profile.DrawElement(structure.height, structure.totalWidth, structure.h, structure.ttol, structure.tprofile);
             }
@@ -388,7 +387,7 @@ namespace ETICS.Graphics2D
 
 		private void CleanAll()
 		{
-			// Only textures of orderedLabels are deleted. pickingLabels keeps the same Label
+			// Textures of orderedLabels and subLabels are deleted. pickingLabels keeps the same Label
 			// objects, whose corner points clickOnLabel still uses.
 			foreach (Label lbl in orderedLabels)
 			{
@@ -396,6 +395,10 @@ namespace ETICS.Graphics2D
 				{
 					GL.DeleteTexture(lbl.id);
 				}
+			}
+			foreach (Label lbl in subLabels)
+			{
+				GL.DeleteTexture(lbl.id);
 			}
 		}
     }
