@@ -435,7 +435,7 @@ namespace Launcher
             if (launcherData.AbilitationZALDETIX)
                 MUCuserSettings = LoadModulesettings("ZALDETIX");
             if (launcherData.AbilitationZALNERIA)
-                MUFuserSettings = LoadModulesettings("ZALNERIA");
+                MUFuserSettings = LoadModulesettings("MUF");
             if (launcherData.AbilitationETICS)
                 ETICSuserSettings = LoadModulesettings("ETICS");
             if (launcherData.AbilitationMI)
@@ -539,12 +539,13 @@ namespace Launcher
 
         /// <summary>
         /// Returns the settings for one module from "&lt;module&gt;userSettings.json", for example
-        /// "ACPuserSettings.json". ZALNERIA and ZALDETIX share the MU folder. This call also overwrites the
+        /// "ACPuserSettings.json"; ZALNERIA's is "MUFuserSettings.json", the name that module reads.
+        /// MUF (ZALNERIA) and ZALDETIX share the MU folder. This call also overwrites the
         /// settingsPath field, which readSettings later uses to build file paths.
         /// </summary>
         private Settings.Settings LoadModulesettings(string module)
         {
-            if (module.Equals("ZALNERIA") || module.Equals("ZALDETIX"))
+            if (module.Equals("MUF") || module.Equals("ZALDETIX"))
                 settingsPath = Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData) + "\\ZALVALOR\\ACP_SUITE\\usr" + userID.ToString() + "\\MU\\";
             else
                 settingsPath = Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData) + "\\ZALVALOR\\ACP_SUITE\\usr" + userID.ToString() + "\\" + module + "\\";
@@ -571,13 +572,12 @@ namespace Launcher
             }
             else
             {
-                // When there is no file, a default file is written, and a separate default object
-                // without settingsPath is returned.
+                // When there is no file, a default file is written and returned with its settingsPath.
                 Settings.Settings settings = new Settings.Settings();
                 settings.settingsPath = settingsPath;
                 SaveModuleSettings(module, settings);
 
-                return new Settings.Settings();
+                return settings;
             }
         }
 
@@ -1019,6 +1019,8 @@ namespace Launcher
         private void LoadData()
         {
             Helper.Helper.SQLiteUnpackDirectory = Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData) + "\\ZALVALOR\\ACP_SUITE\\usr" + userID.ToString() + "\\Launcher\\";
+            // The user folder holds the datafile archives; it is made on the first start.
+            Directory.CreateDirectory(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData) + "\\ZALVALOR\\ACP_SUITE\\usr" + userID.ToString());
             string fileLauncherDatafileMdb = "launcherdb.sqlite";
             string fileAcpDatafileMdb = "acpdatafile.sqlite";
             string fileRebDatafileMdb = "rebardatafile.sqlite";
@@ -1126,12 +1128,12 @@ namespace Launcher
                         if (launcherData.AbilitationZALNERIA)
                         {
                             MUFuserSettings.savedLanguage = selectedLanguage.ID;
-                            settingsFileName = "ZALNERIA" + defaultSettingsFileName;
-                            SaveModuleSettings("ZALNERIA", MUFuserSettings);
+                            settingsFileName = "MUF" + defaultSettingsFileName;
+                            SaveModuleSettings("MUF", MUFuserSettings);
                         }
                         else
                         {
-                            File.Delete(settingsPath + "ZALNERIA" + defaultSettingsFileName);
+                            File.Delete(settingsPath + "MUF" + defaultSettingsFileName);
                         }
                     }
                     if (ETICSuserSettings != null && ETICSuserSettings.savedLanguage == 0)
@@ -1289,7 +1291,7 @@ namespace Launcher
                     else
                     {
                         File.Copy(datafilePath, Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData) +
-                        @"\ECAP_new\ACP_SUITE\usr" + userID.ToString() + "\\" + Path.GetFileName(datafilePath));
+                        @"\ZALVALOR\ACP_SUITE\usr" + userID.ToString() + "\\" + Path.GetFileName(datafilePath));
                     }
                 }
                 Helper.Helper.unzipAll(datafilePath, unpackDirectory);
