@@ -39,7 +39,7 @@ CREATE TABLE Program_Settings (
     printLogo BLOB
 );
 INSERT INTO Program_Settings (program_ID, programName) VALUES
-    (0, 'ACP'), (1, 'ZALNERIA'), (2, 'ZALDETIX'), (3, 'REB'), (4, 'ETICS'), (5, 'MI');
+    (1, 'ACP'), (2, 'ZALNERIA'), (3, 'ZALDETIX'), (4, 'REB'), (5, 'ETICS'), (6, 'MI');
 
 -- Code is the region part of a culture name ("en-GB" -> "GB"); <module>_abilitation = 1 offers the language in that module.
 CREATE TABLE Languages (
