@@ -2,11 +2,6 @@ using CommonData;
 using Helper;
 using System;
 using System.Collections.Generic;
-using System.Data;
-using System.Text;
-using System.Windows;
-using System.Windows.Controls;
-using System.Windows.Documents;
 
 namespace Launcher.Data
 {

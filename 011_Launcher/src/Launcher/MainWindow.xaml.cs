@@ -10,7 +10,6 @@ using System.Threading;
 using System.Threading.Tasks;
 using System.Windows;
 using System.Windows.Controls;
-using System.Windows.Documents;
 using System.Windows.Input;
 using System.Windows.Media;
 using System.Windows.Media.Imaging;
@@ -30,9 +29,7 @@ using CommonData;
 using Updater;
 using WindowsFormsApplication1;
 using Newtonsoft.Json;
-using System.IO.Compression;
 using System.Globalization;
-using System.Resources;
 
 namespace Launcher
 {
@@ -1059,7 +1056,7 @@ namespace Launcher
 
             Title = launcherData.Name;
 
-            languages = Language.GetAll(Helper.Helper.SQLiteUnpackDirectory);
+            languages = CommonData.Language.GetAll(Helper.Helper.SQLiteUnpackDirectory);
         }
 
         /// <summary>
