@@ -9,7 +9,7 @@ namespace CommonData
 {
     /// <summary>
     /// A text drawn in the scene as a textured rectangle that faces the camera. The text is
-    /// rendered when the label is made; SetLabelParameters places it and DrawLabel uploads the
+    /// measured when the label is made; SetLabelParameters places it and DrawLabel uploads the
     /// texture (id, to be deleted by the caller) and draws it. Its size in scene units is text
     /// pixels × l_dim (width) or l_height (height) × Zfit × camera radius / 2, so it keeps its size
     /// on screen when the camera zooms.
@@ -33,7 +33,8 @@ namespace CommonData
 
         // Text pixel heights of the etching types Title, Sub, ProfileSub; value labels use the first.
         private static readonly float[] fontSizes = { 16f, 10f, 10f };
-        private Bitmap bitmap;
+        private float fontSize;
+        private int width, height;
         private Vector3 position;
         private Matrix4 rotation = Matrix4.Identity;
         private float sizeFactor = 1f;
@@ -44,7 +45,15 @@ namespace CommonData
         public Label(string text, int etchingType)
         {
             this.text = text;
-            bitmap = Render(text, fontSizes[Math.Max(0, Math.Min(etchingType, fontSizes.Length - 1))]);
+            fontSize = fontSizes[Math.Max(0, Math.Min(etchingType, fontSizes.Length - 1))];
+            using (Font font = new Font("Arial", fontSize, FontStyle.Regular, GraphicsUnit.Pixel))
+            using (Bitmap probe = new Bitmap(1, 1))
+            using (Graphics g = Graphics.FromImage(probe))
+            {
+                SizeF size = g.MeasureString(text, font);
+                width = Math.Max(1, (int)Math.Ceiling(size.Width));
+                height = Math.Max(1, (int)Math.Ceiling(size.Height));
+            }
         }
 
         public Label(double value, string name)
@@ -57,24 +66,6 @@ namespace CommonData
             : this(value.ToString(CultureInfo.CurrentCulture), 0)
         {
             this.name = name;
-        }
-
-        private static Bitmap Render(string text, float pixelSize)
-        {
-            using (Font font = new Font("Arial", pixelSize, FontStyle.Regular, GraphicsUnit.Pixel))
-            {
-                SizeF size;
-                using (Bitmap probe = new Bitmap(1, 1))
-                using (Graphics g = Graphics.FromImage(probe))
-                    size = g.MeasureString(text, font);
-                Bitmap bmp = new Bitmap(Math.Max(1, (int)Math.Ceiling(size.Width)), Math.Max(1, (int)Math.Ceiling(size.Height)), System.Drawing.Imaging.PixelFormat.Format32bppArgb);
-                using (Graphics g = Graphics.FromImage(bmp))
-                {
-                    g.TextRenderingHint = System.Drawing.Text.TextRenderingHint.AntiAliasGridFit;
-                    g.DrawString(text, font, Brushes.Black, 0, 0);
-                }
-                return bmp;
-            }
         }
 
         /// <summary>
@@ -93,7 +84,7 @@ namespace CommonData
 
         private Vector3 Corner(int sx, int sy, float scale)
         {
-            Vector3 local = new Vector3(sx * bitmap.Width * l_dim / 2, sy * bitmap.Height * l_height / 2, 0) * sizeFactor * scale;
+            Vector3 local = new Vector3(sx * width * l_dim / 2, sy * height * l_height / 2, 0) * sizeFactor * scale;
             return position + Vector3.TransformVector(local, rotation);
         }
 
@@ -110,10 +101,19 @@ namespace CommonData
         {
             id = GL.GenTexture();
             GL.BindTexture(TextureTarget.Texture2D, id);
-            BitmapData data = bitmap.LockBits(new Rectangle(0, 0, bitmap.Width, bitmap.Height), ImageLockMode.ReadOnly, System.Drawing.Imaging.PixelFormat.Format32bppArgb);
-            GL.PixelStore(PixelStoreParameter.UnpackAlignment, 4);
-            GL.TexImage2D(TextureTarget.Texture2D, 0, PixelInternalFormat.Rgba, data.Width, data.Height, 0, OpenTK.Graphics.OpenGL.PixelFormat.Bgra, PixelType.UnsignedByte, data.Scan0);
-            bitmap.UnlockBits(data);
+            using (Font font = new Font("Arial", fontSize, FontStyle.Regular, GraphicsUnit.Pixel))
+            using (Bitmap bitmap = new Bitmap(width, height, System.Drawing.Imaging.PixelFormat.Format32bppArgb))
+            {
+                using (Graphics g = Graphics.FromImage(bitmap))
+                {
+                    g.TextRenderingHint = System.Drawing.Text.TextRenderingHint.AntiAliasGridFit;
+                    g.DrawString(text, font, Brushes.Black, 0, 0);
+                }
+                BitmapData data = bitmap.LockBits(new Rectangle(0, 0, width, height), ImageLockMode.ReadOnly, System.Drawing.Imaging.PixelFormat.Format32bppArgb);
+                GL.PixelStore(PixelStoreParameter.UnpackAlignment, 4);
+                GL.TexImage2D(TextureTarget.Texture2D, 0, PixelInternalFormat.Rgba, width, height, 0, OpenTK.Graphics.OpenGL.PixelFormat.Bgra, PixelType.UnsignedByte, data.Scan0);
+                bitmap.UnlockBits(data);
+            }
             GL.TexParameter(TextureTarget.Texture2D, TextureParameterName.TextureMinFilter, (int)TextureMinFilter.Linear);
             GL.TexParameter(TextureTarget.Texture2D, TextureParameterName.TextureMagFilter, (int)TextureMagFilter.Linear);
 
