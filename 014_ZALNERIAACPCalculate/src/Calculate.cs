@@ -859,9 +859,9 @@ namespace ZALNERIA.ACP.Calculate
                         // The zalneria caller supplies edge distances and anchor coordinates in a
                         // unit 1000 times larger, so both are scaled by 1000 here and in the
                         // anchor loop. Other callers pass them already in the scaled unit.
+                        edgeList = projectData.columnList[framesList[i].GetColumnNumber()].zoneList[framesList[i].GetZoneNumber()].edgeList;
                         if (p.Equals("zalneria"))
                         {
-                            edgeList = projectData.columnList[framesList[i].GetColumnNumber()].zoneList[framesList[i].GetZoneNumber()].edgeList;
                             cxp = framesList[i].cxp * 1000;
                             cxn = framesList[i].cxn * 1000;
                             cyp = framesList[i].cyp * 1000;
@@ -974,9 +974,8 @@ namespace ZALNERIA.ACP.Calculate
 
             SetMostStressedFixingPointForEachZone();
 
-            // Only the zalneria caller searches finalDataList for the governing point. For other
-            // callers the index keeps whatever value it already had.
-            if (p.Equals("zalneria")) CombinedFramesUtilizationFactors();
+            // Searches finalDataList for the governing point.
+            CombinedFramesUtilizationFactors();
 
             // With no fixing points finalDataList is empty, and this indexer throws
             // ArgumentOutOfRangeException. The value is ×100, so 100 means fully used.
@@ -5271,13 +5270,14 @@ namespace ZALNERIA.ACP.Calculate
             // For callers other than zalneria, the edge values arrive relative to the anchor
             // bounding box and are turned into coordinates here. cxp and cyp are added to the
             // maximum, and cxn and cyn to the minimum, so an edge on the negative side needs a
-            // negative value. Example: minX = 0 and cxn = −200 put the edge at x = −200.
+            // negative value. Example: minX = 0 and cxn = −200 put the edge at x = −200. The
+            // frame's values are read on each call, so the tension and shear calls agree.
             if (!p.Equals("zalneria"))
             {
-                cxp = maxX + cxp;
-                cxn = minX + cxn;
-                cyp = maxY + cyp;
-                cyn = minY + cyn;
+                cxp = maxX + framesList[finalData.frameIndex].cxp;
+                cxn = minX + framesList[finalData.frameIndex].cxn;
+                cyp = maxY + framesList[finalData.frameIndex].cyp;
+                cyn = minY + framesList[finalData.frameIndex].cyn;
             }
 
 
