@@ -91,12 +91,14 @@ namespace ZALDETIX.Project
                 // any member of this object has changed.
                 var ncbFile = JsonConvert.DeserializeObject<Base>(file.ReadToEnd());
 
-                // Only material, designData, support, projectNote and Fire are taken from the
-                // file. The filter, safety factors and tension limits keep their current values.
+                // Material, designData, support, projectNote, Fire, safety factors and tension
+                // limits are taken from the file. The filter keeps its current value.
                 this.material = ncbFile.material;
                 this.designData = ncbFile.designData;
                 this.support = ncbFile.support;
                 this.projectNote = ncbFile.projectNote;
+                this.safetyFactors = ncbFile.safetyFactors;
+                this.maxDesignTensionValue = ncbFile.maxDesignTensionValue;
                 // Fire is a struct, so this copies its values rather than sharing them.
                 this.Fire = ncbFile.Fire;
 
