@@ -284,7 +284,7 @@ namespace ZALDETIX
             OpenFileDialog openDialog = new OpenFileDialog { Filter = "ZALDETIX project files (*.zdx)|*.zdx", Title = Helper.Helper.getWords("847") };
             if (openDialog.ShowDialog(this) != true)
                 return;
-            // Load keeps the safety factors and tension limits of the project it loads into.
+            // Loaded into a new project, so a file that fails to load leaves the open one as it was.
             Base loaded = new Base(true);
             if (!loaded.Load(openDialog.FileName))
             {

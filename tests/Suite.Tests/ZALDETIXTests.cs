@@ -74,6 +74,24 @@ namespace Suite.Tests
         }
 
         [Fact]
+        public void ProjectSavedAndOpenedKeepsItsInputs()
+        {
+            Base project = Ceiling(1.2, fire: true, edge: 300);
+            project.safetyFactors = new SafetyFactors { gammaG = 1.5, gammaQ = 1.6 };
+            project.maxDesignTensionValue = new MaxDesignTensionValue { n3_3 = 2, n3_over = 4 };
+            string file = TestData.NewFolder() + "p.zdx";
+            project.Save(file);
+
+            Base opened = new Base(true);
+            Assert.True(opened.Load(file));
+            Assert.Equal(1.5, opened.safetyFactors.gammaG);
+            Assert.Equal(4, opened.maxDesignTensionValue.n3_over);
+            Assert.Equal(300, opened.designData.edgeXp);
+            Assert.Equal("C20/25", opened.material.concreteClass);
+            Assert.True(opened.Fire.enabled);
+        }
+
+        [Fact]
         public void ReportOfAResultSerialisesWithItsValues()
         {
             DoCalc doCalc = NewDoCalc();
