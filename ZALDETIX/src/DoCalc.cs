@@ -84,7 +84,8 @@ namespace ZALDETIX
                         else
                         {
                             row.E001calculate = NewE001(project, family, baseMaterial, bulk);
-                            row.verdict = row.E001calculate.StartCalc("zaldetix", project.material.ID >= 0);
+                            // Catalogued concrete is a prestressed slab.
+                            row.verdict = row.E001calculate.StartCalc("zaldetix", project.material.category == Category.A && project.material.ID >= 0);
                             // The governing fixing point is the one the report shows.
                             row.E001calculate.finalData = row.E001calculate.finalDataList[row.E001calculate.winningFinalDataIndex];
                             row.util = row.E001calculate.finalData.totalCombined.betaCombinedMaxPDF / 100;
@@ -361,8 +362,9 @@ namespace ZALDETIX
             if (!IsConcreteClass(project))
             {
                 if (baseMaterial != null)
-                {
                     calc.anchorBaseMaterial = new AnchorBaseMaterialData();
+                if (baseMaterial != null && project.material.category == Category.A)
+                {
                     calc.cmin = (double)baseMaterial.Cmin;
                     calc.smin = (double)baseMaterial.Smin;
                     calc.scr = (double)baseMaterial.PssScr;
