@@ -120,10 +120,6 @@ namespace ZALDETIX
             beam.n3 = design.anchoragePoints == AnchoragePoints.N3 ? project.maxDesignTensionValue.n3_3 : project.maxDesignTensionValue.n3_over;
 
             CalcFixingPoints point = new CalcFixingPoints(new ZALNERIA.Project.Point(0, 0), support.plateWidth, support.plateHeight);
-            point.cxp = frame.cxp;
-            point.cxn = frame.cxn;
-            point.cyp = frame.cyp;
-            point.cyn = frame.cyn;
             // kN/m² over s1·s2 mm², or kN/m over s1 mm for pipes, times γG, in N.
             double load = design.weight * project.safetyFactors.gammaG * (design.designCase == DesignCase.PLUMBING ? design.s1 : design.s1 * design.s2 / 1000);
             point.tension = load / 1000;
