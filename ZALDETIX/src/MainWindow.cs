@@ -8,7 +8,6 @@ using System.Linq;
 using System.Windows;
 using System.Windows.Controls;
 using Microsoft.Win32;
-using CommonData;
 using ZALDETIX.Project;
 
 namespace ZALDETIX
@@ -22,7 +21,7 @@ namespace ZALDETIX
     public class MainWindow : Window
     {
         private string unpackDirectory;
-        private ProgramData programSettings;
+        private CommonData.ProgramData programSettings;
         private bool automaticStart;
 
         public Base projectData = new Base(true);
@@ -41,7 +40,7 @@ namespace ZALDETIX
         // Concrete given by class has ID −1; catalogued materials keep their datafile ID.
         private List<BaseMaterial> materials = new List<BaseMaterial>();
 
-        public MainWindow(string unpackDirectory, ProgramData settings, bool automaticStart)
+        public MainWindow(string unpackDirectory, CommonData.ProgramData settings, bool automaticStart)
         {
             this.automaticStart = automaticStart;
             this.unpackDirectory = unpackDirectory;
