@@ -92,7 +92,7 @@ namespace Helper
 
         /// <summary>
         /// The whole table is read once per file and reread when the file changes; null when the
-        /// database is not there.
+        /// database or its Words table is not there.
         /// </summary>
         private static Dictionary<long, string> LoadWords()
         {
@@ -116,6 +116,11 @@ namespace Helper
                         if (text != null)
                             table[WordKey(row.GetInt("wordID", true), row.GetInt("languageID", true))] = text;
                     }
+                }
+                catch (Microsoft.Data.Sqlite.SqliteException)
+                {
+                    // A database without a Words table has no translations.
+                    return null;
                 }
                 finally
                 {
