@@ -12,7 +12,7 @@ namespace WindowsFormsApplication1
             Text = programSettings != null ? programSettings.Name : "ACP";
             Width = 400;
             Height = 200;
-            Controls.Add(new Label { Text = "ACP (stand-in)\n" + unpackDirectory, Dock = DockStyle.Fill });
+            Controls.Add(new System.Windows.Forms.Label { Text = "ACP (stand-in)\n" + unpackDirectory, Dock = DockStyle.Fill });
             // Started alone by the launcher (its window never shown), closing this ends the program.
             if (automaticStart)
                 FormClosed += (s, e) => System.Windows.Application.Current.Shutdown();

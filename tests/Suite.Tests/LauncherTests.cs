@@ -8,7 +8,6 @@ namespace Suite.Tests
 {
     // LauncherData.Load reads launcherdb.sqlite from Helper.SQLiteUnpackDirectory (a static the
     // launcher sets), so these run in the collection of the other tests that set it.
-    [Collection("Helper statics")]
     public class LauncherTests
     {
         private static LauncherData Load(string extraSql)

@@ -2,6 +2,9 @@ using System;
 using System.IO;
 using Microsoft.Data.Sqlite;
 
+// The tests share Helper.Helper's statics (unpack folders, selected language): one at a time.
+[assembly: Xunit.CollectionBehavior(DisableTestParallelization = true)]
+
 namespace Suite.Tests
 {
     // Builds the sample databases of data/*.sql into a fresh folder for a test.
