@@ -25,7 +25,7 @@ namespace Suite.Tests
             Assert.Equal(18.3, (double)z["anchorData"]["nrks"], 6);
             Assert.Equal(5.0, (double)z["ACPResultData"]["finalDataList"][0]["combinedLoadOnAnchor"][0], 6);
             Assert.Equal(3.0, (double)z["ACPResultData"]["finalDataList"][0]["methodBVerifications"]["concreteConeFailureGroup"][0]["nsdg"], 6);
-            Assert.Equal("175", (string)z["pdfWords"]["approvedproduct_text"]);
+            Assert.Equal(Helper.Helper.getWords("175"), (string)z["pdfWords"]["approvedproduct_text"]);
 
             // ZALDETIX's report of a shear result at an edge: every anchor number one-based.
             Acp.Calculate edge = ACPTests.Engine('A', 0, -6000, 50);

@@ -109,7 +109,7 @@ namespace Suite.Tests
             Assert.Equal("Company", (string)json["pdfInfo"]["companyName"]);
             Assert.Equal(row.util * 100, (double)json["ACPResultData"]["finalDataList"][0]["totalCombined"]["betaCombinedMaxPDF"], 6);
             // Verdict 1 gives the approved text (word 175).
-            Assert.Equal("175", (string)json["pdfWords"]["approvedproduct_text"]);
+            Assert.Equal(Helper.Helper.getWords("175"), (string)json["pdfWords"]["approvedproduct_text"]);
         }
     }
 }
