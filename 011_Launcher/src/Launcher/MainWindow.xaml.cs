@@ -432,7 +432,7 @@ namespace Launcher
             if (launcherData.AbilitationZALDETIX)
                 MUCuserSettings = LoadModulesettings("ZALDETIX");
             if (launcherData.AbilitationZALNERIA)
-                MUFuserSettings = LoadModulesettings("MUF");
+                MUFuserSettings = LoadModulesettings("ZALNERIA");
             if (launcherData.AbilitationETICS)
                 ETICSuserSettings = LoadModulesettings("ETICS");
             if (launcherData.AbilitationMI)
@@ -536,13 +536,12 @@ namespace Launcher
 
         /// <summary>
         /// Returns the settings for one module from "&lt;module&gt;userSettings.json", for example
-        /// "ACPuserSettings.json"; ZALNERIA's is "MUFuserSettings.json", the name that module reads.
-        /// MUF (ZALNERIA) and ZALDETIX share the MU folder. This call also overwrites the
+        /// "ACPuserSettings.json". ZALNERIA and ZALDETIX share the MU folder. This call also overwrites the
         /// settingsPath field, which readSettings later uses to build file paths.
         /// </summary>
         private Settings.Settings LoadModulesettings(string module)
         {
-            if (module.Equals("MUF") || module.Equals("ZALDETIX"))
+            if (module.Equals("ZALNERIA") || module.Equals("ZALDETIX"))
                 settingsPath = Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData) + "\\ZALVALOR\\ACP_SUITE\\usr" + userID.ToString() + "\\MU\\";
             else
                 settingsPath = Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData) + "\\ZALVALOR\\ACP_SUITE\\usr" + userID.ToString() + "\\" + module + "\\";
@@ -1125,12 +1124,12 @@ namespace Launcher
                         if (launcherData.AbilitationZALNERIA)
                         {
                             MUFuserSettings.savedLanguage = selectedLanguage.ID;
-                            settingsFileName = "MUF" + defaultSettingsFileName;
-                            SaveModuleSettings("MUF", MUFuserSettings);
+                            settingsFileName = "ZALNERIA" + defaultSettingsFileName;
+                            SaveModuleSettings("ZALNERIA", MUFuserSettings);
                         }
                         else
                         {
-                            File.Delete(settingsPath + "MUF" + defaultSettingsFileName);
+                            File.Delete(settingsPath + "ZALNERIA" + defaultSettingsFileName);
                         }
                     }
                     if (ETICSuserSettings != null && ETICSuserSettings.savedLanguage == 0)
