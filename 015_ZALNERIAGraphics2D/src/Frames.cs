@@ -1,4 +1,3 @@
-using System;
 using System.Linq;
 using OpenTK;
 using ZALNERIA.Project;

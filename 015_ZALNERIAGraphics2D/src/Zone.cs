@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using OpenTK;
-using ZALNERIA.Project;
 using CommonData;
 
 namespace ZALNERIA.Graphics2D
