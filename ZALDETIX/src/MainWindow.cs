@@ -57,10 +57,10 @@ namespace ZALDETIX
 
             Menu menu = new Menu();
             menu.Items.Add(NewMenuItem("3", null,
-                NewMenuItem("New", (s, e) => { projectData = new Base(true); ProjectFilePath = ""; UpdateInputs(); }),
-                NewMenuItem("Open", (s, e) => OpenProject()),
-                NewMenuItem("Save", (s, e) => SaveProject())));
-            menu.Items.Add(NewMenuItem("Calculate", (s, e) => Calculate()));
+                NewMenuItem("737", (s, e) => { projectData = new Base(true); ProjectFilePath = ""; UpdateInputs(); }),
+                NewMenuItem("114", (s, e) => OpenProject()),
+                NewMenuItem("113", (s, e) => SaveProject())));
+            menu.Items.Add(NewMenuItem("8", (s, e) => Calculate()));
             menu.Items.Add(NewMenuItem("PDF", (s, e) => Report()));
 
             cmbDesignCase = AddCombo("788", Enum.GetValues(typeof(DesignCase)));
