@@ -81,7 +81,7 @@ namespace ZALNERIA
             // Concrete with a catalogued material ID (zero or more) counts as prestressed.
             // Concrete given only by class has a negative ID. The flag is passed to every ETAG 001
             // calculation.
-            if (project.material.category == Project.Category.Concrete && project.material.ID >= 0)
+            if (project.material.category == Project.Category.A && project.material.ID >= 0)
             {
                 prestressed = true;
             }
@@ -826,7 +826,7 @@ namespace ZALNERIA
                             tw.WriteLine("\t\t\tBEAM: " + iv);
                             // Horizontal and pergola frames place their beams by Y; all other
                             // frame types place them by X.
-                            if (projectData.projectArea.columnList[i].zoneList[ii].frame.type.Equals(FrameType.Horizontal) || projectData.projectArea.columnList[i].zoneList[ii].frame.type.Equals(FrameType.Pergola))
+                            if (projectData.projectArea.columnList[i].zoneList[ii].frame.type.Equals(FrameType.H1) || projectData.projectArea.columnList[i].zoneList[ii].frame.type.Equals(FrameType.H2))
                             {
                                 tw.WriteLine("\t\t\t\tPosition Y: " + calculate.resultData.frames[cont].beams[iv].beamPosition);
                             }
@@ -1012,7 +1012,7 @@ namespace ZALNERIA
 
             // The concrete partial factors and resistances are set only for concrete with a known
             // class. Every other material sets only gammaMs.
-            if (projectData.material.category == Project.Category.Concrete && projectData.material.concreteClass != null)
+            if (projectData.material.category == Project.Category.A && projectData.material.concreteClass != null)
             {
                 // Any class other than C12/15 uses the C16/20 columns.
                 if (projectData.material.concreteClass.Equals("C12/15"))
@@ -1059,11 +1059,11 @@ namespace ZALNERIA
             // Concrete given by class (negative ID) takes its strengths from GetConcrete and the
             // family flags. Any catalogued material looks up the anchor's rows for that material
             // ID, and the data is set to null when no row exists.
-            if (projectData.material.category == Project.Category.Concrete && projectData.material.ID < 0)
+            if (projectData.material.category == Project.Category.A && projectData.material.ID < 0)
             {
                 //check if its ConcreteClass or valid
                 GetConcrete(family, projectData.material.concreteClass, cont);
-                if (projectData.material.category == Project.Category.Concrete && projectData.material.ID == -1)
+                if (projectData.material.category == Project.Category.A && projectData.material.ID == -1)
                 {
 
                     E020calculateList[cont].anchorData.C1215 = family.C1215;
@@ -1125,7 +1125,7 @@ namespace ZALNERIA
             E020calculateList[cont].anchorData.anchorBaseMaterial.cmin = (double)anchorBaseMaterial.Cmin;
             // Concrete uses one spacing value for both directions. Other materials have separate
             // values for the two directions.
-            if (projectData.material.category == Project.Category.Concrete)
+            if (projectData.material.category == Project.Category.A)
             {
                 E020calculateList[cont].anchorData.anchorBaseMaterial.gsmin1 = E020calculateList[cont].anchorData.anchorBaseMaterial.gsmin2 = (double)anchorBaseMaterial.SminAg;
                 E020calculateList[cont].anchorData.anchorBaseMaterial.smin1 = E020calculateList[cont].anchorData.anchorBaseMaterial.smin2 = (double)anchorBaseMaterial.Smin;
@@ -1295,7 +1295,7 @@ namespace ZALNERIA
         /// </summary>
         private static void PopulateACPMaterialData(MU.Data.Family family, List<MU.Data.AnchorBaseMaterial> anchorBaseMaterial, List<MU.Data.AnchorBulk_Strenght> anchorBulk_Strenght, int cont)
         {
-            if (projectData.material.category == Project.Category.Concrete && projectData.material.ID < 0)
+            if (projectData.material.category == Project.Category.A && projectData.material.ID < 0)
             {
                 E001calculateList[cont].localAcpProject.Concrete.Quality = projectData.material.concreteClass;
                 E001calculateList[cont].C1215 = family.C1215;
@@ -1440,7 +1440,7 @@ namespace ZALNERIA
         /// </summary>
         private static void PopulateACPAnchorBaseMaterial(MU.Data.AnchorBaseMaterial AnchorBaseMaterial, int cont)
         {
-            if (projectData.material.category == Project.Category.Concrete && projectData.material.ID >= 0)
+            if (projectData.material.category == Project.Category.A && projectData.material.ID >= 0)
             {
                 E001calculateList[cont].cmin = (double)AnchorBaseMaterial.Cmin;
                 E001calculateList[cont].smin = (double)AnchorBaseMaterial.Smin;
@@ -1453,7 +1453,7 @@ namespace ZALNERIA
         private static void SetConcreteClass(int cont)
         {
             string cClass = projectData.material.concreteClass;
-            if (projectData.material.category == Project.Category.Concrete && projectData.material.ID < 0)
+            if (projectData.material.category == Project.Category.A && projectData.material.ID < 0)
             {
                 // This expects concreteClass in the "Cxx/yy" layout. For "C25/30", characters 1–2
                 // give 25 and characters 4–5 give 30. Both the base copies (bfck, bfckcube) and

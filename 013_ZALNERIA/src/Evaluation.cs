@@ -108,11 +108,11 @@ namespace ZALNERIA
                     {
                         CalcFixingPoints fixingPoint = resultData.frames[f].beams[b].support[fp];
                         double l1 = 0;
-                        if (type == FrameType.BOTH || type == FrameType.N2)
+                        if (type == FrameType.H2 || type == FrameType.H1)
                         {
                             switch (supportType)
                             {
-                                case SupportType.CENTER:
+                                case SupportType.NSYM_S:
                                     // In every case of this branch the lever arm l1 is half the
                                     // plate height in millimetres. Dividing by 1000 converts it to
                                     // metres, and 0.9 * l1 is the inner lever arm used to turn the
@@ -127,7 +127,7 @@ namespace ZALNERIA
                                     resultData.frames[f].beams[b].support[fp].anchors[0].vy = -1 * fixingPoint.shear;
                                     resultData.frames[f].beams[b].support[fp].anchors[0].v = Math.Pow(Math.Pow(resultData.frames[f].beams[b].support[fp].anchors[0].vx, 2) + Math.Pow(resultData.frames[f].beams[b].support[fp].anchors[0].vy, 2), 0.5);
                                     break;
-                                case SupportType.LINEAR:
+                                case SupportType.SYM_S:
                                     l1 = 0.5 * plateHeight;
                                     for (int i = 0; i < resultData.frames[f].beams[b].support[fp].anchors.Count; i++)
                                     {
@@ -140,7 +140,7 @@ namespace ZALNERIA
                                         resultData.frames[f].beams[b].support[fp].anchors[i].v = Math.Pow(Math.Pow(resultData.frames[f].beams[b].support[fp].anchors[i].vx, 2) + Math.Pow(resultData.frames[f].beams[b].support[fp].anchors[i].vy, 2), 0.5);
                                     }
                                     break;
-                                case SupportType.PUNCTUAL:
+                                case SupportType.NSYM_M:
                                     l1 = 0.5 * plateHeight;
                                     // Each of the two anchors takes half the tension but the full
                                     // moment share, and each carries half the shear.
@@ -153,7 +153,7 @@ namespace ZALNERIA
                                     resultData.frames[f].beams[b].support[fp].anchors[1].vy = -0.5 * fixingPoint.shear;
                                     resultData.frames[f].beams[b].support[fp].anchors[1].v = Math.Pow(Math.Pow(resultData.frames[f].beams[b].support[fp].anchors[1].vx, 2) + Math.Pow(resultData.frames[f].beams[b].support[fp].anchors[1].vy, 2), 0.5);
                                     break;
-                                case SupportType.BILINEAR:
+                                case SupportType.SYM_M:
                                     l1 = 0.5 * plateHeight;
                                     for (int i = 0; i < resultData.frames[f].beams[b].support[fp].anchors.Count; i++)
                                     {
@@ -171,14 +171,14 @@ namespace ZALNERIA
                         {
                             switch (supportType)
                             {
-                                case SupportType.CENTER:
+                                case SupportType.NSYM_S:
                                     l1 = 0.5 * plateHeight;
                                     resultData.frames[f].beams[b].support[fp].anchors[0].n = fixingPoint.tension + fixingPoint.moment / (0.9 * l1 / 1000);
                                     resultData.frames[f].beams[b].support[fp].anchors[0].vx = 0;
                                     resultData.frames[f].beams[b].support[fp].anchors[0].vy = -1 * fixingPoint.shear;
                                     resultData.frames[f].beams[b].support[fp].anchors[0].v = Math.Pow(Math.Pow(resultData.frames[f].beams[b].support[fp].anchors[0].vx, 2) + Math.Pow(resultData.frames[f].beams[b].support[fp].anchors[0].vy, 2), 0.5);
                                     break;
-                                case SupportType.LINEAR:
+                                case SupportType.SYM_S:
                                     l1 = 0.5 * plateHeight;
                                     for (int i = 0; i < resultData.frames[f].beams[b].support[fp].anchors.Count; i++)
                                     {
@@ -188,7 +188,7 @@ namespace ZALNERIA
                                         resultData.frames[f].beams[b].support[fp].anchors[i].v = Math.Pow(Math.Pow(resultData.frames[f].beams[b].support[fp].anchors[i].vx, 2) + Math.Pow(resultData.frames[f].beams[b].support[fp].anchors[i].vy, 2), 0.5);
                                     }
                                     break;
-                                case SupportType.PUNCTUAL:
+                                case SupportType.NSYM_M:
                                     // For vertical frames with two or four anchors, the lever arm
                                     // is the distance from the plate edge to the far anchor row:
                                     // (plateHeight - s2) / 2 + s2. Example: with plateHeight 200
@@ -209,7 +209,7 @@ namespace ZALNERIA
                                     resultData.frames[f].beams[b].support[fp].anchors[1].vy = -0.5 * fixingPoint.shear;
                                     resultData.frames[f].beams[b].support[fp].anchors[1].v = Math.Pow(Math.Pow(resultData.frames[f].beams[b].support[fp].anchors[1].vx, 2) + Math.Pow(resultData.frames[f].beams[b].support[fp].anchors[1].vy, 2), 0.5);
                                     break;
-                                case SupportType.BILINEAR:
+                                case SupportType.SYM_M:
                                     l1 = (plateHeight - s2) / 2 + s2;
                                     // Anchors 0 and 2 form the tensioned row and take the moment,
                                     // while anchors 1 and 3 take only tension and shear. This
@@ -263,7 +263,7 @@ namespace ZALNERIA
 
                         //frameWeight(kN/m2)
                         double numerator = 1;
-                        if (frame.type == FrameType.BOTH || frame.type == FrameType.BOTH_PROPORTION)
+                        if (frame.type == FrameType.H2 || frame.type == FrameType.V2)
                         {
                             // Frame weight per square metre of zone: beam count times beam length
                             // times weight per metre, summed over both directions. Example: with
@@ -273,11 +273,11 @@ namespace ZALNERIA
                             // weight.
                             numerator = frame.n2 * zoneWidth * frame.gpm1 + frame.n1 * zoneHeight * frame.gpm2;
                         }
-                        else if (frame.type == FrameType.N2)
+                        else if (frame.type == FrameType.H1)
                         {
                             numerator = frame.n2 * zoneWidth * frame.gpm1;
                         }
-                        else if (frame.type == FrameType.N1)
+                        else if (frame.type == FrameType.V1)
                         {
                             numerator = frame.n1 * zoneHeight * frame.gpm2;
                         }
@@ -355,16 +355,16 @@ namespace ZALNERIA
                 double plateHeight = projectData.projectArea.columnList[i].zoneList[j].support.et;
                 double dp = projectData.projectArea.columnList[i].zoneList[j].support.s1;
                 double s2 = projectData.projectArea.columnList[i].zoneList[j].support.s2;
-                if (frameType == FrameType.BOTH || frameType == FrameType.N2)
+                if (frameType == FrameType.H2 || frameType == FrameType.H1)
                 {
                     switch (supportType)
                     {
-                        case SupportType.CENTER:
+                        case SupportType.NSYM_S:
                             x = fixingPoints.position.X;
                             y = fixingPoints.position.Y + plateHeight / 1000;
                             resultData.frames[resultData.frames.Count - 1].beams[k].support[m].anchors.Add(new CalcAnchor(new Point(x, y)));
                             break;
-                        case SupportType.LINEAR:
+                        case SupportType.SYM_S:
                             x = fixingPoints.position.X;
                             y = fixingPoints.position.Y + s2 / 2 / 1000;
                             resultData.frames[resultData.frames.Count - 1].beams[k].support[m].anchors.Add(new CalcAnchor(new Point(x, y)));
@@ -372,7 +372,7 @@ namespace ZALNERIA
                             y = fixingPoints.position.Y - s2 / 2 / 1000;
                             resultData.frames[resultData.frames.Count - 1].beams[k].support[m].anchors.Add(new CalcAnchor(new Point(x, y)));
                             break;
-                        case SupportType.PUNCTUAL:
+                        case SupportType.NSYM_M:
                             x = fixingPoints.position.X - dp / 2 / 1000;
                             y = fixingPoints.position.Y + plateHeight / 1000;
                             resultData.frames[resultData.frames.Count - 1].beams[k].support[m].anchors.Add(new CalcAnchor(new Point(x, y)));
@@ -380,7 +380,7 @@ namespace ZALNERIA
                             y = fixingPoints.position.Y + plateHeight / 1000;
                             resultData.frames[resultData.frames.Count - 1].beams[k].support[m].anchors.Add(new CalcAnchor(new Point(x, y)));
                             break;
-                        case SupportType.BILINEAR:
+                        case SupportType.SYM_M:
                             x = fixingPoints.position.X - dp / 2 / 1000;
                             y = fixingPoints.position.Y + s2 / 2 / 1000;
                             resultData.frames[resultData.frames.Count - 1].beams[k].support[m].anchors.Add(new CalcAnchor(new Point(x, y)));
@@ -404,12 +404,12 @@ namespace ZALNERIA
                 {
                     switch (supportType)
                     {
-                        case SupportType.CENTER:
+                        case SupportType.NSYM_S:
                             x = fixingPoints.position.X - plateHeight / 1000;
                             y = fixingPoints.position.Y;
                             resultData.frames[resultData.frames.Count - 1].beams[k].support[m].anchors.Add(new CalcAnchor(new Point(x, y)));
                             break;
-                        case SupportType.LINEAR:
+                        case SupportType.SYM_S:
                             x = fixingPoints.position.X - dp / 2 / 1000;
                             y = fixingPoints.position.Y;
                             resultData.frames[resultData.frames.Count - 1].beams[k].support[m].anchors.Add(new CalcAnchor(new Point(x, y)));
@@ -417,7 +417,7 @@ namespace ZALNERIA
                             y = fixingPoints.position.Y;
                             resultData.frames[resultData.frames.Count - 1].beams[k].support[m].anchors.Add(new CalcAnchor(new Point(x, y)));
                             break;
-                        case SupportType.PUNCTUAL:
+                        case SupportType.NSYM_M:
                             x = fixingPoints.position.X - plateHeight / 1000;
                             y = fixingPoints.position.Y + s2 / 2 / 1000;
                             resultData.frames[resultData.frames.Count - 1].beams[k].support[m].anchors.Add(new CalcAnchor(new Point(x, y)));
@@ -425,7 +425,7 @@ namespace ZALNERIA
                             y = fixingPoints.position.Y - s2 / 2 / 1000;
                             resultData.frames[resultData.frames.Count - 1].beams[k].support[m].anchors.Add(new CalcAnchor(new Point(x, y)));
                             break;
-                        case SupportType.BILINEAR:
+                        case SupportType.SYM_M:
                             x = fixingPoints.position.X - dp / 2 / 1000;
                             y = fixingPoints.position.Y + s2 / 2 / 1000;
                             resultData.frames[resultData.frames.Count - 1].beams[k].support[m].anchors.Add(new CalcAnchor(new Point(x, y)));
@@ -455,7 +455,7 @@ namespace ZALNERIA
             // match or the indexing into support fails.
             for (int index = 0; index < points; index++)
             {
-                if (frameType == FrameType.BOTH || frameType == FrameType.N2)
+                if (frameType == FrameType.H2 || frameType == FrameType.H1)
                 {
                     // For horizontal beams (BOTH or N2) the first beam is the topmost, because
                     // EvaluateBeamsPosition steps downward from it. Its upper bound is therefore
@@ -653,7 +653,7 @@ namespace ZALNERIA
                 {
                     if (!projectData.projectArea.columnList[resultData.nullZoneList[i].colNumber].zoneList[newY + 1].isNull)
                     {
-                        projectData.projectArea.columnList[resultData.nullZoneList[i].colNumber].zoneList[newY + 1].edgeList.Add(new Edge(BorderSide.BOTTOM, BorderType.ZONE));
+                        projectData.projectArea.columnList[resultData.nullZoneList[i].colNumber].zoneList[newY + 1].edgeList.Add(new Edge(BorderSide.BOTTOM, BorderType.NULLZONE));
                     }
                 }
                 //Segon cas: zona inferior
@@ -661,7 +661,7 @@ namespace ZALNERIA
                 {
                     if (!projectData.projectArea.columnList[resultData.nullZoneList[i].colNumber].zoneList[newY - 1].isNull)
                     {
-                        projectData.projectArea.columnList[resultData.nullZoneList[i].colNumber].zoneList[newY - 1].edgeList.Add(new Edge(BorderSide.TOP, BorderType.ZONE));
+                        projectData.projectArea.columnList[resultData.nullZoneList[i].colNumber].zoneList[newY - 1].edgeList.Add(new Edge(BorderSide.TOP, BorderType.NULLZONE));
                     }
 
                 }
@@ -672,9 +672,9 @@ namespace ZALNERIA
                     {
                         // CheckEdgeList returns true only when the edge is not yet present. This
                         // keeps a zone beside several null zones from getting duplicate edges.
-                        if (!projectData.projectArea.columnList[newX - 1].zoneList[j].isNull && CheckZoneSide(projectData.projectArea.columnList[newX - 1].zoneList[j], projectData.projectArea.columnList[resultData.nullZoneList[i].colNumber].zoneList[resultData.nullZoneList[i].zoneNumber]) && CheckEdgeList(projectData.projectArea.columnList[newX - 1].zoneList[j], new Edge(BorderSide.RIGHT, BorderType.ZONE)))
+                        if (!projectData.projectArea.columnList[newX - 1].zoneList[j].isNull && CheckZoneSide(projectData.projectArea.columnList[newX - 1].zoneList[j], projectData.projectArea.columnList[resultData.nullZoneList[i].colNumber].zoneList[resultData.nullZoneList[i].zoneNumber]) && CheckEdgeList(projectData.projectArea.columnList[newX - 1].zoneList[j], new Edge(BorderSide.RIGHT, BorderType.NULLZONE)))
                         {
-                            projectData.projectArea.columnList[newX - 1].zoneList[j].edgeList.Add(new Edge(BorderSide.RIGHT, BorderType.ZONE));
+                            projectData.projectArea.columnList[newX - 1].zoneList[j].edgeList.Add(new Edge(BorderSide.RIGHT, BorderType.NULLZONE));
                         }
                     }
                 }
@@ -683,11 +683,9 @@ namespace ZALNERIA
                 {
                     for (int j = 0; j < projectData.projectArea.columnList[newX + 1].zoneList.Count; j++)
                     {
-                        // The bound check uses columnList[i], where i is the null-zone list index
-                        // rather than a column index.
-                        if (!projectData.projectArea.columnList[newX + 1].zoneList[j].isNull && projectData.projectArea.columnList[i].zoneList.Count > j && CheckZoneSide(projectData.projectArea.columnList[newX + 1].zoneList[j], projectData.projectArea.columnList[resultData.nullZoneList[i].colNumber].zoneList[resultData.nullZoneList[i].zoneNumber]) && CheckEdgeList(projectData.projectArea.columnList[newX + 1].zoneList[j], new Edge(BorderSide.LEFT, BorderType.ZONE)))
+                        if (!projectData.projectArea.columnList[newX + 1].zoneList[j].isNull && projectData.projectArea.columnList[newX + 1].zoneList.Count > j && CheckZoneSide(projectData.projectArea.columnList[newX + 1].zoneList[j], projectData.projectArea.columnList[resultData.nullZoneList[i].colNumber].zoneList[resultData.nullZoneList[i].zoneNumber]) && CheckEdgeList(projectData.projectArea.columnList[newX + 1].zoneList[j], new Edge(BorderSide.LEFT, BorderType.NULLZONE)))
                         {
-                            projectData.projectArea.columnList[newX + 1].zoneList[j].edgeList.Add(new Edge(BorderSide.LEFT, BorderType.ZONE));
+                            projectData.projectArea.columnList[newX + 1].zoneList[j].edgeList.Add(new Edge(BorderSide.LEFT, BorderType.NULLZONE));
                         }
                     }
                 }
@@ -740,7 +738,7 @@ namespace ZALNERIA
             double s;
             double n;
 
-            if (projectData.projectArea.columnList[i].zoneList[j].frame.type == FrameType.N2 || projectData.projectArea.columnList[i].zoneList[j].frame.type == FrameType.BOTH)
+            if (projectData.projectArea.columnList[i].zoneList[j].frame.type == FrameType.H1 || projectData.projectArea.columnList[i].zoneList[j].frame.type == FrameType.H2)
             {
                 s = projectData.projectArea.columnList[i].zoneList[j].frame.s2;
                 n = projectData.projectArea.columnList[i].zoneList[j].frame.n2;
@@ -777,7 +775,7 @@ namespace ZALNERIA
             double position = 0;
             double position_z = 0;
 
-            if (type == FrameType.BOTH || type == FrameType.N2)
+            if (type == FrameType.H2 || type == FrameType.H1)
             {
                 position = resultData.frames[resultData.frames.Count - 1].beams[z].beamPosition;
                 for (int a = 0; a < n_support; a++)

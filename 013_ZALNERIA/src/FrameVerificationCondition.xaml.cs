@@ -35,15 +35,15 @@ namespace ZALNERIA
         {
             switch (frameCond)
             {
-                case FrameCondition.Hinge__Hinge:
+                case FrameCondition.HH:
                     rdbHH.IsChecked = true;
                     break;
 
-                case FrameCondition.Clamp__Hinge:
+                case FrameCondition.CH:
                     rdbCH.IsChecked = true;
                     break;
 
-                case FrameCondition.Clamp__Clamp:
+                case FrameCondition.CC:
                     rdbCC.IsChecked = true;
                     break;
             }
@@ -76,15 +76,15 @@ namespace ZALNERIA
         {
             if (rdbHH.IsChecked == true)
             {
-                frameCond = FrameCondition.Hinge__Hinge;
+                frameCond = FrameCondition.HH;
             }
             else if (rdbCH.IsChecked == true)
             {
-                frameCond = FrameCondition.Clamp__Hinge;
+                frameCond = FrameCondition.CH;
             }
             else if (rdbCC.IsChecked == true)
             {
-                frameCond = FrameCondition.Clamp__Clamp;
+                frameCond = FrameCondition.CC;
             }
         }
     }

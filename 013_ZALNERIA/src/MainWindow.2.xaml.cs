@@ -1,9 +1,5 @@
 using ZALNERIA.Graphics2D;
 using ZALNERIA.Project;
-using ZALNERIA.Checks.Technical;
-using ZALNERIA.Checks.SF;
-using ZALNERIA.Checks.ACP;
-using ZALNERIA.Checks.AU;
 using Helper;
 using Settings;
 using CommonData;
@@ -15,9 +11,7 @@ using System.Windows.Input;
 using System.Windows.Forms;
 using System.Drawing;
 using System.IO;
-using ZALNERIA.Data;
 using MU.Data;
-using MU.Data.Materials.Castincoped;
 using KeyEventArgs = System.Windows.Input.KeyEventArgs;
 
 namespace ZALNERIA
@@ -53,25 +47,25 @@ namespace ZALNERIA
                     // For all categories, the values 24, 40 and true are passed the same way.
                     // double.Parse throws on text that is not a number, and the empty text is
                     // ruled out above.
-                    projectData.material = new BaseMaterial(Category.A, bmView.ID, bmView.name, slabsView.ID, double.Parse(txtBMThickness.Text), 24, 40, true);
+                    projectData.material = new Project.BaseMaterial(Category.A, bmView.ID, bmView.name, slabsView.ID, double.Parse(txtBMThickness.Text), 24, 40, true);
                     // Only category A stores the concrete class from the slab view here.
                     projectData.material.concreteClass = slabsView.strengthClass;
                 }
                 else if (rdbCategoryB.IsChecked == true)
                 {
                     Bulk_StrenghtView bulkView = (Bulk_StrenghtView)cmbStrengthClass.SelectedItem;
-                    projectData.material = new BaseMaterial(Category.B, bmView.ID, bmView.name, bulkView.ID, double.Parse(txtBMThickness.Text), 24, 40, true);
+                    projectData.material = new Project.BaseMaterial(Category.B, bmView.ID, bmView.name, bulkView.ID, double.Parse(txtBMThickness.Text), 24, 40, true);
 
                 }
                 else  if (rdbCategoryC.IsChecked == true)
                 {
                     Bulk_StrenghtView bulkView = (Bulk_StrenghtView)cmbStrengthClass.SelectedItem;
-                    projectData.material = new BaseMaterial(Category.C, bmView.ID, bmView.name, bulkView.ID, double.Parse(txtBMThickness.Text), 24, 40, true);
+                    projectData.material = new Project.BaseMaterial(Category.C, bmView.ID, bmView.name, bulkView.ID, double.Parse(txtBMThickness.Text), 24, 40, true);
                 }
                 else if (rdbCategoryD.IsChecked == true)
                 {
                     Bulk_StrenghtView bulkView = (Bulk_StrenghtView)cmbStrengthClass.SelectedItem;
-                    projectData.material = new BaseMaterial(Category.D, bmView.ID, bmView.name, bulkView.ID, double.Parse(txtBMThickness.Text), 24, 40, true);
+                    projectData.material = new Project.BaseMaterial(Category.D, bmView.ID, bmView.name, bulkView.ID, double.Parse(txtBMThickness.Text), 24, 40, true);
                 }
             }
 
@@ -83,19 +77,19 @@ namespace ZALNERIA
             switch (cmbJointsFill.SelectedIndex)
             {
                 case 0:
-                    projectData.material.joints_type = Joints.Without;
+                    projectData.material.joints_type = Joints.FILLED;
                     break;
 
                 case 1:
-                    projectData.material.joints_type = Joints.Line;
+                    projectData.material.joints_type = Joints.NOT_FILLED;
                     break;
 
                 case 2:
-                    projectData.material.joints_type = Joints.Normal;
+                    projectData.material.joints_type = Joints.INTERLOCKING;
                     break;
 
                 case 3:
-                    projectData.material.joints_type = Joints.Trapezoid;
+                    projectData.material.joints_type = Joints.GLUED;
                     break;
             }
 
@@ -166,7 +160,7 @@ namespace ZALNERIA
 
             switch (direction)
             {
-                case Draggable.Right:
+                case Draggable.HOR_DX:
                     if (projectData.projectArea.columnList.Count > selectedColumn + 1)
                     {
                         CheckColumnResizeAbilitation(selectedColumn, selectedColumn + 1);
@@ -194,7 +188,7 @@ namespace ZALNERIA
                     }
                     break;
 
-                case Draggable.Left:
+                case Draggable.HOR_SX:
                     if (selectedColumn - 1 >= 0)
                     {
                         CheckColumnResizeAbilitation(selectedColumn - 1, selectedColumn);
@@ -290,7 +284,7 @@ namespace ZALNERIA
 
             switch (side)
             {
-                case Draggable.Up:
+                case Draggable.VER_TOP:
                     if (selectedZone + 1 < projectData.projectArea.columnList[selectedColumn].zoneList.Count)
                     {
                         CheckZoneResizeAbilitation(selectedZone, selectedZone + 1);
@@ -302,7 +296,7 @@ namespace ZALNERIA
                     }
                     break;
 
-                case Draggable.Down:
+                case Draggable.VER_DOWN:
                     if (selectedZone - 1 >= 0)
                     {
                         CheckZoneResizeAbilitation(selectedZone - 1, selectedZone);

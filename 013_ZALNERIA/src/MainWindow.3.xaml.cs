@@ -9,24 +9,16 @@ using System.IO;
 using System.Windows.Threading;
 
 using System.Windows.Interop;
-using WindowsFormsApplication1;
 
 using ZALNERIA.Calculate;
-using ZALNERIA.Data;
 using ZALNERIA.Graphics2D;
 using CommonData;
 using Helper;
 using ZALNERIA.Project;
 using ZALNERIA.Properties;
 
-using GALDAVO.Calculator;
-using ZALNERIA.Data.ACP.Tables;
-using ZALNERIA.Data.ACP;
-using GALDAVO.ACP.Dialog;
 using System.Xaml;
 
-using ZALNERIA.Graphics3D;
-using MathEngine;
 using Newtonsoft.Json;
 using System.Windows.Media.Media3D;
 
@@ -367,34 +359,34 @@ namespace ZALNERIA
                 // horizontal ones: one support uses Sx here but Sy in the else branch, and one
                 // shifted support uses Sy here but Sx there. The two switches must stay mirrored
                 // when a support type is added.
-                if ((projectData.projectArea.columnList[selectedColumn].zoneList[selectedZone].frame.type == FrameType.VerticalCollar) || (projectData.projectArea.columnList[selectedColumn].zoneList[selectedZone].frame.type == FrameType.VerticalBeams))
+                if ((projectData.projectArea.columnList[selectedColumn].zoneList[selectedZone].frame.type == FrameType.V1) || (projectData.projectArea.columnList[selectedColumn].zoneList[selectedZone].frame.type == FrameType.V2))
                 {
                     // A support type outside these four cases leaves the geometry, anchor and
                     // eccentricity boxes in whatever state they had before.
                     switch (projectData.projectArea.columnList[selectedColumn].zoneList[selectedZone].support.type)
                     {
-                        case SupportType.Two_Supports:
+                        case SupportType.SYM_M:
                             txtSupportGeometryW.IsEnabled = true;
                             txtSupportGeometryH.IsEnabled = true;
                             txtSupportSpacingAnchors.IsEnabled = true;
                             txtSupportSpacingAnchors2.IsEnabled = true;
                             txtSupportTorsionEccentricity.IsEnabled = false;
                             break;
-                        case SupportType.One_Support:
+                        case SupportType.SYM_S:
                             txtSupportGeometryW.IsEnabled = true;
                             txtSupportGeometryH.IsEnabled = true;
                             txtSupportSpacingAnchors.IsEnabled = true;
                             txtSupportSpacingAnchors2.IsEnabled = false;
                             txtSupportTorsionEccentricity.IsEnabled = false;
                             break;
-                        case SupportType.TwoSupports_OneShifted:
+                        case SupportType.NSYM_M:
                             txtSupportGeometryW.IsEnabled = true;
                             txtSupportGeometryH.IsEnabled = true;
                             txtSupportSpacingAnchors.IsEnabled = false;
                             txtSupportSpacingAnchors2.IsEnabled = true;
                             txtSupportTorsionEccentricity.IsEnabled = true;
                             break;
-                        case SupportType.TwoSupports_TwoShifted:
+                        case SupportType.NSYM_S:
                             txtSupportGeometryW.IsEnabled = true;
                             txtSupportGeometryH.IsEnabled = true;
                             txtSupportSpacingAnchors.IsEnabled = false;
@@ -407,28 +399,28 @@ namespace ZALNERIA
                 {
                     switch (projectData.projectArea.columnList[selectedColumn].zoneList[selectedZone].support.type)
                     {
-                        case SupportType.Two_Supports:
+                        case SupportType.SYM_M:
                             txtSupportGeometryW.IsEnabled = true;
                             txtSupportGeometryH.IsEnabled = true;
                             txtSupportSpacingAnchors.IsEnabled = true;
                             txtSupportSpacingAnchors2.IsEnabled = true;
                             txtSupportTorsionEccentricity.IsEnabled = false;
                             break;
-                        case SupportType.One_Support:
+                        case SupportType.SYM_S:
                             txtSupportGeometryW.IsEnabled = true;
                             txtSupportGeometryH.IsEnabled = true;
                             txtSupportSpacingAnchors.IsEnabled = false;
                             txtSupportSpacingAnchors2.IsEnabled = true;
                             txtSupportTorsionEccentricity.IsEnabled = false;
                             break;
-                        case SupportType.TwoSupports_OneShifted:
+                        case SupportType.NSYM_M:
                             txtSupportGeometryW.IsEnabled = true;
                             txtSupportGeometryH.IsEnabled = true;
                             txtSupportSpacingAnchors.IsEnabled = true;
                             txtSupportSpacingAnchors2.IsEnabled = false;
                             txtSupportTorsionEccentricity.IsEnabled = true;
                             break;
-                        case SupportType.TwoSupports_TwoShifted:
+                        case SupportType.NSYM_S:
                             txtSupportGeometryW.IsEnabled = true;
                             txtSupportGeometryH.IsEnabled = true;
                             txtSupportSpacingAnchors.IsEnabled = false;
@@ -540,14 +532,14 @@ namespace ZALNERIA
             // only n_support and ss are cleared.
             switch (support.type)
             {
-                case SupportType.One_Support:
+                case SupportType.SYM_S:
                     support.plateWidth = 100;
                     support.plateHeight = 100;
                     support.et = 0;
 
                     // Only HorizontalBeams and HorizontalCollar count as horizontal; every other
                     // frame type, including an unset one, takes the vertical defaults.
-                    if (frameType == FrameType.HorizontalBeams || frameType == FrameType.HorizontalCollar)
+                    if (frameType == FrameType.H1 || frameType == FrameType.H2)
                     {
                         support.s1 = 0;
                         support.s2 = 150;
@@ -559,9 +551,9 @@ namespace ZALNERIA
                     }
                     break;
 
-                case SupportType.Two_Supports:
+                case SupportType.SYM_M:
                     support.et = 0;
-                    if (frameType == FrameType.HorizontalBeams || frameType == FrameType.HorizontalCollar)
+                    if (frameType == FrameType.H1 || frameType == FrameType.H2)
                     {
                         support.plateWidth = 200;
                         support.plateHeight = 100;
@@ -579,7 +571,7 @@ namespace ZALNERIA
 
                 // Both shifted supports are placed independently of the frame orientation, so no
                 // anchor spacing is set and only the eccentricity gets a default.
-                case SupportType.TwoSupports_TwoShifted:
+                case SupportType.NSYM_S:
                     support.s1 = 0;
                     support.s2 = 0;
                     support.plateWidth = 100;
@@ -587,8 +579,8 @@ namespace ZALNERIA
                     support.et = 100;
                     break;
 
-                case SupportType.TwoSupports_OneShifted:
-                    if (frameType == FrameType.HorizontalBeams || frameType == FrameType.HorizontalCollar)
+                case SupportType.NSYM_M:
+                    if (frameType == FrameType.H1 || frameType == FrameType.H2)
                     {
                         support.plateWidth = 200;
                         support.plateHeight = 100;
@@ -732,17 +724,17 @@ namespace ZALNERIA
             // types show both spacings, in centimetres.
             switch(zone.frame.type)                
             {
-                case FrameType.HorizontalBeams:
+                case FrameType.H1:
                     lblBarFrameSpacing.Content = zone.frame.s2 + " cm";//Horizontal_beams;
                     break;
-                case FrameType.VerticalCollar:
+                case FrameType.V1:
                     lblBarFrameSpacing.Content = zone.frame.s1 + " cm";//Vertical_collar;
 
                     break;
-                case FrameType.VerticalBeams:
+                case FrameType.V2:
                     lblBarFrameSpacing.Content = zone.frame.s1 + " - " + zone.frame.s2 + " cm";//Vertical_beams;
                     break;
-                case FrameType.HorizontalCollar:
+                case FrameType.H2:
                     lblBarFrameSpacing.Content = zone.frame.s1 + " - " + zone.frame.s2+ " cm";//Horizontal_collar;
                     break;
                 default:
@@ -753,16 +745,16 @@ namespace ZALNERIA
             switch ((int)zone.support.type)
             {
 
-                case (int)SupportType.Two_Supports:
+                case (int)SupportType.SYM_M:
                     lblBarSupportType.Content = Helper.Helper.getWords("905");
                     break;
-                case (int)SupportType.One_Support:
+                case (int)SupportType.SYM_S:
                     lblBarSupportType.Content = Helper.Helper.getWords("904");
                     break;
-                case (int)SupportType.TwoSupports_OneShifted:
+                case (int)SupportType.NSYM_M:
                     lblBarSupportType.Content = Helper.Helper.getWords("903");
                     break;
-                case (int)SupportType.TwoSupports_TwoShifted:
+                case (int)SupportType.NSYM_S:
                     lblBarSupportType.Content = Helper.Helper.getWords("902");
                     break;
                 default:
@@ -793,16 +785,16 @@ namespace ZALNERIA
                 {
                     switch (zone.frame.type)
                     {
-                        case FrameType.HorizontalBeams:
+                        case FrameType.H1:
                             imgHelp.Source = Helper.Helper.bitmapToBitmapImage(ZALNERIA.Properties.Resources.Frame_H1);
                             break;
-                        case FrameType.HorizontalCollar:
+                        case FrameType.H2:
                             imgHelp.Source = Helper.Helper.bitmapToBitmapImage(ZALNERIA.Properties.Resources.Frame_H2);
                             break;
-                        case FrameType.VerticalCollar:
+                        case FrameType.V1:
                             imgHelp.Source = Helper.Helper.bitmapToBitmapImage(ZALNERIA.Properties.Resources.Frame_V1);
                             break;
-                        case FrameType.VerticalBeams:
+                        case FrameType.V2:
                             imgHelp.Source = Helper.Helper.bitmapToBitmapImage(ZALNERIA.Properties.Resources.Frame_V2);
                             break;
                         default:
@@ -820,40 +812,40 @@ namespace ZALNERIA
 
                     // As in ClearSupportInputs, anything other than the two horizontal frame
                     // types, including an unset frame, selects the vertical images.
-                    if (zone.frame.type == FrameType.HorizontalBeams || zone.frame.type == FrameType.HorizontalCollar)
+                    if (zone.frame.type == FrameType.H1 || zone.frame.type == FrameType.H2)
                     {
-                        if (zone.support.type == SupportType.One_Support)
+                        if (zone.support.type == SupportType.SYM_S)
                         {
                             imgHelp.Source = Helper.Helper.bitmapToBitmapImage(ZALNERIA.Properties.Resources.Support_spacing_H_1_1);
                         }
-                        else if (zone.support.type == SupportType.Two_Supports)
+                        else if (zone.support.type == SupportType.SYM_M)
                         {
                             imgHelp.Source = Helper.Helper.bitmapToBitmapImage(ZALNERIA.Properties.Resources.Support_spacing_H_2_2);
                         }
-                        else if (zone.support.type == SupportType.TwoSupports_TwoShifted)
+                        else if (zone.support.type == SupportType.NSYM_S)
                         {
                             imgHelp.Source = Helper.Helper.bitmapToBitmapImage(ZALNERIA.Properties.Resources.Support_spacing_H_1);
                         }
-                        else if (zone.support.type == SupportType.TwoSupports_OneShifted)
+                        else if (zone.support.type == SupportType.NSYM_M)
                         {
                             imgHelp.Source = Helper.Helper.bitmapToBitmapImage(ZALNERIA.Properties.Resources.Support_spacing_H_2);
                         }
                     }
                     else 
                     {
-                        if (zone.support.type == SupportType.One_Support)
+                        if (zone.support.type == SupportType.SYM_S)
                         {
                             imgHelp.Source = Helper.Helper.bitmapToBitmapImage(ZALNERIA.Properties.Resources.Support_spacing_V_1_1);
                         }
-                        else if (zone.support.type == SupportType.Two_Supports)
+                        else if (zone.support.type == SupportType.SYM_M)
                         {
                             imgHelp.Source = Helper.Helper.bitmapToBitmapImage(ZALNERIA.Properties.Resources.Support_spacing_V_2_2);
                         }
-                        else if (zone.support.type == SupportType.TwoSupports_TwoShifted)
+                        else if (zone.support.type == SupportType.NSYM_S)
                         {
                             imgHelp.Source = Helper.Helper.bitmapToBitmapImage(ZALNERIA.Properties.Resources.Support_spacing_V_1);
                         }
-                        else if (zone.support.type == SupportType.TwoSupports_OneShifted)
+                        else if (zone.support.type == SupportType.NSYM_M)
                         {
                             imgHelp.Source = Helper.Helper.bitmapToBitmapImage(ZALNERIA.Properties.Resources.Support_spacing_V_2);
                         }
@@ -861,40 +853,40 @@ namespace ZALNERIA
                 }
                 else if(!focusedSupportArea.Contains("LeverArm"))
                 {
-                    if (zone.frame.type == FrameType.HorizontalBeams || zone.frame.type == FrameType.HorizontalCollar)
+                    if (zone.frame.type == FrameType.H1 || zone.frame.type == FrameType.H2)
                     {
-                        if (zone.support.type == SupportType.One_Support)
+                        if (zone.support.type == SupportType.SYM_S)
                         {
                             imgHelp.Source = Helper.Helper.bitmapToBitmapImage(ZALNERIA.Properties.Resources.Support_H_1_1);
                         }
-                        else if (zone.support.type == SupportType.Two_Supports)
+                        else if (zone.support.type == SupportType.SYM_M)
                         {
                             imgHelp.Source = Helper.Helper.bitmapToBitmapImage(ZALNERIA.Properties.Resources.Support_H_2_2);
                         }
-                        else if (zone.support.type == SupportType.TwoSupports_TwoShifted)
+                        else if (zone.support.type == SupportType.NSYM_S)
                         {
                             imgHelp.Source = Helper.Helper.bitmapToBitmapImage(ZALNERIA.Properties.Resources.Support_H_1);
                         }
-                        else if (zone.support.type == SupportType.TwoSupports_OneShifted)
+                        else if (zone.support.type == SupportType.NSYM_M)
                         {
                             imgHelp.Source = Helper.Helper.bitmapToBitmapImage(ZALNERIA.Properties.Resources.Support_H_2);
                         }
                     }
                     else
                     {
-                        if (zone.support.type == SupportType.One_Support)
+                        if (zone.support.type == SupportType.SYM_S)
                         {
                             imgHelp.Source = Helper.Helper.bitmapToBitmapImage(ZALNERIA.Properties.Resources.Support_V_1_1);
                         }
-                        else if (zone.support.type == SupportType.Two_Supports)
+                        else if (zone.support.type == SupportType.SYM_M)
                         {
                             imgHelp.Source = Helper.Helper.bitmapToBitmapImage(ZALNERIA.Properties.Resources.Support_V_2_2);
                         }
-                        else if (zone.support.type == SupportType.TwoSupports_TwoShifted)
+                        else if (zone.support.type == SupportType.NSYM_S)
                         {
                             imgHelp.Source = Helper.Helper.bitmapToBitmapImage(ZALNERIA.Properties.Resources.Support_V_1);
                         }
-                        else if (zone.support.type == SupportType.TwoSupports_OneShifted)
+                        else if (zone.support.type == SupportType.NSYM_M)
                         {
                             imgHelp.Source = Helper.Helper.bitmapToBitmapImage(ZALNERIA.Properties.Resources.Support_V_2);
                         }

@@ -11,7 +11,6 @@ using System.Windows.Media.Media3D;
 using Drawing = System.Drawing;
 using Microsoft.Win32;
 using ZALNERIA.ACP;
-using ZALNERIA.Gauss;
 using ZALNERIA.Project;
 using OpenTK;
 using OpenTK.Graphics;
@@ -25,9 +24,7 @@ using System.Diagnostics.Contracts;
 using System.Windows.Interop;
 using System.Windows.Media.Effects;
 using System.Windows.Threading;
-using MUInterfaces;
 using Settings;
-using WCF.Services;
 using Newtonsoft.Json;
 using System.Drawing.Drawing2D;
 using System.Linq;
@@ -378,8 +375,8 @@ namespace ZALNERIA
         /// </summary>
         private void SetDefaultBaseMaterial()
         {
-            projectData.material.category = Category.CONCRETE;
-            projectData.material.joints_type = Joints.Meccanici;
+            projectData.material.category = Category.A;
+            projectData.material.joints_type = Joints.FILLED;
             projectData.material.thickness = 300;
             projectData.material.ID = -1;
             projectData.material.concreteClass = "";
@@ -466,11 +463,11 @@ namespace ZALNERIA
             // Monodirectional frames spread the supports along the reduced height, and
             // unidirectional frames along the reduced base. Other frame types leave n_support
             // unchanged.
-            if (projectData.projectArea.columnList[selectedColumn].zoneList[selectedZone].frame.type == FrameType.Monodirectional)
+            if (projectData.projectArea.columnList[selectedColumn].zoneList[selectedZone].frame.type == FrameType.V1)
             {
                 projectData.projectArea.columnList[selectedColumn].zoneList[selectedZone].support.n_support = (int)(projectData.projectArea.columnList[selectedColumn].zoneList[selectedZone].calcReducedHeight(true) / projectData.projectArea.columnList[selectedColumn].zoneList[selectedZone].support.ss);
             }
-            else if (projectData.projectArea.columnList[selectedColumn].zoneList[selectedZone].frame.type == FrameType.Unidirectional)
+            else if (projectData.projectArea.columnList[selectedColumn].zoneList[selectedZone].frame.type == FrameType.H1)
             {
                 projectData.projectArea.columnList[selectedColumn].zoneList[selectedZone].support.n_support = (int)(projectData.projectArea.columnList[selectedColumn].zoneList[selectedZone].calcReducedBase(true) / projectData.projectArea.columnList[selectedColumn].zoneList[selectedZone].support.ss);
             }
@@ -490,12 +487,12 @@ namespace ZALNERIA
             Zone oZoneData = projectData.projectArea.columnList[selectedColumn].zoneList[selectedZone];
             CmToM(false);
             oZoneData.support.ss = oZoneData.support.ss / 100;
-            if (oZoneData.frame.type == FrameType.Monodirectional)
+            if (oZoneData.frame.type == FrameType.V1)
             {
                 oZoneData.support.ss = oZoneData.calcReducedHeight(true) / oZoneData.support.n_support;
                 oZoneData.support.ss = Math.Round(oZoneData.support.ss, 2);
             }
-            else if (oZoneData.frame.type == FrameType.Unidirectional)
+            else if (oZoneData.frame.type == FrameType.H1)
             {
                 oZoneData.support.ss = oZoneData.calcReducedBase(true) / oZoneData.support.n_support;
                 oZoneData.support.ss = Math.Round(oZoneData.support.ss, 2);
@@ -532,14 +529,14 @@ namespace ZALNERIA
                     //Input tutti gli elementi necessari alla verifica dei carichi di esercizio
                     //enabling all input items need to elaborate the data
                     btnCalcNBeams.IsEnabled = false;
-                    if (oZoneData.frame.type == FrameType.Unidirectional) //le travi vanno in direzione x
+                    if (oZoneData.frame.type == FrameType.H1) //le travi vanno in direzione x
                     {
                         txtFrameBeamsNumber.IsEnabled = false;
                         txtFrameBeamsSpacing.IsEnabled = false;
                         txtFrameBeamsNumber2.IsEnabled = true;
                         txtFrameBeamsSpacing2.IsEnabled = true;
                     }
-                    else if (oZoneData.frame.type == FrameType.Monodirectional) //le travi vanno in direzione y
+                    else if (oZoneData.frame.type == FrameType.V1) //le travi vanno in direzione y
                     {
                         txtFrameBeamsNumber.IsEnabled = true;
                         txtFrameBeamsSpacing.IsEnabled = true;
@@ -559,14 +556,14 @@ namespace ZALNERIA
                     //Input numero travi da inserire nella verifica
                     //enabling items need to input beams numbers
                     btnCalcNBeams.IsEnabled = true;
-                    if (oZoneData.frame.type == FrameType.Unidirectional) //le travi vanno in direzione x
+                    if (oZoneData.frame.type == FrameType.H1) //le travi vanno in direzione x
                     {
                         txtFrameBeamsNumber.IsEnabled = false;
                         txtFrameBeamsSpacing.IsEnabled = false;
                         txtFrameBeamsNumber2.IsEnabled = true;
                         txtFrameBeamsSpacing2.IsEnabled = false;
                     }
-                    else if (oZoneData.frame.type == FrameType.Monodirectional)
+                    else if (oZoneData.frame.type == FrameType.V1)
                     {
                         txtFrameBeamsNumber.IsEnabled = true;
                         txtFrameBeamsSpacing.IsEnabled = false;
@@ -586,14 +583,14 @@ namespace ZALNERIA
                     //Input interasse travi da inserire nella verifica
                     //enabling items need to input beams spacing
                     btnCalcNBeams.IsEnabled = true;
-                    if (oZoneData.frame.type == FrameType.Unidirectional) //le travi vanno in direzione x
+                    if (oZoneData.frame.type == FrameType.H1) //le travi vanno in direzione x
                     {
                         txtFrameBeamsNumber.IsEnabled = false;
                         txtFrameBeamsSpacing.IsEnabled = false;
                         txtFrameBeamsNumber2.IsEnabled = false;
                         txtFrameBeamsSpacing2.IsEnabled = true;
                     }
-                    else if (oZoneData.frame.type == FrameType.Monodirectional)
+                    else if (oZoneData.frame.type == FrameType.V1)
                     {
                         txtFrameBeamsNumber.IsEnabled = false;
                         txtFrameBeamsSpacing.IsEnabled = true;
@@ -656,7 +653,7 @@ namespace ZALNERIA
             projectData.projectArea.columnList[selectedColumn].zoneList[selectedZone].frame.s2 = projectData.projectArea.columnList[selectedColumn].zoneList[selectedZone].frame.s2 / 100;
             switch (projectData.projectArea.columnList[selectedColumn].zoneList[selectedZone].frame.type)
             {
-                case FrameType.Unidirectional: //calcolo numero travi lungo y
+                case FrameType.H1: //calcolo numero travi lungo y
                     if (projectData.projectArea.columnList[selectedColumn].zoneList[selectedZone].frame.s2 != 0)
                     {
                         // The text-box checks only confirm that the fields are filled. The values
@@ -669,7 +666,7 @@ namespace ZALNERIA
                     else
                         System.Windows.MessageBox.Show("Inserire un numero valido");
                     break;
-                case FrameType.Bidirectional: //calcolo numero travi lungo y e lungo x
+                case FrameType.H2: //calcolo numero travi lungo y e lungo x
                     if ((projectData.projectArea.columnList[selectedColumn].zoneList[selectedZone].frame.s1 != 0) && (projectData.projectArea.columnList[selectedColumn].zoneList[selectedZone].frame.s2 != 0))
                     {
                         if (txtFrameBeamsNumber.Text != "" && txtFrameBeamsNumber2.Text != "")
@@ -689,7 +686,7 @@ namespace ZALNERIA
 
                     break;
 
-                case FrameType.Monodirectional: //calcolo numero travi lungo x
+                case FrameType.V1: //calcolo numero travi lungo x
                     if (projectData.projectArea.columnList[selectedColumn].zoneList[selectedZone].frame.s1 != 0)
                     {
                         if (txtFrameBeamsNumber.Text != "")
@@ -700,7 +697,7 @@ namespace ZALNERIA
                     else
                         System.Windows.MessageBox.Show("Inserire un numero valido");
                     break;
-                case FrameType.Mixed:
+                case FrameType.V2:
                     if ((projectData.projectArea.columnList[selectedColumn].zoneList[selectedZone].frame.s1 != 0) && (projectData.projectArea.columnList[selectedColumn].zoneList[selectedZone].frame.s2 != 0))
                     {
                         if (txtFrameBeamsNumber.Text != "" && txtFrameBeamsNumber2.Text != "")
@@ -741,7 +738,7 @@ namespace ZALNERIA
             switch (oZoneData.frame.type)
             {
 
-                case FrameType.Unidirectional:  //calcolo interasse travi lungo y
+                case FrameType.H1:  //calcolo interasse travi lungo y
                     // Only a zero count is rejected here, and the count is then divided by n - 1.
                     if (oZoneData.frame.n2 != 0)
                     {
@@ -756,7 +753,7 @@ namespace ZALNERIA
                     else
                         System.Windows.MessageBox.Show("Inserire un numero valido");
                     break;
-                case FrameType.Bidirectional:   //calcolo interasse travi lungo y e lungo x
+                case FrameType.H2:   //calcolo interasse travi lungo y e lungo x
                     if ((oZoneData.frame.n1 != 0) && (oZoneData.frame.n2 != 0))
                     {
                         if (txtFrameBeamsNumber.Text != "" && txtFrameBeamsNumber2.Text != "")
@@ -774,7 +771,7 @@ namespace ZALNERIA
                     else
                         System.Windows.MessageBox.Show("Inserire un numero valido");
                     break;
-                case FrameType.Monodirectional: //calcolo interasse travi lungo x
+                case FrameType.V1: //calcolo interasse travi lungo x
                     if (oZoneData.frame.n1 != 0)
                     {
                         if (txtFrameBeamsNumber.Text != "")
@@ -788,7 +785,7 @@ namespace ZALNERIA
                     else
                         System.Windows.MessageBox.Show("Inserire un numero valido");
                     break;
-                case FrameType.Mixed:
+                case FrameType.V2:
                     if ((oZoneData.frame.n1 != 0) && (oZoneData.frame.n2 != 0))
                     {
                         if (txtFrameBeamsNumber.Text != "" && txtFrameBeamsNumber2.Text != "")
@@ -840,7 +837,7 @@ namespace ZALNERIA
         private void UpdateInputs()
         {
             // The concrete class is restored only when no specific material ID was chosen.
-            if (projectData.material.category == Category.CONCRETE && projectData.material.ID < 0)
+            if (projectData.material.category == Category.A && projectData.material.ID < 0)
             {
                 cmbConcrete.SelectedItem = projectData.material.concreteClass;
             }

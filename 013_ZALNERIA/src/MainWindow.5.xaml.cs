@@ -70,18 +70,18 @@ namespace ZALNERIA
                 cmbJointsVisibility.SelectedIndex = (projectData.material.jointsVisibility) ? 0 : 1;
                 switch (projectData.material.joints_type)
                 {
-                    case Joints.NC:
+                    case Joints.FILLED:
                         cmbJointsFill.SelectedIndex = 0;
                         break;
-                    case Joints.ML:
+                    case Joints.NOT_FILLED:
                         cmbJointsFill.SelectedIndex = 1;
                         break;
-                    case Joints.MLC25:
+                    case Joints.INTERLOCKING:
                         cmbJointsFill.SelectedIndex = 2;
                         break;
                     // Index 3 exists only in the category D list, which is the only one that gets
                     // the fourth fill entry.
-                    case Joints.MLC40:
+                    case Joints.GLUED:
                         cmbJointsFill.SelectedIndex = 3;
                         break;
                 }
@@ -647,7 +647,7 @@ namespace ZALNERIA
             glControl.Resize += new System.EventHandler(this.glControl_Resize);
             // In the Static state, mouse down and up are detached. Removing a handler that was
             // never attached has no effect, so this can run repeatedly.
-            if (graphics.scene.GetStatus() == Status.Static)
+            if (graphics.scene.GetStatus() == Status.PHASE_0)
             {
                 glControl.MouseDown -= new System.Windows.Forms.MouseEventHandler(this.glControl_MouseDown);
                 glControl.MouseUp -= new System.Windows.Forms.MouseEventHandler(this.glControl_MouseUp);
@@ -698,14 +698,14 @@ namespace ZALNERIA
         private void glControl_MouseUp(object sender, System.Windows.Forms.MouseEventArgs e)
         {
             double[] worldCoord = graphics.scene.screenToWorld((double)e.X, (double)e.Y);
-            if (graphics.scene.GetStatus() == Status.Show)
+            if (graphics.scene.GetStatus() == Status.PHASE_2)
             {
                 if (singleClick)
                 {
                     SelectZone(e);
                 }
             }
-            else if (graphics.scene.GetStatus() == Status.Resizable)
+            else if (graphics.scene.GetStatus() == Status.PHASE_1)
             {
                 if (dragging)
                 {
@@ -722,7 +722,7 @@ namespace ZALNERIA
                     }
                     glControl.Invalidate();
                 }
-                else if (graphics.scene.IsDraggable(worldCoord[0], worldCoord[1], projectData) == Draggable.NotDraggable)
+                else if (graphics.scene.IsDraggable(worldCoord[0], worldCoord[1], projectData) == Draggable.NO)
                 {
                     SelectZone(e);
                 }
@@ -731,16 +731,16 @@ namespace ZALNERIA
         private void glControl_MouseDown(object sender, System.Windows.Forms.MouseEventArgs e)
         {
             double[] worldCoord = graphics.scene.screenToWorld((double)e.X, (double)e.Y);
-            if (graphics.scene.GetStatus() == Status.Show)
+            if (graphics.scene.GetStatus() == Status.PHASE_2)
             {
                 if (e.Button == System.Windows.Forms.MouseButtons.Left)
                 {
                     singleClick = true;
                 }
             }
-            else if (graphics.scene.GetStatus() == Status.Resizable)
+            else if (graphics.scene.GetStatus() == Status.PHASE_1)
             {
-                if (graphics.scene.IsDraggable(worldCoord[0], worldCoord[1], projectData) != Draggable.NotDraggable)
+                if (graphics.scene.IsDraggable(worldCoord[0], worldCoord[1], projectData) != Draggable.NO)
                 {
                     dragging = true;
                     DragDirection = graphics.scene.IsDraggable(worldCoord[0], worldCoord[1], projectData);
@@ -750,7 +750,7 @@ namespace ZALNERIA
                     // restore the geometry from before the drag.
                     TempResetProject = new Project.Base(projectData);
                 }
-                else if (graphics.scene.IsDraggable(worldCoord[0], worldCoord[1], projectData) == Draggable.NotDraggable)
+                else if (graphics.scene.IsDraggable(worldCoord[0], worldCoord[1], projectData) == Draggable.NO)
                 {
                     singleClick = true;
                 }
@@ -765,20 +765,20 @@ namespace ZALNERIA
                 dragFinished = false;
                 switch (DragDirection)
                 {
-                    case Draggable.ColumnLeft:
-                        RecalcCol(Draggable.ColumnLeft);
+                    case Draggable.HOR_SX:
+                        RecalcCol(Draggable.HOR_SX);
                         SetCorrectColDimension();
                         break;
-                    case Draggable.ColumnRight:
-                        RecalcCol(Draggable.ColumnRight);
+                    case Draggable.HOR_DX:
+                        RecalcCol(Draggable.HOR_DX);
                         SetCorrectColDimension();
                         break;
-                    case Draggable.ZoneUp:
-                        RecalcZone(Draggable.ZoneUp);
+                    case Draggable.VER_TOP:
+                        RecalcZone(Draggable.VER_TOP);
                         SetCorrectZoneDimension();
                         break;
-                    case Draggable.ZoneDown:
-                        RecalcZone(Draggable.ZoneDown);
+                    case Draggable.VER_DOWN:
+                        RecalcZone(Draggable.VER_DOWN);
                         SetCorrectZoneDimension();
                         break;
                 }
@@ -833,13 +833,13 @@ namespace ZALNERIA
         }
         private void SetIcon(Draggable drag)
         {
-            if (drag == Draggable.ColumnLeft || drag == Draggable.ColumnRight)
+            if (drag == Draggable.HOR_SX || drag == Draggable.HOR_DX)
             {
                 // OverrideCursor applies to the whole application until it is changed again, so
                 // the Arrow case is needed to restore it.
                 Mouse.OverrideCursor = System.Windows.Input.Cursors.SizeWE;
             }
-            else if (drag == Draggable.ZoneUp || drag == Draggable.ZoneDown)
+            else if (drag == Draggable.VER_TOP || drag == Draggable.VER_DOWN)
             {
                 Mouse.OverrideCursor = System.Windows.Input.Cursors.SizeNS;
             }

@@ -7,7 +7,6 @@ using System.Windows.Input;
 using System.Windows.Markup;
 using Microsoft.Win32;
 using System.Security.Cryptography;
-using ZALNERIA.Exceptions;
 using ZALNERIA.Project;
 using System.Xml.Serialization;
 using ZALNERIA.Graphics2D;
@@ -450,14 +449,10 @@ namespace ZALNERIA
                     this.cmbStrengthClass.SelectedItem = this.prestressedSlabs.Find(x => x.ID == this.projectData.material.classID);
                 }
             }
-            // Joint fill and visibility are selected by the translated text, so these keys must
-            // match the text used to fill the combos.
-            switch (this.projectData.material.joints_type) {
-                case Joints.DRY: this.cmbJointsFill.SelectedItem = Helper.Helper.getWords("841"); break;
-                case Joints.BROKEN: this.cmbJointsFill.SelectedItem = Helper.Helper.getWords("842"); break;
-                case Joints.FILLED: this.cmbJointsFill.SelectedItem = Helper.Helper.getWords("843"); break;
-                case Joints.OPENED: this.cmbJointsFill.SelectedItem = Helper.Helper.getWords("844"); break;
-            }
+            // Joint fill is selected by position, as cmbJointsFill_SelectionChanged reads it: the
+            // Joints order is the order PopulateJoints fills (words 841-844). Visibility is
+            // selected by the translated text.
+            this.cmbJointsFill.SelectedIndex = (int)this.projectData.material.joints_type;
             if (this.projectData.material.jointsVisibility) {
                 this.cmbJointsVisibility.SelectedItem = Helper.Helper.getWords("845");
             } else {
