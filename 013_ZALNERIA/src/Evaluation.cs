@@ -249,7 +249,7 @@ namespace ZALNERIA
                     for (int fp = 0; fp < resultData.frames[f].beams[b].support.Count; fp++)
                     {
                         // Dades rellevants per les fórmules calculades
-                        Frame frame = projectData.projectArea.columnList[resultData.frames[f].GetColumnNumber()].zoneList[resultData.frames[f].GetZoneNumber()].frame;
+                        Project.Frame frame = projectData.projectArea.columnList[resultData.frames[f].GetColumnNumber()].zoneList[resultData.frames[f].GetZoneNumber()].frame;
                         double zoneWidth = projectData.projectArea.columnList[resultData.frames[f].GetColumnNumber()].zoneList[resultData.frames[f].GetZoneNumber()].zoneRect.GetWidth();
                         double zoneHeight = projectData.projectArea.columnList[resultData.frames[f].GetColumnNumber()].zoneList[resultData.frames[f].GetZoneNumber()].zoneRect.GetHeight();
                         double zoneArea = projectData.projectArea.columnList[resultData.frames[f].GetColumnNumber()].zoneList[resultData.frames[f].GetZoneNumber()].zoneRect.GetArea();

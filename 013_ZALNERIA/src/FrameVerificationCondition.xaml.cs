@@ -2,7 +2,6 @@ using System;
 using System.ComponentModel;
 using System.Windows;
 using System.Windows.Media.Imaging;
-using CommonData.Error_Log;
 using ZALNERIA.Project;
 
 namespace ZALNERIA

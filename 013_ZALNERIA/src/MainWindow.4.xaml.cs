@@ -821,12 +821,12 @@ namespace ZALNERIA
             if (projectData.projectArea.columnList[c].zoneList[z].isNull == true)
             {
                 projectData.projectArea.columnList[c].zoneList[z].isNull = false;
-                btnSetNull.Content = Helper.Helper.getWords("1262");
+                btnSetNull.Content = Helper.Helper.getWords("762");
             }
             else
             {
                 projectData.projectArea.columnList[c].zoneList[z].isNull = true;
-                btnSetNull.Content = Helper.Helper.getWords("762");
+                btnSetNull.Content = Helper.Helper.getWords("1262");
             }
         }
 

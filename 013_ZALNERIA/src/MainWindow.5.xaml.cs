@@ -105,7 +105,7 @@ namespace ZALNERIA
             projectData.projectArea.columnList.Add(new Column(new Project.Rectangle(new Project.Point(projectData.projectArea.columnList[selectedColumn].columnRect.GetStartingPoint().X + projectData.projectArea.columnList[selectedColumn].columnRect.GetWidth(), aux.GetStartingPoint().Y), projectData.projectArea.columnList[selectedColumn].columnRect.GetWidth(), projectData.projectArea.columnList[selectedColumn].columnRect.GetHeight())));
             if (geometryDefined)
             {
-                for (int i = 0; i < projectData.projectArea.columnList.Count; i++)
+                for (int i = 0; i < projectData.projectArea.columnList[selectedColumn].zoneList.Count; i++)
                 {
                     ZoneReset(selectedColumn, i);
                 }
@@ -641,6 +641,13 @@ namespace ZALNERIA
         }
         private void HandlersManager()
         {
+            // Each handler is removed before it is added, so repeated calls never attach it twice.
+            glControl.Load -= new EventHandler(this.glControl_Load);
+            glControl.Paint -= new System.Windows.Forms.PaintEventHandler(this.glControl_Paint);
+            glControl.MouseMove -= new System.Windows.Forms.MouseEventHandler(this.glControl_MouseMove);
+            glControl.Resize -= new System.EventHandler(this.glControl_Resize);
+            glControl.MouseDown -= new System.Windows.Forms.MouseEventHandler(this.glControl_MouseDown);
+            glControl.MouseUp -= new System.Windows.Forms.MouseEventHandler(this.glControl_MouseUp);
             glControl.Load += new EventHandler(this.glControl_Load);
             glControl.Paint += new System.Windows.Forms.PaintEventHandler(this.glControl_Paint);
             glControl.MouseMove += new System.Windows.Forms.MouseEventHandler(this.glControl_MouseMove);

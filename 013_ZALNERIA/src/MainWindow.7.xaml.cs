@@ -248,6 +248,7 @@ namespace ZALNERIA
             InitializeStepButtons();
             InitializeGraphicsArea();
             InitializeOutputArea();
+            ArrangeLayout();
         }
 
         /// <summary>
@@ -282,7 +283,7 @@ namespace ZALNERIA
             mnuOptions = new MenuItem();
             mnuSafetyFactors = new MenuItem();
             mnuSafetyFactors.Click += mnuSafetyFactors_Click;
-            // mnuLanguages and mnuInfo get no handler here.
+            // mnuLanguages and mnuInfo get their handlers from SetLanguagesMenu and buildInfoMenu.
             mnuLanguages = new MenuItem();
             mnuOptions.Items.Add(mnuSafetyFactors);
             mnuOptions.Items.Add(mnuLanguages);
@@ -548,22 +549,29 @@ namespace ZALNERIA
             // Unchecked, so one click can run it twice and the handler must check which button is
             // now set.
             HookCheckedChanged(rdbCategoryA, BaseMaterial_Check);
+            // BaseMaterial_Check reads the Tag of its sender: "1" only on category A.
+            rdbCategoryA.Tag = "1";
             // rdbConcreteClass and rdbPrestressedSlabs sit in grdConcreteType, a different parent
             // from the A to D buttons. With no GroupName they form a second exclusive group, so
             // picking one of them doesn't clear the category choice, and the reverse also holds.
             grdConcreteType = new Grid();
             rdbConcreteClass = new RadioButton();
             HookCheckedChanged(rdbConcreteClass, BaseMaterial_Check);
+            rdbConcreteClass.Tag = "0";
             rdbPrestressedSlabs = new RadioButton();
             HookCheckedChanged(rdbPrestressedSlabs, BaseMaterial_Check);
+            rdbPrestressedSlabs.Tag = "0";
             grdConcreteType.Children.Add(rdbConcreteClass);
             grdConcreteType.Children.Add(rdbPrestressedSlabs);
             rdbCategoryB = new RadioButton();
             HookCheckedChanged(rdbCategoryB, BaseMaterial_Check);
+            rdbCategoryB.Tag = "0";
             rdbCategoryC = new RadioButton();
             HookCheckedChanged(rdbCategoryC, BaseMaterial_Check);
+            rdbCategoryC.Tag = "0";
             rdbCategoryD = new RadioButton();
             HookCheckedChanged(rdbCategoryD, BaseMaterial_Check);
+            rdbCategoryD.Tag = "0";
             stkCategory.Children.Add(rdbCategoryA);
             stkCategory.Children.Add(grdConcreteType);
             stkCategory.Children.Add(rdbCategoryB);
@@ -584,8 +592,9 @@ namespace ZALNERIA
             grdOtherCategory = new Grid();
             grpOtherCategory.Content = grdOtherCategory;
             // cmbMaterial is a SmoothScrollComboBox created directly, not through NewComboBox, so
-            // no SelectionChanged handler is attached here.
+            // its SelectionChanged handler is attached here.
             cmbMaterial = new SmoothScrollComboBox();
+            cmbMaterial.SelectionChanged += cmbMaterial_SelectionChanged;
             lblMaterial = new Label();
             cmbStrengthClass = NewComboBox(cmbStrengthClass_SelectionChanged);
             lblStrengthClass = new Label();

@@ -27,7 +27,7 @@ namespace ZALNERIA
         public string datafilename = "";
         public string unpackDirectory = "";
         private string datafileversion = "";
-        public string settingsFileName = "MUFuserSettings.json";
+        public string settingsFileName = "ZALNERIAuserSettings.json";
         public ZALNERIA.Project.Base projectData = new ZALNERIA.Project.Base(true);
         public string ProjectFilePath = "";
         private List<string> jointsVisibility = new List<string>();
