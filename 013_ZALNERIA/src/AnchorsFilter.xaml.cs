@@ -653,7 +653,7 @@ namespace ZALNERIA
                 }
                 else if (projectdata.Filter.Size.Count > 0 && projectdata.Filter.FamilyID.Count > 0)
                 {
-                    count += AllAnchors.Where(x => myfamily.ID == x.FamilyID).Where(x => projectdata.Filter.Size.Contains(x.Df.ToString("0"))).Where(x => projectdata.Filter.FamilyID.Contains(x.ID.ToString("0"))).Count();
+                    count += AllAnchors.Where(x => myfamily.ID == x.FamilyID).Where(x => projectdata.Filter.Size.Contains(x.Df.ToString("0"))).Where(x => projectdata.Filter.FamilyID.Contains(x.FamilyID.ToString("0"))).Count();
                 }
                 else if (projectdata.Filter.Size.Count == 0 && projectdata.Filter.FamilyID.Count > 0)
                 {
@@ -694,7 +694,7 @@ namespace ZALNERIA
 
         private bool filterResultsNotEmpty()
         {
-            if (lblSelectedProducts.Content == "0")
+            if (lblSelectedProducts.Content.ToString() == "0")
             {
                 System.Windows.Forms.MessageBox.Show(noResultsMsg, noResultsCapt, MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
                 return false;
@@ -715,11 +715,13 @@ namespace ZALNERIA
                 }
                 if (filterResultsNotEmpty().Equals(false))
                 {
-                    if (formresult== this.DialogResult.Value)
+                    // Closing with OK keeps the dialog open; any other close switches the empty
+                    // filter off.
+                    if (formresult == true)
                     { 
                         e.Cancel = true;
                     }
-                    else if (formresult == this.DialogResult.Value)
+                    else
                     {
                         projectdata.Filter.Active = false;
                     }

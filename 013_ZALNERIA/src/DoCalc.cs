@@ -54,8 +54,8 @@ namespace ZALNERIA
             allAnchors = mdbData.anchors;
             allAssortments = mdbData.assortments;
 
-            allFamilies.OrderBy(x => x.Sort);
-            allAnchors.OrderBy(x => x.Sort);
+            allFamilies = allFamilies.OrderBy(x => x.Sort).ToList();
+            allAnchors = allAnchors.OrderBy(x => x.Sort).ToList();
 
             isDebug = debug;
 
@@ -135,7 +135,8 @@ namespace ZALNERIA
                 Anchor anchor = allAnchors.Find(x => x.ID.Equals(tempAss.AnchorID));
                 Family family = allFamilies.Find(x => x.ID.Equals(anchor.FamilyID));
 
-                if (!projectData.Filter.FamilyID.Equals(anchor.FamilyID))
+                // With the filter on, only the ticked families (when any are ticked) are calculated.
+                if (!projectData.Filter.Active || projectData.Filter.FamilyID.Count == 0 || projectData.Filter.FamilyID.Contains(anchor.FamilyID.ToString()))
                 {
                     if (family.Assessment.Contains("ETAG 020"))
                     {
@@ -1058,7 +1059,8 @@ namespace ZALNERIA
         {
             // Concrete given by class (negative ID) takes its strengths from GetConcrete and the
             // family flags. Any catalogued material looks up the anchor's rows for that material
-            // ID, and the data is set to null when no row exists.
+            // ID (the bulk strength also for the chosen class), and the data is set to null when
+            // no row exists.
             if (projectData.material.category == Project.Category.A && projectData.material.ID < 0)
             {
                 //check if its ConcreteClass or valid
@@ -1102,7 +1104,7 @@ namespace ZALNERIA
                     E020calculateList[cont].anchorData.anchorBaseMaterial = null;
                 }
 
-                MU.Data.AnchorBulk_Strenght findResult2 = anchorBulk_Strenght.Find(x => x.BaseMaterialID.Equals(projectData.material.ID));
+                MU.Data.AnchorBulk_Strenght findResult2 = anchorBulk_Strenght.Find(IsChosenStrength);
 
                 if (findResult2 != null)
                 {
@@ -1115,6 +1117,17 @@ namespace ZALNERIA
                 }
             }
 
+        }
+
+        /// <summary>
+        /// The anchor's bulk strength row for the project's material and for the strength class
+        /// the user chose (classID, a Bulk_Strenght ID); with no class chosen, any row of the
+        /// material.
+        /// </summary>
+        private static bool IsChosenStrength(MU.Data.AnchorBulk_Strenght row)
+        {
+            MU.Data.Bulk_Strenght chosen = mdbData.bulkStrenghts.Find(x => x.ID == projectData.material.classID);
+            return row.BaseMaterialID.Equals(projectData.material.ID) && (chosen == null || row.StrenghtClass == chosen.StrenghtClass);
         }
 
         private static void PopulateCalcAnchorBaseMaterial(MU.Data.AnchorBaseMaterial anchorBaseMaterial, int cont)
@@ -1290,8 +1303,8 @@ namespace ZALNERIA
 
         /// <summary>
         /// Concrete given by class passes on the class name and the family flags. For catalogued
-        /// materials, the anchor's base-material and bulk-strength rows for that material ID are
-        /// used, or null when none exist.
+        /// materials, the anchor's base-material and bulk-strength rows for that material ID (and
+        /// the chosen strength class) are used, or null when none exist.
         /// </summary>
         private static void PopulateACPMaterialData(MU.Data.Family family, List<MU.Data.AnchorBaseMaterial> anchorBaseMaterial, List<MU.Data.AnchorBulk_Strenght> anchorBulk_Strenght, int cont)
         {
@@ -1316,7 +1329,7 @@ namespace ZALNERIA
                     E001calculateList[cont].anchorBaseMaterial = null;
                 }
 
-                MU.Data.AnchorBulk_Strenght findResult2 = anchorBulk_Strenght.Find(x => x.BaseMaterialID.Equals(projectData.material.ID));
+                MU.Data.AnchorBulk_Strenght findResult2 = anchorBulk_Strenght.Find(IsChosenStrength);
 
                 if (findResult2 != null)
                 {

@@ -754,8 +754,10 @@ namespace ZALNERIA
                     SetIcon(DragDirection);
                     startingPoint = new Project.Point(worldCoord[0], worldCoord[1]);
                     // A full copy is taken when the drag starts so that a rejected result can
-                    // restore the geometry from before the drag.
-                    TempResetProject = new Project.Base(projectData);
+                    // restore the project from before the drag. It goes through JSON, as a saved
+                    // file does, because the copy constructor drops the safety factors, the
+                    // tension limits, the frame checks, the filter and the zone flags and edges.
+                    TempResetProject = Newtonsoft.Json.JsonConvert.DeserializeObject<Project.Base>(Newtonsoft.Json.JsonConvert.SerializeObject(projectData));
                 }
                 else if (graphics.scene.IsDraggable(worldCoord[0], worldCoord[1], projectData) == Draggable.NO)
                 {

@@ -258,20 +258,11 @@ namespace ZALNERIA
             catch (Exception exp) { System.Windows.MessageBox.Show(exp.Message); }
 
             // An exitCode of -1 means the start failed, the 10-second wait ran out, or the engine
-            // itself returned -1; any other negative code also counts as a failure.
-            if (exitCode >= 0)
+            // itself returned -1; any other negative code also counts as a failure. The engine
+            // has exited by then, so a report it did not write is a failure too.
+            if (exitCode >= 0 && File.Exists(pdfMaker.pdfInfo.resourcesPath + "\\" + pdfMaker.pdfInfo.fileName))
             {
-                bool fileExists = false;
-                // This loop runs only after the engine has exited, so it waits until the output
-                // file appears, checking every 750 ms; it keeps waiting while the engine exits
-                // without writing the file.
-                while (!fileExists || !p.HasExited)
-                {
-                    fileExists = File.Exists(pdfMaker.pdfInfo.resourcesPath + "\\" + pdfMaker.pdfInfo.fileName);
-                    System.Threading.Thread.Sleep(750);
-                }
-
-                Process.Start(pdfMaker.pdfInfo.resourcesPath + "\\" + pdfMaker.pdfInfo.fileName);
+                Process.Start(new ProcessStartInfo(pdfMaker.pdfInfo.resourcesPath + "\\" + pdfMaker.pdfInfo.fileName) { UseShellExecute = true });
             }
             else
             {
@@ -299,7 +290,7 @@ namespace ZALNERIA
                     Guid guid = Guid.NewGuid();
                     //write to temp file
                     File.Copy(Helper.Helper.MUunpackDirectory + "\\" + pdfid.ToString(), fileLocation + guid.ToString() + ".pdf");
-                    Process.Start(fileLocation + guid.ToString() + ".pdf");
+                    Process.Start(new ProcessStartInfo(fileLocation + guid.ToString() + ".pdf") { UseShellExecute = true });
                 }
                 catch (IOException ex)
                 {
