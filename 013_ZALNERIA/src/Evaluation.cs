@@ -576,6 +576,16 @@ namespace ZALNERIA
             }
         }
 
+        /// <summary>
+        /// Kept out of EvaluateMacro, so that evaluating a project with its origin at (0,0) never
+        /// loads the WPF assembly of the message box (the evaluation runs without a window).
+        /// </summary>
+        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+        private static void ShowInvalidReferenceSystem()
+        {
+            MessageBox.Show("Invalid reference system: " + projectData.projectArea.macroRect.GetStartingPoint().X + " " + projectData.projectArea.macroRect.GetStartingPoint().Y);
+        }
+
         private static bool EvaluateMacro()
         {
             // Exact floating-point comparison: the origin must be exactly zero.
@@ -585,7 +595,7 @@ namespace ZALNERIA
             }
             else
             {
-                MessageBox.Show("Invalid reference system: " + projectData.projectArea.macroRect.GetStartingPoint().X + " " + projectData.projectArea.macroRect.GetStartingPoint().Y);
+                ShowInvalidReferenceSystem();
                 return false;
             }
         }
