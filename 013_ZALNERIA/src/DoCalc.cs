@@ -825,7 +825,7 @@ namespace ZALNERIA
                         for (int iv = 0; iv < calculate.resultData.frames[cont].beams.Count; iv++)
                         {
                             tw.WriteLine("\t\t\tBEAM: " + iv);
-                            // Horizontal and pergola frames place their beams by Y; all other
+                            // Horizontal frames (H1, H2) place their beams by Y; all other
                             // frame types place them by X.
                             if (projectData.projectArea.columnList[i].zoneList[ii].frame.type.Equals(FrameType.H1) || projectData.projectArea.columnList[i].zoneList[ii].frame.type.Equals(FrameType.H2))
                             {
