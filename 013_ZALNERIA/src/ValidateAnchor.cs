@@ -111,6 +111,15 @@ namespace ZALNERIA
         }
 
         /// <summary>
+        /// A distance of the geometry (metres) in millimetres, to a thousandth, so that a spacing
+        /// typed equal to the limit is not lost to rounding.
+        /// </summary>
+        private static double Millimetres(double metres)
+        {
+            return Math.Round(metres * 1000, 3);
+        }
+
+        /// <summary>
         /// Member thickness against hmin; per fixing point the anchors' spacing against smin (two
         /// anchors are too close when they are closer than smin1 across and smin2 up), and their
         /// distance to every free edge of their zone (border or null zone) against cmin; on lever
@@ -143,7 +152,7 @@ namespace ZALNERIA
                             double y = point.anchors[a].position.Y;
                             for (int b = a + 1; b < point.anchors.Count; b++)
                             {
-                                if (Math.Abs(point.anchors[b].position.X - x) * 1000 < smin1 && Math.Abs(point.anchors[b].position.Y - y) * 1000 < smin2)
+                                if (Millimetres(Math.Abs(point.anchors[b].position.X - x)) < smin1 && Millimetres(Math.Abs(point.anchors[b].position.Y - y)) < smin2)
                                 {
                                     spacing = true;
                                 }
@@ -158,7 +167,7 @@ namespace ZALNERIA
                                     case BorderSide.BOTTOM: c = y - rect.GetStartingPoint().Y; break;
                                     default: c = rect.GetStartingPoint().Y + rect.GetHeight() - y; break;
                                 }
-                                if (c * 1000 < cmin)
+                                if (Millimetres(c) < cmin)
                                 {
                                     edge = true;
                                 }

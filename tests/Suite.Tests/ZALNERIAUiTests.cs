@@ -111,7 +111,8 @@ namespace Suite.Tests
         {
             Base project = Facade();
             ResultData result = Evaluate(project);
-            AnchorData fit = new AnchorData { C2025 = true, fck = 25, nrkp = 5, hmin = 100, smin = 50, cmin = 50 };
+            // The anchors are exactly smin apart.
+            AnchorData fit = new AnchorData { C2025 = true, fck = 25, nrkp = 5, hmin = 100, smin = 100, cmin = 50 };
             Assert.Empty(ValidateAnchor.StartValidateAnchor(project, result, fit, "ETAG 020"));
 
             // Not approved for C25/30, no temperature range, thicker member, wider spacing and edge
