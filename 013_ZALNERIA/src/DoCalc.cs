@@ -54,8 +54,8 @@ namespace ZALNERIA
             allAnchors = mdbData.anchors;
             allAssortments = mdbData.assortments;
 
-            allFamilies.OrderBy(x => x.Sort);
-            allAnchors.OrderBy(x => x.Sort);
+            allFamilies = allFamilies.OrderBy(x => x.Sort).ToList();
+            allAnchors = allAnchors.OrderBy(x => x.Sort).ToList();
 
             isDebug = debug;
 
@@ -81,7 +81,7 @@ namespace ZALNERIA
             // Concrete with a catalogued material ID (zero or more) counts as prestressed.
             // Concrete given only by class has a negative ID. The flag is passed to every ETAG 001
             // calculation.
-            if (project.material.category == Project.Category.Concrete && project.material.ID >= 0)
+            if (project.material.category == Project.Category.A && project.material.ID >= 0)
             {
                 prestressed = true;
             }
@@ -135,7 +135,8 @@ namespace ZALNERIA
                 Anchor anchor = allAnchors.Find(x => x.ID.Equals(tempAss.AnchorID));
                 Family family = allFamilies.Find(x => x.ID.Equals(anchor.FamilyID));
 
-                if (!projectData.Filter.FamilyID.Equals(anchor.FamilyID))
+                // With the filter on, only the ticked families (when any are ticked) are calculated.
+                if (!projectData.Filter.Active || projectData.Filter.FamilyID.Count == 0 || projectData.Filter.FamilyID.Contains(anchor.FamilyID.ToString()))
                 {
                     if (family.Assessment.Contains("ETAG 020"))
                     {
@@ -824,9 +825,9 @@ namespace ZALNERIA
                         for (int iv = 0; iv < calculate.resultData.frames[cont].beams.Count; iv++)
                         {
                             tw.WriteLine("\t\t\tBEAM: " + iv);
-                            // Horizontal and pergola frames place their beams by Y; all other
+                            // Horizontal frames (H1, H2) place their beams by Y; all other
                             // frame types place them by X.
-                            if (projectData.projectArea.columnList[i].zoneList[ii].frame.type.Equals(FrameType.Horizontal) || projectData.projectArea.columnList[i].zoneList[ii].frame.type.Equals(FrameType.Pergola))
+                            if (projectData.projectArea.columnList[i].zoneList[ii].frame.type.Equals(FrameType.H1) || projectData.projectArea.columnList[i].zoneList[ii].frame.type.Equals(FrameType.H2))
                             {
                                 tw.WriteLine("\t\t\t\tPosition Y: " + calculate.resultData.frames[cont].beams[iv].beamPosition);
                             }
@@ -1012,7 +1013,7 @@ namespace ZALNERIA
 
             // The concrete partial factors and resistances are set only for concrete with a known
             // class. Every other material sets only gammaMs.
-            if (projectData.material.category == Project.Category.Concrete && projectData.material.concreteClass != null)
+            if (projectData.material.category == Project.Category.A && projectData.material.concreteClass != null)
             {
                 // Any class other than C12/15 uses the C16/20 columns.
                 if (projectData.material.concreteClass.Equals("C12/15"))
@@ -1058,12 +1059,13 @@ namespace ZALNERIA
         {
             // Concrete given by class (negative ID) takes its strengths from GetConcrete and the
             // family flags. Any catalogued material looks up the anchor's rows for that material
-            // ID, and the data is set to null when no row exists.
-            if (projectData.material.category == Project.Category.Concrete && projectData.material.ID < 0)
+            // ID (the bulk strength also for the chosen class), and the data is set to null when
+            // no row exists.
+            if (projectData.material.category == Project.Category.A && projectData.material.ID < 0)
             {
                 //check if its ConcreteClass or valid
                 GetConcrete(family, projectData.material.concreteClass, cont);
-                if (projectData.material.category == Project.Category.Concrete && projectData.material.ID == -1)
+                if (projectData.material.category == Project.Category.A && projectData.material.ID == -1)
                 {
 
                     E020calculateList[cont].anchorData.C1215 = family.C1215;
@@ -1102,7 +1104,7 @@ namespace ZALNERIA
                     E020calculateList[cont].anchorData.anchorBaseMaterial = null;
                 }
 
-                MU.Data.AnchorBulk_Strenght findResult2 = anchorBulk_Strenght.Find(x => x.BaseMaterialID.Equals(projectData.material.ID));
+                MU.Data.AnchorBulk_Strenght findResult2 = anchorBulk_Strenght.Find(IsChosenStrength);
 
                 if (findResult2 != null)
                 {
@@ -1117,6 +1119,17 @@ namespace ZALNERIA
 
         }
 
+        /// <summary>
+        /// The anchor's bulk strength row for the project's material and for the strength class
+        /// the user chose (classID, a Bulk_Strenght ID); with no class chosen, any row of the
+        /// material.
+        /// </summary>
+        private static bool IsChosenStrength(MU.Data.AnchorBulk_Strenght row)
+        {
+            MU.Data.Bulk_Strenght chosen = mdbData.bulkStrenghts.Find(x => x.ID == projectData.material.classID);
+            return row.BaseMaterialID.Equals(projectData.material.ID) && (chosen == null || row.StrenghtClass == chosen.StrenghtClass);
+        }
+
         private static void PopulateCalcAnchorBaseMaterial(MU.Data.AnchorBaseMaterial anchorBaseMaterial, int cont)
         {
             E020calculateList[cont].anchorData.anchorBaseMaterial.anchorID = anchorBaseMaterial.AnchorID;
@@ -1125,7 +1138,7 @@ namespace ZALNERIA
             E020calculateList[cont].anchorData.anchorBaseMaterial.cmin = (double)anchorBaseMaterial.Cmin;
             // Concrete uses one spacing value for both directions. Other materials have separate
             // values for the two directions.
-            if (projectData.material.category == Project.Category.Concrete)
+            if (projectData.material.category == Project.Category.A)
             {
                 E020calculateList[cont].anchorData.anchorBaseMaterial.gsmin1 = E020calculateList[cont].anchorData.anchorBaseMaterial.gsmin2 = (double)anchorBaseMaterial.SminAg;
                 E020calculateList[cont].anchorData.anchorBaseMaterial.smin1 = E020calculateList[cont].anchorData.anchorBaseMaterial.smin2 = (double)anchorBaseMaterial.Smin;
@@ -1290,12 +1303,12 @@ namespace ZALNERIA
 
         /// <summary>
         /// Concrete given by class passes on the class name and the family flags. For catalogued
-        /// materials, the anchor's base-material and bulk-strength rows for that material ID are
-        /// used, or null when none exist.
+        /// materials, the anchor's base-material and bulk-strength rows for that material ID (and
+        /// the chosen strength class) are used, or null when none exist.
         /// </summary>
         private static void PopulateACPMaterialData(MU.Data.Family family, List<MU.Data.AnchorBaseMaterial> anchorBaseMaterial, List<MU.Data.AnchorBulk_Strenght> anchorBulk_Strenght, int cont)
         {
-            if (projectData.material.category == Project.Category.Concrete && projectData.material.ID < 0)
+            if (projectData.material.category == Project.Category.A && projectData.material.ID < 0)
             {
                 E001calculateList[cont].localAcpProject.Concrete.Quality = projectData.material.concreteClass;
                 E001calculateList[cont].C1215 = family.C1215;
@@ -1316,7 +1329,7 @@ namespace ZALNERIA
                     E001calculateList[cont].anchorBaseMaterial = null;
                 }
 
-                MU.Data.AnchorBulk_Strenght findResult2 = anchorBulk_Strenght.Find(x => x.BaseMaterialID.Equals(projectData.material.ID));
+                MU.Data.AnchorBulk_Strenght findResult2 = anchorBulk_Strenght.Find(IsChosenStrength);
 
                 if (findResult2 != null)
                 {
@@ -1440,7 +1453,7 @@ namespace ZALNERIA
         /// </summary>
         private static void PopulateACPAnchorBaseMaterial(MU.Data.AnchorBaseMaterial AnchorBaseMaterial, int cont)
         {
-            if (projectData.material.category == Project.Category.Concrete && projectData.material.ID >= 0)
+            if (projectData.material.category == Project.Category.A && projectData.material.ID >= 0)
             {
                 E001calculateList[cont].cmin = (double)AnchorBaseMaterial.Cmin;
                 E001calculateList[cont].smin = (double)AnchorBaseMaterial.Smin;
@@ -1453,7 +1466,7 @@ namespace ZALNERIA
         private static void SetConcreteClass(int cont)
         {
             string cClass = projectData.material.concreteClass;
-            if (projectData.material.category == Project.Category.Concrete && projectData.material.ID < 0)
+            if (projectData.material.category == Project.Category.A && projectData.material.ID < 0)
             {
                 // This expects concreteClass in the "Cxx/yy" layout. For "C25/30", characters 1–2
                 // give 25 and characters 4–5 give 30. Both the base copies (bfck, bfckcube) and
