@@ -229,7 +229,7 @@ namespace ETICS
                 Guid g = Guid.NewGuid();
                 System.IO.File.Copy(Helper.Helper.ETICSunpackDirectory + @"\" + pdfid.ToString(), tempDir + g.ToString() + ".pdf");
 
-                System.Diagnostics.Process.Start(tempDir + g.ToString() + ".pdf");
+                System.Diagnostics.Process.Start(new System.Diagnostics.ProcessStartInfo(tempDir + g.ToString() + ".pdf") { UseShellExecute = true });
             }
             catch (IOException e)
             {
@@ -293,17 +293,11 @@ namespace ETICS
                 MessageBox.Show(exc.Message);
             }
 
-            if (exitCode >= 0)
+            // An exit code can only be read once the engine has exited, so the report either
+            // exists now or was never written.
+            if (exitCode >= 0 && System.IO.File.Exists(pdf.pdfInfo.resourcesPath + pdf.pdfInfo.fileName))
             {
-                bool pdfFileExists = false;
-                // Polls every 750 ms until the output file exists and the engine has exited, and
-                // only then opens the file.
-                while (!pdfFileExists || !process.HasExited)
-                {
-                    pdfFileExists = System.IO.File.Exists(pdf.pdfInfo.resourcesPath + pdf.pdfInfo.fileName);
-                    System.Threading.Thread.Sleep(750);
-                }
-                System.Diagnostics.Process.Start(pdf.pdfInfo.resourcesPath + pdf.pdfInfo.fileName);
+                System.Diagnostics.Process.Start(new System.Diagnostics.ProcessStartInfo(pdf.pdfInfo.resourcesPath + pdf.pdfInfo.fileName) { UseShellExecute = true });
             }
             else
                 MessageBox.Show(Helper.Helper.getWords("1040"), Helper.Helper.getWords("0644"), System.Windows.MessageBoxButton.OK, System.Windows.MessageBoxImage.Error);

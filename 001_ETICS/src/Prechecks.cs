@@ -48,9 +48,9 @@ namespace ETICS
                 OutputManager.OutputManager.AddMessage(Level.Error, Helper.Helper.getWords("1074"));
             }
 
-            // The profile thickness is required only for the LAKH application type and ignored for
+            // The profile thickness is required only for the PROFILES application type and ignored for
             // the others.
-            if (projectData.applicationType == ApplicationType.LAKH && projectData.projectArea.eticsLayers.tProfile <= 0)
+            if (projectData.applicationType == ApplicationType.PROFILES && projectData.projectArea.eticsLayers.tProfile <= 0)
             {
                 OutputManager.OutputManager.AddMessage(Level.Error, Helper.Helper.getWords("1075"));
             }
