@@ -189,7 +189,7 @@ namespace ETICS
             cmbApplicationType.SelectedIndex = (int)projectData.applicationType;
             // The last choice is concrete given only by its class.
             List<string> materials = datafile.materials.Select(x => x.Name).ToList();
-            materials.Add(Helper.Helper.getWords("0763"));
+            materials.Add(Helper.Helper.getWords("0764"));
             cmbBaseMaterial.ItemsSource = materials;
             int materialIndex = datafile.materials.FindIndex(x => x.ID == material.ID);
             cmbBaseMaterial.SelectedIndex = material.ID < 0 && material.concreteClass != "" ? materials.Count - 1 : materialIndex;
@@ -237,8 +237,8 @@ namespace ETICS
         }
 
         /// <summary>
-        /// A new material brings its strength classes and, where the datafile names one of A-E, its
-        /// category.
+        /// A new material brings its strength classes, the first one chosen, and, where the datafile
+        /// names one of A-E, its category.
         /// </summary>
         private void cmbBaseMaterial_SelectionChanged(object sender, SelectionChangedEventArgs e)
         {
@@ -249,6 +249,10 @@ namespace ETICS
             loading = true;
             projectData.baseMaterial.bulkStrengthID = -1;
             FillBulkStrengths();
+            if (cmbBulkStrength.Items.Count > 0)
+            {
+                cmbBulkStrength.SelectedIndex = 0;
+            }
             Category category;
             Data.BaseMaterial material = SelectedMaterial();
             if (material != null && Enum.TryParse(material.Category, out category))
