@@ -417,7 +417,7 @@ namespace ETICS
                 glControl.Invalidate();
                 return;
             }
-            ETICS.Graphics2D.Common.Label label = graphics.scene.clickOnLabel(e.X, e.Y, graphics.camera.cameraMatrix, graphics.projection, glControl.Width, glControl.Height);
+            global::CommonData.Label label = graphics.scene.clickOnLabel(e.X, e.Y, graphics.camera.cameraMatrix, graphics.projection, glControl.Width, glControl.Height);
             if (label != null)
             {
                 switch (label.name)
