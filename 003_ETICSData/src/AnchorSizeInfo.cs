@@ -19,8 +19,8 @@ namespace ETICS.Data
         {
             List<AnchorSizeInfo> items = new List<AnchorSizeInfo>();
 
-            string query = "select * from anchorsizeinformation WHERE anchorSizeID = " + anchorSizeId.ToString();
-            var selResult = Helper.HelperSQLite.getSelection(connection, query);
+            string query = "select * from anchorsizeinformation WHERE anchorSizeID = $p0";
+            var selResult = Helper.HelperSQLite.getSelection(connection, query, anchorSizeId);
             foreach (Helper.GenericSQLiteRow row in selResult.rows)
             {
                 AnchorSizeInfo trans = new AnchorSizeInfo();

@@ -117,15 +117,10 @@ namespace Helper
             }
         }
 
-        public static SQLiteSelection getSelection(int connectionID, string sql)
-        {
-            return getSelection(connectionID, sql, new object[0]);
-        }
-
         /// <summary>
         /// The values are bound to the parameters $p0, $p1, ... of the query.
         /// </summary>
-        internal static SQLiteSelection getSelection(int connectionID, string sql, params object[] values)
+        public static SQLiteSelection getSelection(int connectionID, string sql, params object[] values)
         {
             SqliteConnection connection;
             lock (connections)

@@ -12,6 +12,8 @@ namespace Suite.Tests
         public void BothReportModelsOfAnAcpResultSerialiseWithItsValues()
         {
             Family family = ACPTests.SampleFamily();
+            // No word table: each word comes back as its key.
+            Helper.Helper.SQLiteUnpackDirectory = TestData.NewFolder();
 
             // ZALNERIA's report of a method B result, polished to kN as the output grid asks.
             Acp.Calculate methodB = ACPTests.Engine('B', 3000, -4000);
@@ -25,7 +27,7 @@ namespace Suite.Tests
             Assert.Equal(18.3, (double)z["anchorData"]["nrks"], 6);
             Assert.Equal(5.0, (double)z["ACPResultData"]["finalDataList"][0]["combinedLoadOnAnchor"][0], 6);
             Assert.Equal(3.0, (double)z["ACPResultData"]["finalDataList"][0]["methodBVerifications"]["concreteConeFailureGroup"][0]["nsdg"], 6);
-            Assert.Equal(Helper.Helper.getWords("175"), (string)z["pdfWords"]["approvedproduct_text"]);
+            Assert.Equal("175", (string)z["pdfWords"]["approvedproduct_text"]);
 
             // ZALDETIX's report of a shear result at an edge: every anchor number one-based.
             Acp.Calculate edge = ACPTests.Engine('A', 0, -6000, 50);
