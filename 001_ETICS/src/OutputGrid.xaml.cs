@@ -269,9 +269,8 @@ namespace ETICS
             int exitCode = -1;
             System.Diagnostics.ProcessStartInfo processInfo = new System.Diagnostics.ProcessStartInfo();
             processInfo.FileName = AppDomain.CurrentDomain.BaseDirectory + @"\" + "PdfEngine.exe";
-            // The leading space and the unquoted path mean an unpack directory containing spaces
-            // would split into separate arguments.
-            processInfo.Arguments = " " + Helper.Helper.ETICSunpackDirectory + @"\" + "newpdfoutput.json" + " " + "etics";
+            // The path is quoted, so an unpack directory containing spaces stays one argument.
+            processInfo.Arguments = " \"" + Helper.Helper.ETICSunpackDirectory + @"\" + "newpdfoutput.json" + "\" " + "etics";
             processInfo.WindowStyle = System.Diagnostics.ProcessWindowStyle.Hidden;
             processInfo.CreateNoWindow = true;
             System.Diagnostics.Process process = new System.Diagnostics.Process();
