@@ -196,7 +196,7 @@ namespace ETICS
             FillBulkStrengths();
             cmbConcreteClass.ItemsSource = concreteClasses;
             cmbConcreteClass.SelectedItem = material.concreteClass;
-            cmbCategory.ItemsSource = new[] { Helper.Helper.getWords("0763"), Helper.Helper.getWords("0766"), Helper.Helper.getWords("0767"), Helper.Helper.getWords("971"), Helper.Helper.getWords("0768") };
+            cmbCategory.ItemsSource = new[] { Helper.Helper.getWords("0763"), Helper.Helper.getWords("0766"), Helper.Helper.getWords("0767"), Helper.Helper.getWords("0768"), Helper.Helper.getWords("971") };
             cmbCategory.SelectedIndex = (int)material.category;
             txtThickness.Text = material.thickness.ToString();
             chkThinSkin.IsChecked = material.specialCase;
@@ -417,7 +417,7 @@ namespace ETICS
                 glControl.Invalidate();
                 return;
             }
-            global::CommonData.Label label = graphics.scene.clickOnLabel(e.X, e.Y, graphics.camera.cameraMatrix, graphics.projection, glControl.Width, glControl.Height);
+            global::CommonData.Label label = graphics.scene.clickOnLabel(e.X, glControl.Height - e.Y, graphics.camera.cameraMatrix, graphics.projection, glControl.Width, glControl.Height);
             if (label != null)
             {
                 switch (label.name)

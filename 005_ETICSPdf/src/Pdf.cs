@@ -96,9 +96,9 @@ namespace ETICS.Pdf
                 this.pdfWords.materialCategory   = Helper.Helper.getWords("0766");
             else if (projectData.baseMaterial.category == Project.Category.C)
                 this.pdfWords.materialCategory   = Helper.Helper.getWords("0767");
-            else if (projectData.baseMaterial.category == Project.Category.D)
-                this.pdfWords.materialCategory   = Helper.Helper.getWords("971");
             else if (projectData.baseMaterial.category == Project.Category.E)
+                this.pdfWords.materialCategory   = Helper.Helper.getWords("971");
+            else if (projectData.baseMaterial.category == Project.Category.D)
                 this.pdfWords.materialCategory   = Helper.Helper.getWords("0768");
 
             this.pdfWords.eticsLayers        = Helper.Helper.getWords("967");

@@ -21,7 +21,7 @@ namespace Suite.Tests
 
             var project = new Base(ApplicationType.ETICS);
             project.baseMaterial.thickness = 240;
-            project.baseMaterial.category = Category.E;
+            project.baseMaterial.category = Category.D;
             var product = new Product(family, family.anchors[0], family.anchors[0].assortments);
             product.winningAssortment = product.assortmentList[1];
             product.anchor_bulkStrength = family.anchors[0].anchor_bulkStrengths[1];
