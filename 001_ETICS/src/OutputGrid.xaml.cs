@@ -119,7 +119,7 @@ namespace ETICS
                         break;
                     }
                 }
-                unsuitableAnchors[dataGridUsuitable.SelectedIndex].selector = Helper.Helper.bitmapToBitmapImage(Helper.Helper.ImageBackgroundPolish(ETICS.Properties.Resources._1419175657_arrow_right_01_24));
+                ((ResultDataView)dataGridUsuitable.SelectedItem).selector = Helper.Helper.bitmapToBitmapImage(Helper.Helper.ImageBackgroundPolish(ETICS.Properties.Resources._1419175657_arrow_right_01_24));
                 // Refresh is needed because ResultDataView does not raise change notifications, so
                 // the new selector image would not show.
                 dataGridUsuitable.Items.Refresh();
@@ -147,7 +147,7 @@ namespace ETICS
                         break;
                     }
                 }
-                rejectedAnchors[dataGridRejected.SelectedIndex].selector = Helper.Helper.bitmapToBitmapImage(Helper.Helper.ImageBackgroundPolish(ETICS.Properties.Resources._1419175657_arrow_right_01_24));
+                ((ResultDataView)dataGridRejected.SelectedItem).selector = Helper.Helper.bitmapToBitmapImage(Helper.Helper.ImageBackgroundPolish(ETICS.Properties.Resources._1419175657_arrow_right_01_24));
                 dataGridRejected.Items.Refresh();
                 SelectPdf((ResultDataView)dataGridRejected.CurrentCell.Item, dataGridRejected.CurrentCell.Column.Header.ToString());
                 SelectApproval((ResultDataView)dataGridRejected.CurrentCell.Item, dataGridRejected.CurrentCell.Column.Header.ToString());
@@ -171,7 +171,7 @@ namespace ETICS
                         break;
                     }
                 }
-                approvedAnchors[dataGridVerified.SelectedIndex].selector = Helper.Helper.bitmapToBitmapImage(Helper.Helper.ImageBackgroundPolish(ETICS.Properties.Resources._1419175657_arrow_right_01_24));
+                ((ResultDataView)dataGridVerified.SelectedItem).selector = Helper.Helper.bitmapToBitmapImage(Helper.Helper.ImageBackgroundPolish(ETICS.Properties.Resources._1419175657_arrow_right_01_24));
                 dataGridVerified.Items.Refresh();
                 SelectPdf((ResultDataView)dataGridVerified.CurrentCell.Item, dataGridVerified.CurrentCell.Column.Header.ToString());
                 SelectAnchorPDF((ResultDataView)dataGridVerified.CurrentCell.Item, dataGridVerified.CurrentCell.Column.Header.ToString());

@@ -116,11 +116,20 @@ namespace ZALDETIX
         }
 
         /// <summary>
-        /// The MU datafile the launcher unpacked, and the base materials to choose from: the
-        /// concrete classes, then the datafile's catalogued materials.
+        /// The language the launcher saved for the module, the MU datafile the launcher unpacked,
+        /// and the base materials to choose from: the concrete classes, then the datafile's
+        /// catalogued materials.
         /// </summary>
         private void LoadData()
         {
+            // The launcher keeps the module's language in ZALDETIXuserSettings.json in the MU folder.
+            Settings.Settings userSettings = new Settings.Settings();
+            if (File.Exists(unpackDirectory + "ZALDETIXuserSettings.json"))
+                foreach (string line in File.ReadAllLines(unpackDirectory + "ZALDETIXuserSettings.json"))
+                    if (line.Trim().Length > 0)
+                        userSettings = Newtonsoft.Json.JsonConvert.DeserializeObject<Settings.Settings>(line);
+            Helper.Helper.MUselectedLanguage = programSettings.languages.Find(x => x.ID == userSettings.savedLanguage) ?? programSettings.languages.Find(x => x.ID == userSettings.defaultLanguage);
+
             MUCdata = new MU.Data.Datafile(unpackDirectory + "mudatafile.sqlite");
             MUCdata.Load();
             doCalc = new DoCalc(MUCdata);

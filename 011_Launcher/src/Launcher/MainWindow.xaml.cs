@@ -897,8 +897,8 @@ namespace Launcher
                 Helper.Helper.ExtractIcon("Launcher", Helper.Helper.SQLiteUnpackDirectory, 0);
             }
 
-            // The icon is loaded through a relative Uri built from the unpack folder path.
-            Icon = (ImageSource)BitmapFrame.Create(new Uri(Helper.Helper.SQLiteUnpackDirectory + @"\launcherIcon.ico", UriKind.Relative));
+            // The icon is loaded through an absolute Uri built from the unpack folder path.
+            Icon = (ImageSource)BitmapFrame.Create(new Uri(Helper.Helper.SQLiteUnpackDirectory + @"\launcherIcon.ico", UriKind.Absolute));
         }
 
         /// <summary>
