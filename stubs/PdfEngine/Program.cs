@@ -1,7 +1,7 @@
 // Stand-in for the report engine PdfEngine.exe (outside code, not part of this suite).
 // Called as "PdfEngine <json file> <module>": it reads the report the module wrote as JSON and writes
 // a plain PDF at pdfInfo.resourcesPath + pdfInfo.fileName that lists every word and value of the
-// report, then the images found in that folder. Exit code 0 when written, -1 (with a message) when not.
+// report, then the (non-empty) images found in that folder. Exit code 0 when written, -1 (with a message) when not.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -48,8 +48,9 @@ namespace PdfEngine
                         y += 11;
                     }
 
+                // An empty file is a picture the module had none of (ETICS writes its logo as given).
                 if (Directory.Exists(folder))
-                    foreach (string file in Directory.GetFiles(folder).Where(f => imageExtensions.Contains(Path.GetExtension(f).ToLowerInvariant())).OrderBy(f => f))
+                    foreach (string file in Directory.GetFiles(folder).Where(f => imageExtensions.Contains(Path.GetExtension(f).ToLowerInvariant()) && new FileInfo(f).Length > 0).OrderBy(f => f))
                     {
                         page = document.AddPage();
                         gfx = XGraphics.FromPdfPage(page);
