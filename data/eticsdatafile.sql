@@ -86,5 +86,5 @@ INSERT INTO Anchor_BulkStrength VALUES (6, 2, 3, 1, 115, 'Hammer', 100, 100, 1.2
 INSERT INTO Anchor_BulkStrength VALUES (7, 3, 1, 1, 100, 'Hammer', 100, 100, 0.9, 2.0, 0, 0, 0, 0);
 INSERT INTO Anchor_BulkStrength VALUES (8, 3, 4, 1, 115, 'Rotary', 100, 100, 0.3, 2.5, 0, 0, 0, 0);
 
-INSERT INTO helpfiles VALUES (1, 1028);
-INSERT INTO helpfiles VALUES (2, 1033);
+INSERT INTO helpfiles VALUES (1, 1400);
+INSERT INTO helpfiles VALUES (2, 1401);

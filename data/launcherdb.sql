@@ -57,7 +57,8 @@ CREATE TABLE Languages (
 INSERT INTO Languages (ID, Name, Code, ACP_abilitation, ZALNERIA_abilitation, ZALDETIX_abilitation, REB_abilitation, ETICS_abilitation, MI_abilitation)
 VALUES (1, 'English', 'GB', 1, 1, 1, 1, 1, 1);
 
--- The words every part passes to Helper.Helper.getWords, by number ("0631" and "631" are word 631).
+-- The words every part passes to Helper.Helper.getWords, by number ("0631" and "631" are word 631);
+-- 1400-1402 name the help items of the datafiles.
 CREATE TABLE Words (wordID INTEGER, languageID INTEGER, text TEXT);
 INSERT INTO Words (wordID, languageID, text) VALUES
     (3, 1, 'File'),
@@ -89,7 +90,7 @@ INSERT INTO Words (wordID, languageID, text) VALUES
     (70, 1, 'Steel failure without lever arm'),
     (71, 1, 'Steel failure with lever arm'),
     (74, 1, 'Concrete pry-out failure'),
-    (84, 1, 'The product is approved for this application'),
+    (84, 1, 'The product is not approved for this application'),
     (85, 1, 'No tension load applied'),
     (86, 1, 'No shear load applied'),
     (106, 1, 'No lever arm has been applied'),
@@ -263,8 +264,8 @@ INSERT INTO Words (wordID, languageID, text) VALUES
     (742, 1, 'Partial safety factors'),
     (743, 1, 'Permanent loads'),
     (744, 1, 'Variable loads'),
-    (745, 1, 'n3'),
-    (746, 1, 'n3 over'),
+    (745, 1, 'n3 ≤ 3'),
+    (746, 1, 'n3 > 3'),
     (747, 1, 'Save project'),
     (748, 1, 'Geometry'),
     (749, 1, 'Wind'),
@@ -347,7 +348,7 @@ INSERT INTO Words (wordID, languageID, text) VALUES
     (884, 1, 'Apply these loads to all zones'),
     (885, 1, 'Apply this frame to all zones'),
     (886, 1, 'Assessment'),
-    (887, 1, 'Define the geometry first'),
+    (887, 1, 'Assign a frame to the zone first'),
     (888, 1, 'No lever arm has been considered'),
     (890, 1, 'Version'),
     (893, 1, 'Name'),
@@ -440,7 +441,7 @@ INSERT INTO Words (wordID, languageID, text) VALUES
     (1185, 1, 'The anchor is suitable for this application.'),
     (1186, 1, 'The anchor is not suitable for this application.'),
     (1215, 1, 'Screw diameter'),
-    (1217, 1, 'Remarks'),
+    (1217, 1, 'The verification follows the product assessment.'),
     (1218, 1, 'The results must be checked by a qualified engineer.'),
     (1223, 1, 'Pipe'),
     (1230, 1, 'Redundant verification'),
@@ -477,4 +478,7 @@ INSERT INTO Words (wordID, languageID, text) VALUES
     (1323, 1, 'Not approved for this base material'),
     (1324, 1, 'Fixture thickness outside the range'),
     (1325, 1, 'Spacing below smin'),
-    (1326, 1, 'Edge distance below cmin');
+    (1326, 1, 'Edge distance below cmin'),
+    (1400, 1, 'User manual'),
+    (1401, 1, 'Installation guide'),
+    (1402, 1, 'Design guide');

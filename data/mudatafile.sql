@@ -20,7 +20,7 @@ INSERT INTO Bulk_Strenght VALUES (1, 1, 12, 'Mz 12'), (2, 1, 20, 'Mz 20'), (3, 2
 
 -- Family 1: plastic frame anchor, ETAG 020 (masonry b-d and concrete C12/15, C16/20); family 2: bolt anchor, ETAG 001 (concrete from C20/25, prestressed slabs).
 INSERT INTO Family VALUES
-  (1, 1, 1, 'Frame plug FP', 'Plastic', 'Plastic', 'ETAG 020', 'ETA sample 020', '', '0', 1, 0, 1, 1, 0, 0, 0, 0, 0),
+  (1, 1, 1, 'Frame plug FP', 'Plastic', 'Plastic', 'ETAG 020', 'ETA sample 020', '', '4', 1, 0, 1, 1, 0, 0, 0, 0, 0),
   (2, 1, 2, 'Bolt anchor BA', 'Mechanical', 'Mechanical', 'ETAG 001', 'ETA sample 001', 'A', '1', 1, 1, 0, 0, 1, 0, 0, 0, 0);
 INSERT INTO FamilyBaseMaterial VALUES (1, 1, 1), (2, 1, 2), (3, 1, 3), (4, 2, 4);
 -- TempKey 1: 24/40, TempKey 2: 50/80 (long-term / short-term).
@@ -42,4 +42,4 @@ INSERT INTO AnchorBulk_Strenght VALUES
   (1, 1, 1, 'Mz 12', 1.5, 2.5, 1.5, 1.2, NULL, NULL, NULL), (2, 1, 2, 'HLz 12', 0.75, 2.5, 0.75, 0.6, NULL, NULL, NULL), (3, 1, 3, 'PP2', 0.6, 2.5, 0.6, 0.5, NULL, NULL, NULL),
   (4, 2, 1, 'Mz 12', 2, 2.5, 2, 1.5, NULL, NULL, NULL), (5, 2, 2, 'HLz 12', 0.9, 2.5, 0.9, 0.75, NULL, NULL, NULL), (6, 2, 3, 'PP2', 0.75, 2.5, 0.75, 0.6, NULL, NULL, NULL),
   (7, 3, 4, 'C45/55', 3, 1.5, 3, 2.5, NULL, NULL, NULL), (8, 4, 4, 'C45/55', 5, 1.5, 5, 4, NULL, NULL, NULL);
-INSERT INTO helpfiles VALUES (1, 1123), (2, 1124), (3, 1125);
+INSERT INTO helpfiles VALUES (1, 1400), (2, 1401), (3, 1402);
