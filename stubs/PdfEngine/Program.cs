@@ -1,7 +1,8 @@
 // Stand-in for the report engine PdfEngine.exe (outside code, not part of this suite).
 // Called as "PdfEngine <json file> <module>": it reads the report the module wrote as JSON and writes
 // a plain PDF at pdfInfo.resourcesPath + pdfInfo.fileName that lists every word and value of the
-// report, then the images found in that folder. Exit code 0 when written, -1 (with a message) when not.
+// report, then the images found in that folder (an empty file, a blank logo, is none). Exit code 0
+// when written, -1 (with a message) when not.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -49,7 +50,7 @@ namespace PdfEngine
                     }
 
                 if (Directory.Exists(folder))
-                    foreach (string file in Directory.GetFiles(folder).Where(f => imageExtensions.Contains(Path.GetExtension(f).ToLowerInvariant())).OrderBy(f => f))
+                    foreach (string file in Directory.GetFiles(folder).Where(f => imageExtensions.Contains(Path.GetExtension(f).ToLowerInvariant()) && new FileInfo(f).Length > 0).OrderBy(f => f))
                     {
                         page = document.AddPage();
                         gfx = XGraphics.FromPdfPage(page);
