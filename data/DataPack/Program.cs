@@ -18,6 +18,10 @@ namespace DataPack
             { "mudatafile", "mudatafile.sql", "mudatafile.sqlite" },
         };
 
+        // Files of each archive that its datafile names by ID: blank (white 1x1 PNG) placeholders.
+        private static readonly string[][] blankImages = { new string[0], new string[0], new[] { "1" } };
+        private static readonly byte[] blankPng = Convert.FromBase64String("iVBORw0KGgoAAAANSUhEUgAAAAEAAAABCAIAAACQd1PeAAAADElEQVR4nGP4//8/AAX+Av4N70a4AAAAAElFTkSuQmCC");
+
         public static int Main(string[] args)
         {
             string dataFolder = args[0], outputFolder = args[1], version = args[2];
@@ -40,6 +44,8 @@ namespace DataPack
                     command.CommandText = File.ReadAllText(sqlPath);
                     command.ExecuteNonQuery();
                 }
+                foreach (string name in blankImages[i])
+                    File.WriteAllBytes(Path.Combine(work, name), blankPng);
 
                 // The launcher takes the first archive with the prefix, so older versions go.
                 foreach (string old in Directory.GetFiles(outputFolder, datafiles[i, 0] + "-*.zip"))
