@@ -171,6 +171,12 @@ namespace ZALNERIA
                 Helper.Helper.MUselectedLanguage = selectedLanguage;
                 userSettings.savedLanguage = chosen.ID;
                 SaveSettings();
+                // The help items took their captions when built, so they are built again.
+                foreach (MenuItem item in mnuHelp.Items.OfType<MenuItem>().Where(x => x != mnuInfo).ToList())
+                {
+                    mnuHelp.Items.Remove(item);
+                }
+                buildHelpMenu();
                 TranslateForm();
             }
         }

@@ -419,35 +419,40 @@ namespace ZALNERIA
         /// <summary>
         /// Fills the base material controls from the project data. The choice between prestressed
         /// slabs and a concrete class for category A is made only while loading; during a normal
-        /// refresh the user's current choice is kept.
+        /// refresh the user's current choice is kept. The category and combo handlers clear the
+        /// material, so a loaded one is read from its copy and put back at the end.
         /// </summary>
         private void UpdateBMInputs() {
+            ZALNERIA.Project.BaseMaterial loaded = new ZALNERIA.Project.BaseMaterial(this.projectData.material);
             switch (this.projectData.material.category) {
                 case ZALNERIA.Project.Category.A: this.rdbCategoryA.IsChecked = true;
                     if (this.loading) {
-                        if (this.projectData.material.ID > 0) {
+                        if (loaded.ID > 0) {
                             this.rdbPrestressedSlabs.IsChecked = true;
                         } else {
                             this.rdbConcreteClass.IsChecked = true;
-                            this.cmbConcrete.SelectedItem = this.projectData.material.concreteClass;
+                            this.cmbConcrete.SelectedItem = loaded.concreteClass;
                         }
                     } break;
                 case ZALNERIA.Project.Category.B: this.rdbCategoryB.IsChecked = true; break;
                 case ZALNERIA.Project.Category.C: this.rdbCategoryC.IsChecked = true; break;
                 case ZALNERIA.Project.Category.D: this.rdbCategoryD.IsChecked = true; break;
             }
-            if (this.projectData.material.ID > 0 && this.baseMaterials!=null) {
-                this.cmbMaterial.SelectedItem= this.baseMaterials.Find(x => x.ID == this.projectData.material.ID);
+            if (loaded.ID > 0 && this.baseMaterials!=null) {
+                this.cmbMaterial.SelectedItem= this.baseMaterials.Find(x => x.ID == loaded.ID);
             }
-            if(this.projectData.material.classID > 0) {
+            if(loaded.classID > 0) {
                 // Category A takes its strength class from the prestressed slab list, and all
                 // other categories take it from the bulk strength list. A classID of 0 or less
                 // leaves the combo unchanged.
                 if(this.bulkStrenghts != null && this.projectData.material.category!=ZALNERIA.Project.Category.A) {
-                    this.cmbStrengthClass.SelectedItem = this.bulkStrenghts.Find(x => x.ID == this.projectData.material.classID);
+                    this.cmbStrengthClass.SelectedItem = this.bulkStrenghts.Find(x => x.ID == loaded.classID);
                 }else if(this.prestressedSlabs != null){
-                    this.cmbStrengthClass.SelectedItem = this.prestressedSlabs.Find(x => x.ID == this.projectData.material.classID);
+                    this.cmbStrengthClass.SelectedItem = this.prestressedSlabs.Find(x => x.ID == loaded.classID);
                 }
+            }
+            if (this.loading) {
+                this.projectData.material = loaded;
             }
             // Joint fill is selected by position, as cmbJointsFill_SelectionChanged reads it: the
             // Joints order is the order PopulateJoints fills (words 841-844). Visibility is

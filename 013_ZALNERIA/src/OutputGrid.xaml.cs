@@ -235,9 +235,9 @@ namespace ZALNERIA
 
             ProcessStartInfo info = new ProcessStartInfo();
             info.FileName = AppDomain.CurrentDomain.BaseDirectory + "\\PdfEngine.exe";
-            // The path is not quoted, so a MUunpackDirectory path that contains spaces breaks up
-            // into several arguments.
-            info.Arguments = " " + Helper.Helper.MUunpackDirectory + "\\newpdfoutput.json zalneria";
+            // The path is quoted, so a MUunpackDirectory path that contains spaces stays one
+            // argument.
+            info.Arguments = " \"" + Helper.Helper.MUunpackDirectory + "\\newpdfoutput.json\" zalneria";
             info.WindowStyle = ProcessWindowStyle.Hidden;
             info.CreateNoWindow = true;
 
