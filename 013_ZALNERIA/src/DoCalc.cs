@@ -1500,10 +1500,8 @@ namespace ZALNERIA
             E001calculateList[cont].Diviation = 1;
 
             // SetConcreteClass must run before GetPsic, because GetPsic reads bfck and overwrites
-            // fck from it.
+            // fck from it; GetPsic runs after the method A values, as it reads psic3037 to 5060.
             SetConcreteClass(cont);
-
-            E001calculateList[cont].psic = GetPsic(cont);
 
             if (!E001calculateList[cont].methodB && !E001calculateList[cont].methodC)
             {
@@ -1585,6 +1583,7 @@ namespace ZALNERIA
                     }
                 }
             }
+            E001calculateList[cont].psic = GetPsic(cont);
             E001calculateList[cont].vrks = (double)a.AVrks;
             E001calculateList[cont].gammam0rks = (double)a.GammaMs;
             E001calculateList[cont].m0rks = (double)a.MRks;

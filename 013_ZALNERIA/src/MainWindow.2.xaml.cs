@@ -651,12 +651,14 @@ namespace ZALNERIA
                 }
                 else
                 {
-                    // Unlike the Enter path, this does not reset the selected column and zone
-                    // before SetMacro.
+                    // As on the Enter path, the selection goes back to the first column and
+                    // zone, which exist whatever the new count.
                     macroDefined = true;
                     graphics.scene.UpdateStatus(macroDefined, geometryDefined);
                     HandlersManager();
                     StepsManagement();
+                    selectedColumn = 0;
+                    selectedZone = 0;
                     SetMacro();
                 }
             }
