@@ -216,9 +216,10 @@ namespace ZALNERIA
 
             if (txtMacroWidth.Text != "" && txtMacroHeight.Text != "" && txtMacroColumnsNumber.Text != "")
             {
-                // This replaces the whole project, so every column, zone and assignment is
-                // discarded and rebuilt from the column count and the scaled sizes.
-                projectData = new Project.Base(int.Parse(txtMacroColumnsNumber.Text), double.Parse(txtMacroWidth.Text) * 100, double.Parse(txtMacroHeight.Text) * 100, 0);
+                // This replaces the whole facade, so every column, zone and assignment is
+                // discarded and rebuilt from the column count and the scaled sizes; the material,
+                // safety factors, checks, filter and notes the window still shows are kept.
+                projectData.projectArea = new Project.Base(int.Parse(txtMacroColumnsNumber.Text), double.Parse(txtMacroWidth.Text) * 100, double.Parse(txtMacroHeight.Text) * 100, 0).projectArea;
                 InitFrameCombo();
                 InitPanelCombo();
                 glControl.Invalidate();
