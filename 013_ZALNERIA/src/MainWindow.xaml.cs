@@ -396,9 +396,6 @@ namespace ZALNERIA
                 // handler is detached for the duration and reattached afterwards. Without this, a
                 // repaint during the run would draw the converted numbers.
                 OK = DoCalc.DoCalculation(projectData, SqliteData, progressBar, isDebug);
-                // This line is skipped when DoCalculation throws, so the handler is not reattached
-                // on that path.
-                glControl.Paint += glControl_Paint;
             }
             catch (Exception ex)
             {
@@ -420,6 +417,8 @@ namespace ZALNERIA
                     System.Windows.MessageBox.Show("Calculation error");
                 }                
             }
+            // Reattached after the catch, so the drawing resumes on the error path too.
+            glControl.Paint += glControl_Paint;
             // The result window opens only when DoCalculation reported success. A failed run
             // without an exception leaves OK false and shows nothing.
             if (OK)
