@@ -486,6 +486,9 @@ namespace ZALNERIA
                 // contDefault is incremented before the load.
                 ++contDefault;
                 projectData.Load(ProjectFilePath);
+                // The loaded facade is the user's own, so facade edits resize it as after a drag
+                // instead of rebuilding it (which would drop its columns and zones).
+                personalGeom = true;
                 // Loading assumes at least one column with one zone. The first zone is selected by
                 // default.
                 selectedColumn = 0; selectedZone = 0; projectData.projectArea.columnList[0].zoneList[0].isSelected = true;
@@ -647,6 +650,7 @@ namespace ZALNERIA
                         selectedColumn = 0;
                         selectedZone = 0;
                         SetMacro();
+                        personalGeom = false;
                     }
                 }
                 else
