@@ -486,6 +486,9 @@ namespace ZALNERIA
                 // contDefault is incremented before the load.
                 ++contDefault;
                 projectData.Load(ProjectFilePath);
+                // The loaded facade is the user's own, so facade edits resize it as after a drag
+                // instead of rebuilding it (which would drop its columns and zones).
+                personalGeom = true;
                 // Loading assumes at least one column with one zone. The first zone is selected by
                 // default.
                 selectedColumn = 0; selectedZone = 0; projectData.projectArea.columnList[0].zoneList[0].isSelected = true;
@@ -647,16 +650,19 @@ namespace ZALNERIA
                         selectedColumn = 0;
                         selectedZone = 0;
                         SetMacro();
+                        personalGeom = false;
                     }
                 }
                 else
                 {
-                    // Unlike the Enter path, this does not reset the selected column and zone
-                    // before SetMacro.
+                    // As on the Enter path, the selection goes back to the first column and
+                    // zone, which exist whatever the new count.
                     macroDefined = true;
                     graphics.scene.UpdateStatus(macroDefined, geometryDefined);
                     HandlersManager();
                     StepsManagement();
+                    selectedColumn = 0;
+                    selectedZone = 0;
                     SetMacro();
                 }
             }
