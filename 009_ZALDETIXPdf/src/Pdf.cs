@@ -1,8 +1,6 @@
 using System.Linq;
 using ZALDETIX.Project;
 using ZALNERIA.Calculate;
-using ZALNERIA.ACP.Calculate;
-using Helper;
 
 namespace ZALDETIX.Pdf
 {

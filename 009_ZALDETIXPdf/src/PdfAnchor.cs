@@ -1,5 +1,4 @@
 using MU.Data;
-using ZALDETIX.Project;
 using ZALNERIA.Calculate;
 
 namespace ZALDETIX.Pdf

@@ -1,5 +1,3 @@
-using ZALNERIA.ACP.Calculate;
-
 namespace ZALDETIX.Pdf
 {
 	/// <summary>

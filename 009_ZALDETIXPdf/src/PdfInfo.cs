@@ -1,5 +1,3 @@
-using ZALDETIX.Project;
-
 namespace ZALDETIX.Pdf
 {
 	public class PdfInfo

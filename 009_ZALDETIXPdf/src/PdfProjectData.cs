@@ -1,4 +1,3 @@
-using MU.Data;
 using ZALDETIX.Project;
 
 namespace ZALDETIX.Pdf

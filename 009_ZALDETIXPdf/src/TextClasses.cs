@@ -1,5 +1,4 @@
 using ZALDETIX.Project;
-using Helper;
 
 namespace ZALDETIX.Pdf
 {

@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using System.Linq;
 using ZALNERIA.Calculate;
 using ZALNERIA.Project;
-using MU.Data;
 using ZALNERIA.ACP.Calculate;
 
 namespace ZALNERIA.Pdf

@@ -1,7 +1,4 @@
-using ZALNERIA.Calculate;
-using ZALNERIA.ACP.Calculate;
 using MU.Data;
-using ZALNERIA.Project;
 
 namespace ZALNERIA.Pdf
 {

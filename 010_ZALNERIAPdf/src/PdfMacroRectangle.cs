@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using ZALNERIA.Project;
 
 namespace ZALNERIA.Pdf
 {

@@ -1,5 +1,3 @@
-using ZALNERIA.Project;
-
 namespace ZALNERIA.Pdf
 {
     /// <summary>
