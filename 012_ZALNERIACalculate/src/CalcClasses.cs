@@ -390,8 +390,8 @@ namespace ZALNERIA.Calculate
         /// <summary>
         /// Deep copy of the geometry, anchors, rectangles, failure groups and loaded-anchor id
         /// lists, so the copy can be changed without touching the source support. Of the load and
-        /// result values, only tension and totalTensionOnAnchors are carried over. The rest start
-        /// at their defaults.
+        /// result values, only loadsArea, tension, shear, moment and totalTensionOnAnchors are
+        /// carried over. The rest start at their defaults.
         /// </summary>
         public CalcFixingPoints(CalcFixingPoints sourceSupport)
         {
@@ -422,7 +422,10 @@ namespace ZALNERIA.Calculate
             foreach (int j in sourceSupport.loadedInShearAnchorsId)
                 loadedInShearAnchorsId.Add(j);
 
+            loadsArea = sourceSupport.loadsArea;
             tension = sourceSupport.tension;
+            shear = sourceSupport.shear;
+            moment = sourceSupport.moment;
             totalTensionOnAnchors = sourceSupport.totalTensionOnAnchors;
         }
     }

@@ -406,7 +406,7 @@ namespace ZALNERIA.Calculate
                         for (int z = 0; z < resultData.frames[i].beams[j].support[k].concreteEdgeFailure.anchorGroups.Count; z++)
                         {
                             // Each border checked gets its own edgeGroup, and ok is reset before
-                            // each of the right and left checks.
+                            // each of the left and right checks.
                             ShearEdgeGroup edgeGroup = new ShearEdgeGroup();
                             bool ok = false;
 
@@ -424,12 +424,12 @@ namespace ZALNERIA.Calculate
                                 }
                             }
                             
-                            // Positive x shear checks the right and left borders; each adds a
+                            // Positive x shear checks the left and right borders; each adds a
                             // result only if some anchor in the group has x shear of the matching
                             // sign.
                             if (resultData.frames[i].beams[j].support[k].concreteEdgeFailure.anchorGroups[z].vsdgx > 0.0)
                             {
-                                if (borderRight)
+                                if (borderLeft)
                                 {
                                     edgeGroup = new ShearEdgeGroup();
                                     edgeGroup.c1 = resultData.frames[i].beams[j].support[k].concreteEdgeFailure.anchorGroups[z].gcdxn * 1000;
@@ -448,7 +448,7 @@ namespace ZALNERIA.Calculate
                                         resultData.frames[i].beams[j].support[k].concreteEdgeFailure.anchorGroups[z].edgeGroup.Add(EdgeFailureVerification(edgeGroup, resultData.frames[i].beams[j].support[k].concreteEdgeFailure.anchorGroups[z]));
                                     }
                                 }
-                                if (borderLeft)
+                                if (borderRight)
                                 {
                                     edgeGroup = new ShearEdgeGroup();
                                     ok = false;
@@ -953,9 +953,9 @@ namespace ZALNERIA.Calculate
                             resultData.frames[i].beams[j].support[k].noConcreteBaseMaterial.anchorGroups[z].SetGroupTotalShear(resultData.frames[i].beams[j].support[k].anchors);
                             resultData.frames[i].beams[j].support[k].noConcreteBaseMaterial.anchorGroups[z].SetGroupTotalLoad();
 
-                            // With unfilled joints any group tension above 2.0 rejects the design
-                            // and stops the whole loop.
-                            if (projectData.material.jointsType == "NOT_FILLED" && resultData.frames[i].beams[j].support[k].noConcreteBaseMaterial.anchorGroups[z].nsdg > 2.0)
+                            // With unfilled joints any group tension above 2 kN (nsdg is in N)
+                            // rejects the design and stops the whole loop.
+                            if (projectData.material.jointsType == "NOT_FILLED" && resultData.frames[i].beams[j].support[k].noConcreteBaseMaterial.anchorGroups[z].nsdg > 2000.0)
                             {
                                 resultData.unsuitableReasonList.Add("Anchor has been discarded during NoConcreteEvaluation of alphaRed");
                                 return false;

@@ -833,11 +833,12 @@ namespace ZALNERIA.ACP.Calculate
         // Main Function
         public int StartCalc(string p, bool isPrestressed)
         {
-            // Returns −1 when the capacity design "b" check fails, 0 when the governing
-            // utilisation exceeds 100, and 1 otherwise. Every fixing point of every beam of every
-            // frame is checked in turn, and its result is appended to finalDataList.
+            // Returns −1 when the capacity design "b" check fails, 0 when a fixing point fails its own
+            // checks or the governing utilisation exceeds 100, and 1 otherwise. Every fixing point of
+            // every beam of every frame is checked in turn, and its result is appended to finalDataList.
             program = p;
             isPrestressedSlab = isPrestressed;
+            bool pointFailed = false;
 
 
             // Frame deflection and bending checks run first, and only for the zalneria caller.
@@ -963,7 +964,7 @@ namespace ZALNERIA.ACP.Calculate
 
                       
 
-                        CombinedUtilizationFactors();
+                        if (CombinedUtilizationFactors() == 0) { pointFailed = true; }
                         finalDataList.Add(finalData);
                         // Stores the governing utilisation ×100 as rounded in
                         // SetSingleMaxValueForPDF or EvaluateBandCBeta.
@@ -980,7 +981,7 @@ namespace ZALNERIA.ACP.Calculate
 
             // With no fixing points finalDataList is empty, and this indexer throws
             // ArgumentOutOfRangeException. The value is ×100, so 100 means fully used.
-            if (finalDataList[winningFinalDataIndex].totalCombined.betaCombinedMaxPDF > 100)
+            if (pointFailed || finalDataList[winningFinalDataIndex].totalCombined.betaCombinedMaxPDF > 100)
             {
                 return 0;
             }
@@ -2899,25 +2900,25 @@ namespace ZALNERIA.ACP.Calculate
             qcdyn = Math.Abs(qmayp - cyn);
             qcdyp = Math.Abs(qmauyn - cyp);
 
-            // Mapping used: Top sets yn, Bottom sets yp, Left sets xp and Right sets xn.
+            // Mapping used: Top sets yp, Bottom sets yn, Left sets xn and Right sets xp.
             for (int j = 0; j < edgeList.Count; j++)
             {
                 switch (edgeList[j].border)
                 {
                     case BorderSide.TOP:
-                        yn = true;
-                        break;
-
-                    case BorderSide.BOTTOM:
                         yp = true;
                         break;
 
+                    case BorderSide.BOTTOM:
+                        yn = true;
+                        break;
+
                     case BorderSide.LEFT:
-                        xp = true;
+                        xn = true;
                         break;
 
                     case BorderSide.RIGHT:
-                        xn = true;
+                        xp = true;
                         break;
                 }
             }

@@ -22,7 +22,7 @@ namespace Suite.Tests
 
         // One fixing point with one anchor, loads in N, filled as DoCalc fills it for concrete
         // C20/25 given by class (method 'A', 'B' or 'C') or a prestressed slab ('P'). edgeXn is the
-        // distance in mm of a RIGHT border (the xn edge) from the anchor; the other edges are far.
+        // distance in mm of a LEFT border (the xn edge) from the anchor; the other edges are far.
         internal static Acp.Calculate Engine(char method, double n, double vx, double edgeXn = 5000, int H = 300)
         {
             Anchor a = SampleFamily().Anchor;
@@ -44,7 +44,7 @@ namespace Suite.Tests
 
             // The zalneria caller gives lengths in m.
             var zone = new CalcZone { frameType = "H1" };
-            zone.edgeList.Add(new CalcProjectEdge { border = BorderSide.RIGHT });
+            zone.edgeList.Add(new CalcProjectEdge { border = BorderSide.LEFT });
             calc.projectData.columnList.Add(new CalcColumn());
             calc.projectData.columnList[0].zoneList.Add(zone);
             calc.projectData.material.materialID = -1;
@@ -67,6 +67,14 @@ namespace Suite.Tests
             Assert.Equal(0, large.StartCalc("zalneria", false));
             Assert.True(small.finalDataList[0].totalCombined.approved);
             Assert.True(large.finalDataList[0].totalCombined.betaTensionMaxPDF > 1);
+        }
+
+        [Fact]
+        public void TensionAboveOneFailsThoughTheInteractionValueIsBelow100()
+        {
+            Acp.Calculate calc = Engine('A', 6500, 0);
+            Assert.Equal(0, calc.StartCalc("zalneria", false));
+            Assert.True(calc.finalData.totalCombined.betaTensionMaxPDF > 1 && calc.finalData.totalCombined.betaCombinedMaxPDF <= 100);
         }
 
         [Fact]
@@ -99,7 +107,7 @@ namespace Suite.Tests
         public void SplittingCheckDecidesTensionInAThinMember()
         {
             Acp.Calculate thick = Engine('A', 6900, 0, 50), thin = Engine('A', 6900, 0, 50, 100);
-            Assert.Equal(1, thick.StartCalc("zalneria", false));
+            Assert.Equal(0, thick.StartCalc("zalneria", false));
             Assert.Equal(0, thin.StartCalc("zalneria", false));
             Acp.BetasOnSingleAnchors betas = thin.finalData.totalCombined.betasOnSingleAnchors;
             Assert.True(betas.betansplit[0] > 1.2 && betas.betanpullout[0] < 1.2 && betas.betanccone[0] < 1.2);

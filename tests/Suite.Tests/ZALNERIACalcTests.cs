@@ -92,6 +92,16 @@ namespace Suite.Tests
         }
 
         [Fact]
+        public void UnfilledJointsRejectOnlyAGroupAbove2kN()
+        {
+            Family family = LoadFamily();
+            Calculate small = NewCalc(family, 1, 1.0, 1.0, 200, 100, 100), large = NewCalc(family, 1, 1.0, 1.0, 2100, 100, 100);
+            small.projectData.material.jointsType = large.projectData.material.jointsType = Joints.NOT_FILLED.ToString();
+            Assert.Equal(1, small.StartCalc("zalneria"));
+            Assert.Equal(2, large.StartCalc("zalneria"));
+        }
+
+        [Fact]
         public void ConcreteRouteForNegativeMaterialID()
         {
             Family family = LoadFamily();
@@ -101,7 +111,7 @@ namespace Suite.Tests
             // Pull-out: 0.3 kN * 1.8 / 2.5 kN.
             Assert.Equal(0.3 * 1.8 / 2.5, fp.maxBetaPullout, 6);
             // Both anchors, 100 mm apart, share one cone (ccr,N 140 mm); the shear is checked
-            // against the right and the left edge, each with its own distance.
+            // against the left and the right edge, each with its own distance.
             Assert.Single(fp.concreteConeFailure.anchorGroups);
             var edges = fp.concreteEdgeFailure.anchorGroups[0].edgeGroup;
             Assert.Equal(new[] { 600.0, 1400.0 }, edges.Select(x => System.Math.Round(x.c1)));
