@@ -1,5 +1,6 @@
 -- Sample ETICS anchor datafile (eticsdatafile.sqlite), read by ETICS.Data.Datafile.Load.
 -- Language 1 is English, language 2 a second language; every family and size has a language 1 row.
+-- File IDs: documents 101-106 (families) and 1-2 (help), pictures 201-203, 301-302, 401-403; DataPack packs a blank placeholder for each.
 CREATE TABLE datafile (ID INTEGER PRIMARY KEY, UserID INTEGER, Name TEXT);
 CREATE TABLE Family (ID INTEGER PRIMARY KEY, DatafileID INTEGER REFERENCES datafile(ID), Sort INTEGER,
   AssessmentNum TEXT, Type TEXT);

@@ -1,6 +1,7 @@
 -- Sample MU datafile (mudatafile.sqlite), shared by ZALNERIA and ZALDETIX. Sample values only;
 -- lengths in mm, resistances in kN (moments in Nm), temperatures in degrees C. Images and PDFs: ID 0 = none;
--- installation picture 1 is the blank image DataPack packs beside the database (ZALNERIA's report reads it).
+-- installation picture 1 is the blank image DataPack packs beside the database (ZALNERIA's report reads it);
+-- help documents 11-13 are blank PDFs it packs there too.
 CREATE TABLE datafile (ID INTEGER PRIMARY KEY, UserID INTEGER, Name TEXT, Version TEXT);
 CREATE TABLE Family (ID INTEGER PRIMARY KEY, DatafileID INTEGER, Sort INTEGER, Anchorname TEXT, Type TEXT, AnchorType TEXT, Assessment TEXT, Approval TEXT, DesignMethods TEXT, Steel TEXT, YesNo INTEGER, PrestressedSlabs INTEGER, C1215 INTEGER, C1620 INTEGER, C2025 INTEGER, ImgID INTEGER, InstallationID INTEGER, PdfID INTEGER, PdfApprovalID INTEGER);
 CREATE TABLE FamilyBaseMaterial (ID INTEGER PRIMARY KEY, FamilyID INTEGER, MaterialID INTEGER);
@@ -43,4 +44,4 @@ INSERT INTO AnchorBulk_Strenght VALUES
   (1, 1, 1, 'Mz 12', 1.5, 2.5, 1.5, 1.2, NULL, NULL, NULL), (2, 1, 2, 'HLz 12', 0.75, 2.5, 0.75, 0.6, NULL, NULL, NULL), (3, 1, 3, 'PP2', 0.6, 2.5, 0.6, 0.5, NULL, NULL, NULL),
   (4, 2, 1, 'Mz 12', 2, 2.5, 2, 1.5, NULL, NULL, NULL), (5, 2, 2, 'HLz 12', 0.9, 2.5, 0.9, 0.75, NULL, NULL, NULL), (6, 2, 3, 'PP2', 0.75, 2.5, 0.75, 0.6, NULL, NULL, NULL),
   (7, 3, 4, 'C45/55', 3, 1.5, 3, 2.5, NULL, NULL, NULL), (8, 4, 4, 'C45/55', 5, 1.5, 5, 4, NULL, NULL, NULL);
-INSERT INTO helpfiles VALUES (1, 1400), (2, 1401), (3, 1402);
+INSERT INTO helpfiles VALUES (11, 1400), (12, 1401), (13, 1402);

@@ -336,11 +336,11 @@ namespace Launcher
         public MainWindow()
         {
             // More than one process with this executable's name means another launcher is running.
-            // The existing window is brought forward and this one closes.
+            // The existing window is brought forward and this process ends.
             if (Process.GetProcessesByName(Path.GetFileNameWithoutExtension(Assembly.GetEntryAssembly().Location)).Count() > 1)
             {
                 ShowMainWindow();
-                Close();
+                Environment.Exit(0);
             }
 
             try
