@@ -19,9 +19,9 @@ INSERT INTO datafile VALUES (1, 0, 'Sample MU datafile', 'engine 1.0');
 INSERT INTO BaseMaterial VALUES (1, 'Solid clay brick', 'b', 0), (2, 'Vertically perforated clay brick', 'c', 0), (3, 'Autoclaved aerated concrete', 'd', 0), (4, 'Prestressed hollow core slab', 'a', 0);
 INSERT INTO Bulk_Strenght VALUES (1, 1, 12, 'Mz 12'), (2, 1, 20, 'Mz 20'), (3, 2, 12, 'HLz 12'), (4, 3, 2, 'PP2'), (5, 3, 4, 'PP4'), (6, 4, 45, 'C45/55');
 
--- Family 1: plastic frame anchor, ETAG 020 (masonry b-d and concrete C12/15, C16/20); family 2: bolt anchor, ETAG 001 (concrete from C20/25, prestressed slabs).
+-- Family 1: plastic frame anchor, ETAG 020 (masonry b-d and concrete from C12/15); family 2: bolt anchor, ETAG 001 (concrete from C20/25, prestressed slabs).
 INSERT INTO Family VALUES
-  (1, 1, 1, 'Frame plug FP', 'Plastic', 'Plastic', 'ETAG 020', 'ETA sample 020', '', '4', 1, 0, 1, 1, 0, 0, 1, 0, 0),
+  (1, 1, 1, 'Frame plug FP', 'Plastic', 'Plastic', 'ETAG 020', 'ETA sample 020', '', '4', 1, 0, 1, 1, 1, 0, 1, 0, 0),
   (2, 1, 2, 'Bolt anchor BA', 'Mechanical', 'Mechanical', 'ETAG 001', 'ETA sample 001', 'A', '1', 1, 1, 0, 0, 1, 0, 1, 0, 0);
 INSERT INTO FamilyBaseMaterial VALUES (1, 1, 1), (2, 1, 2), (3, 1, 3), (4, 2, 4);
 -- TempKey 1: 24/40, TempKey 2: 50/80 (long-term / short-term).

@@ -21,42 +21,45 @@ namespace ZALDETIX.Pdf
 		public PdfCalcVariables calcVariables;
 
 		/// <summary>
-		/// Constructor for the ZALNERIA engine; it rewrites anchor numbers in place inside
-		/// inputCalcData, so the caller's result object is changed too.
+		/// Constructor for the ZALNERIA engine; with polishData it rewrites anchor numbers in place
+		/// inside inputCalcData, so the caller's result object is changed too.
 		/// </summary>
-		public Pdf(ZALDETIX.Project.Base inputProject, ZALNERIA.Calculate.Calculate inputCalcData, bool isDebug)
+		public Pdf(ZALDETIX.Project.Base inputProject, ZALNERIA.Calculate.Calculate inputCalcData, bool isDebug, bool polishData)
 		{
 			this.anchorData = new PdfAnchor(inputCalcData);
 			this.resultData = inputCalcData.resultData;
 
 			// Anchor numbers arrive zero-based and the report shows them one-based, e.g. a group
-			// holding anchors 0 and 2 prints as 1 and 3. Building a Pdf twice from the same
-			// calculation would shift them again to 2 and 4.
-			this.resultData.frames.ForEach(frame =>
+			// holding anchors 0 and 2 prints as 1 and 3. Only the first report of a calculation
+			// polishes them, so a second one does not shift them again to 2 and 4.
+			if (polishData)
 			{
-				frame.beams.ForEach(beam =>
+				this.resultData.frames.ForEach(frame =>
 				{
-					beam.support.ForEach(support =>
+					frame.beams.ForEach(beam =>
 					{
-						support.concreteConeFailure.anchorGroups.ForEach(group =>
+						beam.support.ForEach(support =>
 						{
-							// Select builds a new list, so assigning it back to the group is what
-							// makes the shift stick.
-							group.anchorsInvolved = group.anchorsInvolved.Select(anchor => anchor + 1).ToList();
-						});
+							support.concreteConeFailure.anchorGroups.ForEach(group =>
+							{
+								// Select builds a new list, so assigning it back to the group is what
+								// makes the shift stick.
+								group.anchorsInvolved = group.anchorsInvolved.Select(anchor => anchor + 1).ToList();
+							});
 
-						support.concreteEdgeFailure.anchorGroups.ForEach(group =>
-						{
-							group.anchorsInvolved = group.anchorsInvolved.Select(anchor => anchor + 1).ToList();
-						});
+							support.concreteEdgeFailure.anchorGroups.ForEach(group =>
+							{
+								group.anchorsInvolved = group.anchorsInvolved.Select(anchor => anchor + 1).ToList();
+							});
 
-						support.noConcreteBaseMaterial.anchorGroups.ForEach(group =>
-						{
-							group.anchorsInvolved = group.anchorsInvolved.Select(anchor => anchor + 1).ToList();
+							support.noConcreteBaseMaterial.anchorGroups.ForEach(group =>
+							{
+								group.anchorsInvolved = group.anchorsInvolved.Select(anchor => anchor + 1).ToList();
+							});
 						});
 					});
 				});
-			});
+			}
 
 			this.projectData = new PdfProjectData(inputProject);
 			// Translations in the Pdf itself...
@@ -75,58 +78,61 @@ namespace ZALDETIX.Pdf
 		}
 
 		/// <summary>
-		/// Constructor for the ACP engine; like the other one it shifts anchor numbers to one-based
-		/// inside the caller's calculation object.
+		/// Constructor for the ACP engine; like the other one, with polishData it shifts anchor
+		/// numbers to one-based inside the caller's calculation object.
 		/// </summary>
-		public Pdf(ZALDETIX.Project.Base inputProject, ZALNERIA.ACP.Calculate.Calculate inputCalcData, bool isDebug)
+		public Pdf(ZALDETIX.Project.Base inputProject, ZALNERIA.ACP.Calculate.Calculate inputCalcData, bool isDebug, bool polishData)
 		{
 			this.anchorData = new PdfAnchor(inputCalcData);
 			this.ACPResultData = inputCalcData;
 
 			// Each failure group list gets the same +1 shift; a group list added to finalData and
 			// missing here would print zero-based numbers.
-			this.ACPResultData.finalData.tensionConcreteConeFailure.concreteConeFailureGroup.ForEach(group =>
+			if (polishData)
 			{
-				group.anchorId = group.anchorId.Select(anchor => anchor + 1).ToList();
-			});
-
-			this.ACPResultData.finalData.dev5ConcreteConeFailure.concreteConeFailureGroup.ForEach(group =>
-			{
-				group.anchorId = group.anchorId.Select(anchor => anchor + 1).ToList();
-			});
-
-			this.ACPResultData.finalData.tensionsplittingFailure.splittingFailureGroup.ForEach(group =>
-			{
-				group.anchorId = group.anchorId.Select(anchor => anchor + 1).ToList();
-			});
-
-			this.ACPResultData.finalData.tensionCombinedFailure.combinedFailureGroup.ForEach(group =>
-			{
-				group.anchorId = group.anchorId.Select(anchor => anchor + 1).ToList();
-			});
-
-			this.ACPResultData.finalData.shearConcreteConeFailure.concreteConeFailureGroup.ForEach(group =>
-			{
-				group.anchorId = group.anchorId.Select(anchor => anchor + 1).ToList();
-			});
-
-			this.ACPResultData.finalData.shearCombinedFailure.combinedFailureGroup.ForEach(group =>
-			{
-				group.anchorId = group.anchorId.Select(anchor => anchor + 1).ToList();
-			});
-
-			this.ACPResultData.finalData.methodBVerifications.concreteConeFailureGroup.ForEach(group =>
-			{
-				group.anchorId = group.anchorId.Select(anchor => anchor + 1).ToList();
-			});
-
-			this.ACPResultData.finalData.edgeCaseList.ForEach(edge =>
-			{
-				edge.shearFailBodyList.ForEach(shear =>
+				this.ACPResultData.finalData.tensionConcreteConeFailure.concreteConeFailureGroup.ForEach(group =>
 				{
-					shear.anchorId = shear.anchorId.Select(anchor => anchor + 1).ToList();
+					group.anchorId = group.anchorId.Select(anchor => anchor + 1).ToList();
 				});
-			});
+
+				this.ACPResultData.finalData.dev5ConcreteConeFailure.concreteConeFailureGroup.ForEach(group =>
+				{
+					group.anchorId = group.anchorId.Select(anchor => anchor + 1).ToList();
+				});
+
+				this.ACPResultData.finalData.tensionsplittingFailure.splittingFailureGroup.ForEach(group =>
+				{
+					group.anchorId = group.anchorId.Select(anchor => anchor + 1).ToList();
+				});
+
+				this.ACPResultData.finalData.tensionCombinedFailure.combinedFailureGroup.ForEach(group =>
+				{
+					group.anchorId = group.anchorId.Select(anchor => anchor + 1).ToList();
+				});
+
+				this.ACPResultData.finalData.shearConcreteConeFailure.concreteConeFailureGroup.ForEach(group =>
+				{
+					group.anchorId = group.anchorId.Select(anchor => anchor + 1).ToList();
+				});
+
+				this.ACPResultData.finalData.shearCombinedFailure.combinedFailureGroup.ForEach(group =>
+				{
+					group.anchorId = group.anchorId.Select(anchor => anchor + 1).ToList();
+				});
+
+				this.ACPResultData.finalData.methodBVerifications.concreteConeFailureGroup.ForEach(group =>
+				{
+					group.anchorId = group.anchorId.Select(anchor => anchor + 1).ToList();
+				});
+
+				this.ACPResultData.finalData.edgeCaseList.ForEach(edge =>
+				{
+					edge.shearFailBodyList.ForEach(shear =>
+					{
+						shear.anchorId = shear.anchorId.Select(anchor => anchor + 1).ToList();
+					});
+				});
+			}
 
 			this.projectData = new PdfProjectData(inputProject);
 			// Translations in the Pdf itself...

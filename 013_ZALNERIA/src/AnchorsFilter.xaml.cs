@@ -55,7 +55,7 @@ namespace ZALNERIA
             
             // The icon is extracted only when it is not already in the unpack directory.
             if (!System.IO.File.Exists(Helper.Helper.MUunpackDirectory + "icon.ico")) Helper.Helper.ExtractIcon("ZALNERIA", Helper.Helper.MUunpackDirectory, 2);
-            this.Icon = BitmapFrame.Create(new Uri(Helper.Helper.MUunpackDirectory + "icon.ico", UriKind.Relative));
+            this.Icon = BitmapFrame.Create(new Uri(Helper.Helper.MUunpackDirectory + "icon.ico", UriKind.Absolute));
         }
 
         internal bool formload = true;

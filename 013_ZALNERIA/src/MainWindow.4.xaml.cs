@@ -106,9 +106,8 @@ namespace ZALNERIA
             {
                 Helper.Helper.ExtractIcon("ZALNERIA", Helper.Helper.MUunpackDirectory, 2);
             }
-            // The icon path is built as a relative URI, so it resolves against the unpack
-            // directory string and not against an absolute location.
-            Icon = System.Windows.Media.Imaging.BitmapFrame.Create(new Uri(Helper.Helper.MUunpackDirectory + "icon.ico", UriKind.Relative));
+            // The icon is loaded through an absolute Uri built from the unpack folder path.
+            Icon = System.Windows.Media.Imaging.BitmapFrame.Create(new Uri(Helper.Helper.MUunpackDirectory + "icon.ico", UriKind.Absolute));
             // At start the intro image is shown and the OpenGL host is hidden. The closing handler
             // later reads this same visibility to tell whether a project is open.
             imgIntro.Visibility = Visibility.Visible;

@@ -54,7 +54,8 @@ namespace ZALNERIA
 
         /// <summary>
         /// Reads the settings the launcher keeps for this module in the MU folder (language, save
-        /// folder, window layout); a missing file gives the defaults.
+        /// folder, window layout); a missing file gives the defaults. Their settingsPath stays the
+        /// folder, as the launcher writes and reads it.
         /// </summary>
         private void LoadSettings()
         {
@@ -64,7 +65,7 @@ namespace ZALNERIA
             {
                 userSettings = JsonConvert.DeserializeObject<Settings.Settings>(File.ReadAllText(settingsPath)) ?? userSettings;
             }
-            userSettings.settingsPath = settingsPath;
+            userSettings.settingsPath ??= Helper.Helper.MUunpackDirectory;
         }
 
         /// <summary>

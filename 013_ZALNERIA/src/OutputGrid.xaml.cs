@@ -60,7 +60,7 @@ namespace ZALNERIA
             {
                 Helper.Helper.ExtractIcon("ZALNERIA", Helper.Helper.MUunpackDirectory, 2);
             }
-            this.Icon = BitmapFrame.Create(new Uri(Helper.Helper.MUunpackDirectory + "icon.ico", UriKind.Relative));
+            this.Icon = BitmapFrame.Create(new Uri(Helper.Helper.MUunpackDirectory + "icon.ico", UriKind.Absolute));
         }
 
         private void winOutputGrid_SizeChanged(object sender, SizeChangedEventArgs e)

@@ -56,7 +56,7 @@ namespace ZALNERIA
             this.imgPanel.Source = Helper.Helper.bitmapToBitmapImage(ZALNERIA.Properties.Resources.ep_panel_eccentricity_for_bending);
             if (!System.IO.File.Exists(Helper.Helper.MUunpackDirectory + "icon.ico"))
                 Helper.Helper.ExtractIcon("ZALNERIA", Helper.Helper.MUunpackDirectory, 2);
-            this.Icon = System.Windows.Media.Imaging.BitmapFrame.Create(new Uri(Helper.Helper.MUunpackDirectory + "icon.ico", UriKind.Relative));
+            this.Icon = System.Windows.Media.Imaging.BitmapFrame.Create(new Uri(Helper.Helper.MUunpackDirectory + "icon.ico", UriKind.Absolute));
         }
 
         private void TextBoxHandlers()

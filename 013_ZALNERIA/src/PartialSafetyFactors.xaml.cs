@@ -40,7 +40,7 @@ namespace ZALNERIA
             //ablak ikonjának meghatározása
             if (!File.Exists(Helper.Helper.MUunpackDirectory + "icon.ico"))
                 Helper.Helper.ExtractIcon("ZALNERIA", Helper.Helper.MUunpackDirectory, 2);
-            this.Icon = System.Windows.Media.Imaging.BitmapFrame.Create(new Uri(Helper.Helper.MUunpackDirectory + "icon.ico", UriKind.Relative));
+            this.Icon = System.Windows.Media.Imaging.BitmapFrame.Create(new Uri(Helper.Helper.MUunpackDirectory + "icon.ico", UriKind.Absolute));
         }
 
         private void TextBoxHandlers()

@@ -43,7 +43,8 @@ namespace ZALNERIA
             {
                 Add(errors, NoBaseMaterial);
             }
-            if (project.material.thickness <= 0)
+            // The window asks for a member thickness only for concrete by class.
+            if (project.material.category == Category.A && project.material.ID < 0 && project.material.thickness <= 0)
             {
                 Add(errors, NoThickness);
             }

@@ -1,4 +1,3 @@
-using System;
 using System.Collections.Generic;
 using ZALNERIA.Calculate;
 using ZALNERIA.Project;
@@ -14,13 +13,13 @@ namespace ZALNERIA
     /// </summary>
     public static class ValidateAnchor
     {
-        public const int ConcreteClass = 1320;
-        public const int Temperature = 1321;
-        public const int Thickness = 1322;
-        public const int BaseMaterial = 1323;
-        public const int FixtureThickness = 1324;
-        public const int Spacing = 1325;
-        public const int EdgeDistance = 1326;
+        public const int ConcreteClass = AnchorRules.ConcreteClass;
+        public const int Temperature = AnchorRules.Temperature;
+        public const int Thickness = AnchorRules.Thickness;
+        public const int BaseMaterial = AnchorRules.BaseMaterial;
+        public const int FixtureThickness = AnchorRules.FixtureThickness;
+        public const int Spacing = AnchorRules.Spacing;
+        public const int EdgeDistance = AnchorRules.EdgeDistance;
 
         /// <summary>
         /// ETAG 020 anchors. Concrete given by class (negative material ID) uses the anchor's
@@ -32,12 +31,9 @@ namespace ZALNERIA
             List<int> reasons = new List<int>();
             if (project.material.category == Category.A && project.material.ID < 0)
             {
-                CheckConcreteClass(project.material.concreteClass, anchor.fck, anchor.C1215, anchor.C1620, anchor.C2025, reasons);
+                AnchorRules.CheckConcreteClass(project.material.concreteClass, anchor.fck, anchor.C1215, anchor.C1620, anchor.C2025, reasons);
                 // SetNrkp gives -1 when no temperature range of the family covers the project.
-                if (anchor.nrkp < 0)
-                {
-                    reasons.Add(Temperature);
-                }
+                AnchorRules.CheckTemperature(anchor.nrkp, reasons);
                 CheckLayout(project, result.frames, anchor.hmin, anchor.smin, anchor.smin, anchor.cmin, anchor.tfixmin, anchor.tfixmax, reasons);
             }
             else if (anchor.anchorBaseMaterial == null || anchor.anchorBulk_Strenght == null)
@@ -46,10 +42,7 @@ namespace ZALNERIA
             }
             else
             {
-                if (anchor.anchorBulk_Strenght.frk < 0)
-                {
-                    reasons.Add(Temperature);
-                }
+                AnchorRules.CheckTemperature(anchor.anchorBulk_Strenght.frk, reasons);
                 AnchorBaseMaterialData bm = anchor.anchorBaseMaterial;
                 CheckLayout(project, result.frames, bm.hmin, bm.smin1, bm.smin2, bm.cmin, anchor.tfixmin, anchor.tfixmax, reasons);
             }
@@ -70,67 +63,27 @@ namespace ZALNERIA
             }
             if (project.material.ID < 0)
             {
-                CheckConcreteClass(project.material.concreteClass, calc.fck, calc.C1215, calc.C1620, calc.C2025, reasons);
+                AnchorRules.CheckConcreteClass(project.material.concreteClass, calc.fck, calc.C1215, calc.C1620, calc.C2025, reasons);
             }
             else if (calc.anchorBaseMaterial == null || calc.anchorBulk_Strenght == null)
             {
                 reasons.Add(BaseMaterial);
                 return reasons;
             }
-            if (calc.frk < 0)
-            {
-                reasons.Add(Temperature);
-            }
+            AnchorRules.CheckTemperature(calc.frk, reasons);
             CheckLayout(project, calc.framesList, calc.hmin, calc.smin, calc.smin, calc.cmin, calc.tfixmin, calc.tfixmax, reasons);
             return reasons;
-        }
-
-        /// <summary>
-        /// fck is 0 for a class name the calculation does not know. C12/15 and C16/20 need their
-        /// own approval; the higher classes need the C20/25 one.
-        /// </summary>
-        private static void CheckConcreteClass(string concreteClass, double fck, bool c1215, bool c1620, bool c2025, List<int> reasons)
-        {
-            bool approved;
-            if (concreteClass == "C12/15")
-            {
-                approved = c1215;
-            }
-            else if (concreteClass == "C16/20")
-            {
-                approved = c1620;
-            }
-            else
-            {
-                approved = c2025;
-            }
-            if (fck <= 0 || !approved)
-            {
-                reasons.Add(ConcreteClass);
-            }
-        }
-
-        /// <summary>
-        /// A distance of the geometry (metres) in millimetres, to a thousandth, so that a spacing
-        /// typed equal to the limit is not lost to rounding.
-        /// </summary>
-        private static double Millimetres(double metres)
-        {
-            return Math.Round(metres * 1000, 3);
         }
 
         /// <summary>
         /// Member thickness against hmin; per fixing point the anchors' spacing against smin (two
         /// anchors are too close when they are closer than smin1 across and smin2 up), and their
         /// distance to every free edge of their zone (border or null zone) against cmin; on lever
-        /// arm supports tfix within the assortment's range. Each reason is added once.
+        /// arm supports tfix within the assortment's range (AnchorRules). Each reason is added once.
         /// </summary>
         private static void CheckLayout(Base project, List<CalcFrame> frames, double hmin, double smin1, double smin2, double cmin, double tfixmin, double tfixmax, List<int> reasons)
         {
-            if (project.material.thickness < hmin)
-            {
-                reasons.Add(Thickness);
-            }
+            AnchorRules.CheckThickness(project.material.thickness, hmin, reasons);
             bool spacing = false;
             bool edge = false;
             bool tfix = false;
@@ -146,17 +99,14 @@ namespace ZALNERIA
                 {
                     foreach (CalcFixingPoints point in beam.support)
                     {
+                        if (AnchorRules.TooClose(point, 1000, smin1, smin2))
+                        {
+                            spacing = true;
+                        }
                         for (int a = 0; a < point.anchors.Count; a++)
                         {
                             double x = point.anchors[a].position.X;
                             double y = point.anchors[a].position.Y;
-                            for (int b = a + 1; b < point.anchors.Count; b++)
-                            {
-                                if (Millimetres(Math.Abs(point.anchors[b].position.X - x)) < smin1 && Millimetres(Math.Abs(point.anchors[b].position.Y - y)) < smin2)
-                                {
-                                    spacing = true;
-                                }
-                            }
                             foreach (Edge e in zone.edgeList)
                             {
                                 double c;
@@ -167,7 +117,7 @@ namespace ZALNERIA
                                     case BorderSide.BOTTOM: c = y - rect.GetStartingPoint().Y; break;
                                     default: c = rect.GetStartingPoint().Y + rect.GetHeight() - y; break;
                                 }
-                                if (Millimetres(c) < cmin)
+                                if (AnchorRules.TooNearEdge(c, 1000, cmin))
                                 {
                                     edge = true;
                                 }

@@ -13,7 +13,8 @@ namespace ZALDETIX
     /// <summary>
     /// One row of the result list: an assortment of the datafile with the calculation that
     /// checked it, its verdict (1 pass; 0 fail; 2 rejected by the masonry grouping; −1 capacity
-    /// design failed) and its utilisations.
+    /// design failed, or not calculated because the approval data does not cover the project,
+    /// with the reasons) and its utilisations.
     /// </summary>
     public class ResultRow
     {
@@ -29,6 +30,9 @@ namespace ZALDETIX
         public int verdict { get; set; }
         public double util { get; set; }
         public double muUtil { get; set; }
+        public string unsuitableReasons { get; set; } = "";
+        // The report shifts the calculation's anchor numbers in place: only its first report does.
+        public bool polishData = true;
     }
 
     /// <summary>
@@ -75,15 +79,25 @@ namespace ZALDETIX
                         ResultRow row = new ResultRow { family = family, anchor = anchor, assortment = assortment, name = family.Anchorname, size = assortment.Realname, assessment = family.Assessment };
 
                         if (e020)
-                        {
                             row.E020calculate = NewE020(project, family, baseMaterial, bulk);
+                        else
+                            row.E001calculate = NewE001(project, family, baseMaterial, bulk);
+                        // An anchor whose approval data does not cover the project is not
+                        // calculated, as in ZALNERIA.
+                        List<int> reasons = Validate(project, row);
+                        if (reasons.Count > 0)
+                        {
+                            row.verdict = -1;
+                            row.unsuitableReasons = string.Join("\n", reasons.Select(x => Helper.Helper.getWords(x.ToString())));
+                        }
+                        else if (e020)
+                        {
                             row.verdict = row.E020calculate.StartCalc("zaldetix");
                             row.util = row.E020calculate.resultData.maxTotalBeta;
                             row.muUtil = row.E020calculate.resultData.maxTotalBetaMultipleUse;
                         }
                         else
                         {
-                            row.E001calculate = NewE001(project, family, baseMaterial, bulk);
                             // Catalogued concrete is a prestressed slab.
                             row.verdict = row.E001calculate.StartCalc("zaldetix", project.material.category == Category.A && project.material.ID >= 0);
                             // The governing fixing point is the one the report shows.
@@ -184,6 +198,69 @@ namespace ZALDETIX
         private static bool IsConcreteClass(Base project)
         {
             return project.material.category == Category.A && project.material.ID < 0;
+        }
+
+        /// <summary>
+        /// The reasons (word IDs) why the row's approval data does not cover the project, by the
+        /// rules and limits ZALNERIA's ValidateAnchor applies (AnchorRules): concrete class,
+        /// temperature range, base material, member thickness H, the spacing of the fixing
+        /// point's anchors and its edge distances. Empty when it covers the project.
+        /// </summary>
+        private static List<int> Validate(Base project, ResultRow row)
+        {
+            List<int> reasons = new List<int>();
+            double hmin, smin1, smin2, cmin;
+            CalcFrame frame;
+            if (row.E020calculate != null)
+            {
+                AnchorData data = row.E020calculate.anchorData;
+                frame = row.E020calculate.resultData.frames[0];
+                if (IsConcreteClass(project))
+                {
+                    AnchorRules.CheckConcreteClass(project.material.concreteClass, data.fck, data.C1215, data.C1620, data.C2025, reasons);
+                    AnchorRules.CheckTemperature(data.nrkp, reasons);
+                    hmin = data.hmin;
+                    smin1 = smin2 = data.smin;
+                    cmin = data.cmin;
+                }
+                else if (data.anchorBaseMaterial == null)
+                {
+                    reasons.Add(AnchorRules.BaseMaterial);
+                    return reasons;
+                }
+                else
+                {
+                    AnchorRules.CheckTemperature(data.anchorBulk_Strenght.frk, reasons);
+                    hmin = data.anchorBaseMaterial.hmin;
+                    smin1 = data.anchorBaseMaterial.smin1;
+                    smin2 = data.anchorBaseMaterial.smin2;
+                    cmin = data.anchorBaseMaterial.cmin;
+                }
+            }
+            else
+            {
+                ZALNERIA.ACP.Calculate.Calculate calc = row.E001calculate;
+                frame = calc.framesList[0];
+                // ETAG 001 anchors are approved for concrete only.
+                if (project.material.category != Category.A || (!IsConcreteClass(project) && calc.anchorBaseMaterial == null))
+                {
+                    reasons.Add(AnchorRules.BaseMaterial);
+                    return reasons;
+                }
+                if (IsConcreteClass(project))
+                    AnchorRules.CheckConcreteClass(project.material.concreteClass, calc.fck, calc.C1215, calc.C1620, calc.C2025, reasons);
+                AnchorRules.CheckTemperature(calc.frk, reasons);
+                hmin = calc.hmin;
+                smin1 = smin2 = calc.smin;
+                cmin = calc.cmin;
+            }
+            DesignData design = project.designData;
+            AnchorRules.CheckThickness(design.H, hmin, reasons);
+            if (AnchorRules.TooClose(frame.beams[0].support[0], 1, smin1, smin2))
+                reasons.Add(AnchorRules.Spacing);
+            if (AnchorRules.TooNearEdge(new[] { design.edgeXn, design.edgeXp, design.edgeYn, design.edgeYp }.Min(), 1, cmin))
+                reasons.Add(AnchorRules.EdgeDistance);
+            return reasons;
         }
 
         private ZALNERIA.Calculate.Calculate NewE020(Base project, Family family, AnchorBaseMaterial baseMaterial, AnchorBulk_Strenght bulk)
@@ -392,13 +469,14 @@ namespace ZALDETIX
             if (row.E020calculate != null)
             {
                 row.E020calculate.resultData.Verdict = row.verdict;
-                pdf = new ZALDETIX.Pdf.Pdf(project, row.E020calculate, false);
+                pdf = new ZALDETIX.Pdf.Pdf(project, row.E020calculate, false, row.polishData);
             }
             else
             {
                 row.E001calculate.finalData.Verdict = row.verdict;
-                pdf = new ZALDETIX.Pdf.Pdf(project, row.E001calculate, false);
+                pdf = new ZALDETIX.Pdf.Pdf(project, row.E001calculate, false, row.polishData);
             }
+            row.polishData = false;
             pdf.anchorData.PopulateAnchorStaticData(row.family, row.assortment, row.anchor);
             pdf.SetTranslationsInPdf();
             pdf.pdfInfo.fileName = DateTime.Now.ToString("yyyyMMddHHmmss") + ".pdf";

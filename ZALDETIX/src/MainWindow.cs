@@ -324,7 +324,8 @@ namespace ZALDETIX
         private void Report()
         {
             ResultRow row = grdResults.SelectedItem as ResultRow;
-            if (row == null)
+            // A row that was not calculated has no report, as in ZALNERIA.
+            if (row == null || row.unsuitableReasons.Length > 0)
                 return;
             string pdf = DoCalc.RunPdfEngine(doCalc.BuildPdf(projectData, row, programSettings.Name, "long"));
             if (pdf == null)

@@ -32,7 +32,7 @@ namespace Suite.Tests
             // ZALDETIX's report of a shear result at an edge: every anchor number one-based.
             Acp.Calculate edge = ACPTests.Engine('A', 0, -6000, 50);
             edge.StartCalc("zalneria", false);
-            var zaldetix = new ZALDETIX.Pdf.Pdf(new ZALDETIX.Project.Base(true), edge, false);
+            var zaldetix = new ZALDETIX.Pdf.Pdf(new ZALDETIX.Project.Base(true), edge, false, true);
             zaldetix.anchorData.PopulateAnchorStaticData(family, family.Anchor.Assortment, family.Anchor);
             zaldetix.SetTranslationsInPdf();
             JObject x = JObject.Parse(JsonConvert.SerializeObject(zaldetix));

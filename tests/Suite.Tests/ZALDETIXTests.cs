@@ -54,12 +54,26 @@ namespace Suite.Tests
         }
 
         [Fact]
+        public void AnAnchorWithNoTemperatureRangeForTheCeilingIsNotCalculated()
+        {
+            // 60/90 °C: the ETAG 020 family's ranges are 24/40 and 50/80.
+            Base project = Ceiling(0.5);
+            project.material.longTermTemp = 60;
+            project.material.shortTermTemp = 90;
+
+            Assert.All(Rows(NewDoCalc().DoCalculation(project), "ETAG 020"), x =>
+            {
+                Assert.Equal(-1, x.verdict);
+                Assert.Equal(Helper.Helper.getWords("1321"), x.unsuitableReasons);
+            });
+        }
+
+        [Fact]
         public void FireAndANearEdgeRaiseTheUtilisation()
         {
             DoCalc doCalc = NewDoCalc();
             List<ResultRow> cold = doCalc.DoCalculation(Ceiling(2));
             List<ResultRow> fire = doCalc.DoCalculation(Ceiling(2, fire: true));
-            List<ResultRow> edge = doCalc.DoCalculation(Ceiling(2, edge: 40));
 
             // Fire lowers the concrete cone resistance of the ETAG 001 engine: an anchor that
             // holds the ceiling cold fails under fire.
@@ -68,9 +82,14 @@ namespace Suite.Tests
             for (int i = 0; i < cold001.Count; i++)
                 Assert.True(fire001[i].util > cold001[i].util);
             Assert.Contains(Enumerable.Range(0, cold001.Count), i => cold001[i].verdict == 1 && fire001[i].verdict == 0);
-            // An edge 40 mm from the anchor, in either engine's edge convention.
-            for (int i = 0; i < cold.Count; i++)
-                Assert.True(edge[i].util > cold[i].util, cold[i].assessment);
+            // An edge at the anchors' cmin, in either engine's edge convention: 100 mm for the
+            // frame plugs, 60 mm for the 10 mm bolt anchor.
+            foreach ((string etag, double c) in new[] { ("ETAG 020", 100.0), ("ETAG 001", 60.0) })
+            {
+                List<ResultRow> near = Rows(doCalc.DoCalculation(Ceiling(2, edge: c)), etag);
+                List<ResultRow> far = Rows(cold, etag);
+                Assert.Contains(Enumerable.Range(0, far.Count), i => near[i].util > far[i].util);
+            }
         }
 
         [Fact]

@@ -65,6 +65,19 @@ namespace Suite.Tests
             Assert.Empty(PreCheck.StartPreChecks(project, Evaluate(project)));
         }
 
+        [Fact]
+        public void MasonryWithoutThicknessPassesPreCheckAndACoveringAnchorIsCalculated()
+        {
+            // The window leaves masonry without a member thickness (0).
+            Base project = Facade();
+            project.material = new ZALNERIA.Project.BaseMaterial { category = Category.B, ID = 1 };
+            ResultData result = Evaluate(project);
+            Assert.Empty(PreCheck.StartPreChecks(project, result));
+
+            AnchorData anchor = new AnchorData { anchorBaseMaterial = new AnchorBaseMaterialData { hmin = 100, smin1 = 100, smin2 = 100, cmin = 50 }, anchorBulk_Strenght = new AnchorBulk_StrenghtData(null) { frk = 1.5 } };
+            Assert.Empty(ValidateAnchor.StartValidateAnchor(project, result, anchor, "ETAG 020"));
+        }
+
         [Theory]
         [InlineData("no zone", PreCheck.NoZone)]
         [InlineData("no concrete class", PreCheck.NoConcreteClass)]
