@@ -106,11 +106,11 @@ namespace Suite.Tests
         [Fact]
         public void SplittingCheckDecidesTensionInAThinMember()
         {
-            Acp.Calculate thick = Engine('A', 6900, 0, 50), thin = Engine('A', 6900, 0, 50, 100);
-            Assert.Equal(0, thick.StartCalc("zalneria", false));
+            Acp.Calculate thick = Engine('A', 5900, 0, 50), thin = Engine('A', 5900, 0, 50, 100);
+            Assert.Equal(1, thick.StartCalc("zalneria", false));
             Assert.Equal(0, thin.StartCalc("zalneria", false));
             Acp.BetasOnSingleAnchors betas = thin.finalData.totalCombined.betasOnSingleAnchors;
-            Assert.True(betas.betansplit[0] > 1.2 && betas.betanpullout[0] < 1.2 && betas.betanccone[0] < 1.2);
+            Assert.True(betas.betansplit[0] > 1 && betas.betanpullout[0] < 1 && betas.betanccone[0] < 1);
         }
 
         [Fact]
