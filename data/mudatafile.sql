@@ -1,7 +1,8 @@
 -- Sample MU datafile (mudatafile.sqlite), shared by ZALNERIA and ZALDETIX. Sample values only;
 -- lengths in mm, resistances in kN (moments in Nm), temperatures in degrees C. Images and PDFs: ID 0 = none;
 -- installation picture 1 is the blank image DataPack packs beside the database (ZALNERIA's report reads it);
--- help documents 11-13 are blank PDFs it packs there too.
+-- help documents 11-13 are blank PDFs it packs there too, as the family pictures 201-202, product sheets 101 and 103
+-- and approval documents 102 and 104.
 CREATE TABLE datafile (ID INTEGER PRIMARY KEY, UserID INTEGER, Name TEXT, Version TEXT);
 CREATE TABLE Family (ID INTEGER PRIMARY KEY, DatafileID INTEGER, Sort INTEGER, Anchorname TEXT, Type TEXT, AnchorType TEXT, Assessment TEXT, Approval TEXT, DesignMethods TEXT, Steel TEXT, YesNo INTEGER, PrestressedSlabs INTEGER, C1215 INTEGER, C1620 INTEGER, C2025 INTEGER, ImgID INTEGER, InstallationID INTEGER, PdfID INTEGER, PdfApprovalID INTEGER);
 CREATE TABLE FamilyBaseMaterial (ID INTEGER PRIMARY KEY, FamilyID INTEGER, MaterialID INTEGER);
@@ -22,8 +23,8 @@ INSERT INTO Bulk_Strenght VALUES (1, 1, 12, 'Mz 12'), (2, 1, 20, 'Mz 20'), (3, 2
 
 -- Family 1: plastic frame anchor, ETAG 020 (masonry b-d and concrete from C12/15); family 2: bolt anchor, ETAG 001 (concrete from C20/25, prestressed slabs).
 INSERT INTO Family VALUES
-  (1, 1, 1, 'Frame plug FP', 'Plastic', 'Plastic', 'ETAG 020', 'ETA sample 020', '', '4', 1, 0, 1, 1, 1, 0, 1, 0, 0),
-  (2, 1, 2, 'Bolt anchor BA', 'Mechanical', 'Mechanical', 'ETAG 001', 'ETA sample 001', 'A', '1', 1, 1, 0, 0, 1, 0, 1, 0, 0);
+  (1, 1, 1, 'Frame plug FP', 'Plastic', 'Plastic', 'ETAG 020', 'ETA sample 020', '', '4', 1, 0, 1, 1, 1, 201, 1, 101, 102),
+  (2, 1, 2, 'Bolt anchor BA', 'Mechanical', 'Mechanical', 'ETAG 001', 'ETA sample 001', 'A', '1', 1, 1, 0, 0, 1, 202, 1, 103, 104);
 INSERT INTO FamilyBaseMaterial VALUES (1, 1, 1), (2, 1, 2), (3, 1, 3), (4, 2, 4);
 -- TempKey 1: 24/40, TempKey 2: 50/80 (long-term / short-term).
 INSERT INTO Temperature VALUES (1, 1, 1, 24, 40), (2, 1, 2, 50, 80), (3, 2, 1, 24, 40), (4, 2, 2, 50, 80);

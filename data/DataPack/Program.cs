@@ -20,8 +20,8 @@ namespace DataPack
 
         // Files of each archive that its datafile names by ID: blank (white 1x1 PNG) placeholders for pictures
         // and blank one-page PDFs for documents (approvals, product sheets, help files).
-        private static readonly string[][] blankImages = { new string[0], new[] { "201", "202", "203", "301", "302", "401", "402", "403" }, new[] { "1" } };
-        private static readonly string[][] blankPdfs = { new string[0], new[] { "1", "2", "101", "102", "103", "104", "105", "106" }, new[] { "11", "12", "13" } };
+        private static readonly string[][] blankImages = { new string[0], new[] { "201", "202", "203", "301", "302", "401", "402", "403" }, new[] { "1", "201", "202" } };
+        private static readonly string[][] blankPdfs = { new string[0], new[] { "1", "2", "101", "102", "103", "104", "105", "106" }, new[] { "11", "12", "13", "101", "102", "103", "104" } };
         private static readonly byte[] blankPng = Convert.FromBase64String("iVBORw0KGgoAAAANSUhEUgAAAAEAAAABCAIAAACQd1PeAAAADElEQVR4nGP4//8/AAX+Av4N70a4AAAAAElFTkSuQmCC");
         private static readonly byte[] blankPdf = System.Text.Encoding.ASCII.GetBytes("%PDF-1.4\n1 0 obj<</Type/Catalog/Pages 2 0 R>>endobj\n2 0 obj<</Type/Pages/Kids[3 0 R]/Count 1>>endobj\n3 0 obj<</Type/Page/Parent 2 0 R/MediaBox[0 0 595 842]>>endobj\nxref\n0 4\n0000000000 65535 f \n0000000009 00000 n \n0000000052 00000 n \n0000000101 00000 n \ntrailer<</Size 4/Root 1 0 R>>\nstartxref\n164\n%%EOF\n");
 
