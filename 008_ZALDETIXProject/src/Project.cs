@@ -59,6 +59,7 @@ namespace ZALDETIX.Project
             // into this object's own fields.
             this.safetyFactors.gammaG = SourceData.safetyFactors.gammaG;
             this.safetyFactors.gammaQ = SourceData.safetyFactors.gammaQ;
+            this.maxDesignTensionValue = SourceData.maxDesignTensionValue;
             this.projectNote = new ProjectNote(SourceData.projectNote);
             this.Fire.enabled = SourceData.Fire.enabled;
             this.Fire.duration = SourceData.Fire.duration;
@@ -212,6 +213,7 @@ namespace ZALDETIX.Project
             name = SourceBaseMaterial.name;
             classID = SourceBaseMaterial.classID;
             this.jointsVisibility = SourceBaseMaterial.jointsVisibility;
+            this.joints_type = SourceBaseMaterial.joints_type;
             concreteClass = "";
             bulkStrength = 0;
             longTermTemp = SourceBaseMaterial.longTermTemp;
