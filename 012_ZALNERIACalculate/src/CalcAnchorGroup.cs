@@ -52,6 +52,7 @@ namespace ZALNERIA.Calculate
         public CalcAnchorGroup(CalcAnchorGroup sourceAnchorGroup)
         {
             anchorsInvolved = new List<int>();
+            edgeGroup = new List<ShearEdgeGroup>();
             foreach (int i in sourceAnchorGroup.anchorsInvolved)
             {
                 anchorsInvolved.Add(i);
