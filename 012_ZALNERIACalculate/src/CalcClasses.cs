@@ -619,7 +619,7 @@ namespace ZALNERIA.Calculate
             anchorGroups = new List<CalcAnchorGroup>();
 
             foreach (CalcAnchorGroup anchorGroup in sourceNoConcreteBaseMaterial.anchorGroups)
-                anchorGroups.Add(anchorGroup);
+                anchorGroups.Add(new CalcAnchorGroup(anchorGroup));
         }
     }
 
