@@ -289,6 +289,7 @@ namespace ZALNERIA
                 {
                     this.frameList.Add(view);
                     this.grdFrame.ItemsSource = this.frameList;
+                    this.grdFrame.Items.Refresh();
                     this.grdFrame.SelectedItem = view;
                     this.saved = true;
                 }
@@ -300,12 +301,18 @@ namespace ZALNERIA
             }
             else
             {
+                if (this.grdFrame.SelectedIndex < 0)
+                {
+                    return;
+                }
                 FrameView view = this.Save();
                 if (view != null)
                 {
                     // A null return from Save (validation failed) stops here so that the stored
                     // entry is left unchanged.
                     this.frameList[this.grdFrame.SelectedIndex] = view;
+                    this.grdFrame.Items.Refresh();
+                    this.grdFrame.SelectedItem = view;
                 }
                 else
                 {
@@ -492,9 +499,9 @@ namespace ZALNERIA
         /// <returns> Результат </returns>
         public bool LoadFrames(string filename)
         {
-            // Each line is deserialized on its own. An exception on any line, including a missing
-            // file, ends the load: entries read before that line stay in frameList and the method
-            // returns false.
+            // Each line is deserialized on its own. A line that cannot be deserialized is skipped.
+            // Any other exception, including a missing file, ends the load: entries read before
+            // that point stay in frameList and the method returns false.
             if (Directory.Exists(this.directoryPath))
             {
                 try
@@ -506,7 +513,15 @@ namespace ZALNERIA
 
                         FrameView obj = new FrameView();
 
-                        obj = JsonConvert.DeserializeObject<FrameView>(json);
+                        try
+                        {
+                            obj = JsonConvert.DeserializeObject<FrameView>(json);
+                        }
+                        catch (JsonException jsonErr)
+                        {
+                            Console.WriteLine(jsonErr.Message);
+                            continue;
+                        }
 
                         this.frameList.Add(obj);
                     }

@@ -289,7 +289,15 @@ namespace ZALNERIA
             {
                 foreach (string line in File.ReadAllLines(path).Where(x => x.Trim() != ""))
                 {
-                    list.Add(JsonConvert.DeserializeObject<T>(line));
+                    // A line that cannot be deserialized is skipped, as the dialogs do.
+                    try
+                    {
+                        list.Add(JsonConvert.DeserializeObject<T>(line));
+                    }
+                    catch (JsonException err)
+                    {
+                        Console.WriteLine(err.Message);
+                    }
                 }
             }
             return list;
