@@ -456,11 +456,13 @@ namespace ZALNERIA
                 userSettings.savePath = Path.GetDirectoryName(saveDialog.FileName);
                 SaveSettings();
 
-                if (ProjectFilePath != String.Empty && saveDialog.FileName != ProjectFilePath && File.Exists(saveDialog.FileName))
+                string fileName = saveDialog.FileName;
+                if (!fileName.EndsWith(".fac")) fileName += ".fac";
+                if (fileName != ProjectFilePath && File.Exists(fileName) && (ProjectFilePath != String.Empty || fileName != saveDialog.FileName))
                     if (System.Windows.Forms.MessageBox.Show(Helper.Helper.getWords("0364"), Helper.Helper.getWords("0365"), MessageBoxButtons.OKCancel, MessageBoxIcon.Exclamation) == System.Windows.Forms.DialogResult.Cancel)
                         return result;
                 
-                ProjectFilePath = saveDialog.FileName;
+                ProjectFilePath = fileName;
                 if (!ProjectFilePath.EndsWith(".fac")) ProjectFilePath += ".fac";
                 projectData.Save(ProjectFilePath);
             }
@@ -583,8 +585,9 @@ namespace ZALNERIA
         {
             if (e.Key == Key.Enter)
             {
-                // int.Parse throws if the box is empty or does not hold a number.
-                if (projectData.projectArea.columnList.Count != int.Parse(txtMacroColumnsNumber.Text))
+                // Nothing happens if the box is empty or does not hold a number.
+                int columnsNumber;
+                if (int.TryParse(txtMacroColumnsNumber.Text, out columnsNumber) && projectData.projectArea.columnList.Count != columnsNumber)
                 {
                     // Once the user has dragged to change the geometry, changing the column count
                     // rebuilds the layout, so the user is asked first. Answering no puts the
@@ -820,7 +823,7 @@ namespace ZALNERIA
             if (e.Key == Key.Enter)
                 UpdateProjectData();
 
-            else if (e.Key != Key.Tab && ((e.Key != Key.Subtract && !((System.Windows.Controls.TextBox)sender).Name.Contains("Wind")) || txtWindLoad.Text.Contains("-")))
+            else if (e.Key != Key.Tab && !(e.Key == Key.Subtract && ((System.Windows.Controls.TextBox)sender).Name.Contains("Wind") && !txtWindLoad.Text.Contains("-")))
             {
                 if (sender is System.Windows.Controls.TextBox)
                 {
