@@ -123,7 +123,7 @@ namespace ZALNERIA
                     setInputDirection(Double.Parse(txtColumnWidth.Text)*100, this.projectData.projectArea.columnList[this.selectedColumn].columnRect.GetWidth());
                     this.ColumnUpdate();
                     this.personalGeom = true;
-                } else if (this.selectedColumn - 1 >= 0 && this.projectData.projectArea.columnList.Count == this.selectedColumn + 1 && Double.Parse(txtColumnWidth.Text) >= 0.8) {
+                } else if (this.selectedColumn - 1 >= 0 && this.projectData.projectArea.columnList.Count == this.selectedColumn + 1 && txtColumnWidth.Text!="" && Double.Parse(txtColumnWidth.Text) >= 0.8) {
                     setInputDirection(Double.Parse(txtColumnWidth.Text) * 100, this.projectData.projectArea.columnList[this.selectedColumn].columnRect.GetWidth());
                     this.LastColumnUpdate();
                     this.personalGeom = true;
@@ -131,7 +131,7 @@ namespace ZALNERIA
                 // Zone heights are compared in centimetres. Zones are resized only when the typed
                 // height differs from the stored one, so editing only the width leaves the zones
                 // alone.
-                if (Double.Parse(txtZoneHeight.Text) * 100 != this.projectData.projectArea.columnList[this.selectedColumn].zoneList[this.selectedZone].zoneRect.GetHeight()) {
+                if (txtZoneHeight.Text!="" && Double.Parse(txtZoneHeight.Text) * 100 != this.projectData.projectArea.columnList[this.selectedColumn].zoneList[this.selectedZone].zoneRect.GetHeight()) {
 
                     // The last zone of a column takes its extra height from the zone before it.
                     // Every other zone goes through ZoneUpdate, which works with the zone after
@@ -221,7 +221,7 @@ namespace ZALNERIA
                 if (this.projectData.projectArea.columnList[this.selectedColumn - 1].columnRect.GetWidth() - difference >=80) {
                     this.projectData.projectArea.columnList[this.selectedColumn].columnRect.UpdateRectangle(new ZALNERIA.Project.Point(this.projectData.projectArea.columnList[this.selectedColumn].columnRect.GetStartingPoint().X - difference, this.projectData.projectArea.columnList[this.selectedColumn].columnRect.GetStartingPoint().Y), Double.Parse(txtColumnWidth.Text) * 100, this.projectData.projectArea.columnList[this.selectedColumn].columnRect.GetHeight());
                     foreach (ZALNERIA.Project.Zone zone in this.projectData.projectArea.columnList[this.selectedColumn].zoneList) {
-                        zone.zoneRect.UpdateRectangle(new ZALNERIA.Project.Point(this.projectData.projectArea.columnList[this.selectedColumn].columnRect.GetStartingPoint().X - difference, zone.zoneRect.GetStartingPoint().Y), Double.Parse(txtColumnWidth.Text) * 100, zone.zoneRect.GetHeight());
+                        zone.zoneRect.UpdateRectangle(new ZALNERIA.Project.Point(this.projectData.projectArea.columnList[this.selectedColumn].columnRect.GetStartingPoint().X, zone.zoneRect.GetStartingPoint().Y), Double.Parse(txtColumnWidth.Text) * 100, zone.zoneRect.GetHeight());
                     }
                     this.projectData.projectArea.columnList[this.selectedColumn - 1].columnRect.UpdateRectangle(this.projectData.projectArea.columnList[this.selectedColumn - 1].columnRect.GetStartingPoint(), this.projectData.projectArea.columnList[this.selectedColumn - 1].columnRect.GetWidth() - difference, this.projectData.projectArea.columnList[this.selectedColumn].columnRect.GetHeight());
                     foreach (ZALNERIA.Project.Zone zone in this.projectData.projectArea.columnList[this.selectedColumn - 1].zoneList) {
@@ -239,7 +239,7 @@ namespace ZALNERIA
                 if (this.projectData.projectArea.columnList[this.selectedColumn].columnRect.GetWidth() - difference >= 80) {
                     this.projectData.projectArea.columnList[this.selectedColumn].columnRect.UpdateRectangle(new ZALNERIA.Project.Point(this.projectData.projectArea.columnList[this.selectedColumn].columnRect.GetStartingPoint().X + difference, this.projectData.projectArea.columnList[this.selectedColumn].columnRect.GetStartingPoint().Y), Double.Parse(txtColumnWidth.Text) * 100, this.projectData.projectArea.columnList[this.selectedColumn].columnRect.GetHeight());
                     foreach (ZALNERIA.Project.Zone zone in this.projectData.projectArea.columnList[this.selectedColumn].zoneList) {
-                        zone.zoneRect.UpdateRectangle(new ZALNERIA.Project.Point(this.projectData.projectArea.columnList[this.selectedColumn].columnRect.GetStartingPoint().X + difference, zone.zoneRect.GetStartingPoint().Y), Double.Parse(txtColumnWidth.Text) * 100, zone.zoneRect.GetHeight());
+                        zone.zoneRect.UpdateRectangle(new ZALNERIA.Project.Point(this.projectData.projectArea.columnList[this.selectedColumn].columnRect.GetStartingPoint().X, zone.zoneRect.GetStartingPoint().Y), Double.Parse(txtColumnWidth.Text) * 100, zone.zoneRect.GetHeight());
                     }
                     this.projectData.projectArea.columnList[this.selectedColumn - 1].columnRect.UpdateRectangle(this.projectData.projectArea.columnList[this.selectedColumn - 1].columnRect.GetStartingPoint(), this.projectData.projectArea.columnList[this.selectedColumn - 1].columnRect.GetWidth() + difference, this.projectData.projectArea.columnList[this.selectedColumn].columnRect.GetHeight());
                     foreach (ZALNERIA.Project.Zone zone in this.projectData.projectArea.columnList[this.selectedColumn - 1].zoneList) {
