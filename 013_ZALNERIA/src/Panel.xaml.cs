@@ -214,6 +214,7 @@ namespace ZALNERIA
                 {
                     panelList.Add(pv);
                     grdPanel.ItemsSource = panelList;
+                    grdPanel.Items.Refresh();
                     grdPanel.SelectedItem = pv;
                     saved = true;
                 }
@@ -230,10 +231,16 @@ namespace ZALNERIA
             {
                 selectedPanelView = ((PanelView)grdPanel.SelectedItem);
                 // The text boxes are written back into the selected row, so edits to an existing
-                // panel also get saved. double.Parse uses the current culture and throws on empty
-                // text.
-                selectedPanelView.panelWeight = double.Parse(txtWeight.Text);
-                selectedPanelView.panelEccentricity = double.Parse(txtEccentricity.Text);
+                // panel also get saved. Values are parsed with the current culture; empty or
+                // invalid text shows the message and keeps the window open.
+                double weight, eccentricity;
+                if (!double.TryParse(txtWeight.Text, out weight) || !double.TryParse(txtEccentricity.Text, out eccentricity))
+                {
+                    MessageBox.Show(Helper.Helper.getWords("875"));
+                    return;
+                }
+                selectedPanelView.panelWeight = weight;
+                selectedPanelView.panelEccentricity = eccentricity;
                 selectedPanelView.panelDescription = txtPanelDescription.Text;
                 selectedPanelView.panelName = txtName.Text;
 
@@ -291,20 +298,28 @@ namespace ZALNERIA
             // instead of a stale one.
             panelList.Clear();
             bool result = false;
+            StreamReader configReader = null;
             if(System.IO.Directory.Exists(directoryPath))
             {
                 try
                 {
-                    StreamReader configReader = new StreamReader(directoryPath + filename);
+                    configReader = new StreamReader(directoryPath + filename);
 
                     // LoadPanels reads the same one-JSON-object-per-line format that SavePanels
                     // writes, so each line must hold one complete PanelView.
                     while (!configReader.EndOfStream)
                     {
                         string json = configReader.ReadLine();
-                        PanelView panel = new PanelView();
-                        panel = JsonConvert.DeserializeObject<PanelView>(json);
-                        panelList.Add(panel);
+                        try
+                        {
+                            PanelView panel = new PanelView();
+                            panel = JsonConvert.DeserializeObject<PanelView>(json);
+                            panelList.Add(panel);
+                        }
+                        catch (JsonException ex)
+                        {
+                            Console.WriteLine(ex.Message);
+                        }
                     }
                     configReader.Close();
                     result = true;
@@ -313,6 +328,11 @@ namespace ZALNERIA
                 {
                     Console.WriteLine(e.Message);
                     result = false;
+                }
+                finally
+                {
+                    if (configReader != null)
+                        configReader.Close();
                 }
 
             }
