@@ -89,10 +89,18 @@ namespace ZALNERIA
                 this.CheckTextBox();
                 // The parse uses the current culture, so the decimal separator that CheckCommas
                 // produces has to match it.
-                safetyFactors.gammaG = Double.Parse(txtPermanentLoads.Text);
-                safetyFactors.gammaQ = Double.Parse(txtVariableLoads.Text);
-                tensionValue.n3_3 = Double.Parse(txtn3.Text);
-                tensionValue.n3_over = Double.Parse(txtn3_over.Text);
+                double gG, gQ, n3, n3o;
+                if (!Double.TryParse(txtPermanentLoads.Text, out gG) || !Double.TryParse(txtVariableLoads.Text, out gQ)
+                    || !Double.TryParse(txtn3.Text, out n3) || !Double.TryParse(txtn3_over.Text, out n3o))
+                {
+                    save = false;
+                    e.Cancel = true;
+                    return;
+                }
+                safetyFactors.gammaG = gG;
+                safetyFactors.gammaQ = gQ;
+                tensionValue.n3_3 = n3;
+                tensionValue.n3_over = n3o;
             }
         }
 
