@@ -83,11 +83,13 @@ namespace ZALNERIA.Graphics2D
             switch (evento)
             {
                 case 1:
-                    phi += (0.1 / scaleFactor);
+                    if (phi + (0.1 / scaleFactor) < Math.PI / 2)
+                        phi += (0.1 / scaleFactor);
                     CalcPov();
                     break;
                 case 2:
-                    phi -= (0.1 / scaleFactor);
+                    if (phi - (0.1 / scaleFactor) > -Math.PI / 2)
+                        phi -= (0.1 / scaleFactor);
                     CalcPov();
                     break;
                 case 3:
