@@ -31,10 +31,9 @@ namespace ZALNERIA.Graphics2D
 
         internal void DrawElement(Base projectData, float scalingFactor, int selectedColumn)
         {
-            // The offset adds up: each call moves both rulers another quoteDistance left and down,
-            // because the fields are never reset from startingX/startingY.
-            this.leftRulerX = this.leftRulerX - quoteDistance;
-            this.botRulerY = this.botRulerY - quoteDistance;
+            // Both rulers sit quoteDistance left of and below startingX/startingY on every call.
+            this.leftRulerX = this.startingX - quoteDistance;
+            this.botRulerY = this.startingY - quoteDistance;
 
             List<Vector3> pointList = new List<Vector3>(); //Clear the list
             //BOTTOM RULER
