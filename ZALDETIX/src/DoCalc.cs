@@ -114,8 +114,8 @@ namespace ZALDETIX
 
         /// <summary>
         /// The fixing point with its anchors and loads. relativeEdges gives the edges as distances
-        /// from the anchors (014's convention for callers other than ZALNERIA); otherwise they are
-        /// coordinates (012's).
+        /// from the anchors (ZALNERIA.ACP.Calculate's convention for callers other than ZALNERIA);
+        /// otherwise they are coordinates (ZALNERIA.Calculate's).
         /// </summary>
         private static CalcFrame NewFrame(Base project, bool relativeEdges)
         {
