@@ -511,7 +511,7 @@ namespace ZALNERIA
                     {
                         string json = sr.ReadLine();
 
-                        FrameView obj = new FrameView();
+                        FrameView obj;
 
                         try
                         {

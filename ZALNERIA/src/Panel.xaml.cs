@@ -312,8 +312,7 @@ namespace ZALNERIA
                         string json = configReader.ReadLine();
                         try
                         {
-                            PanelView panel = new PanelView();
-                            panel = JsonConvert.DeserializeObject<PanelView>(json);
+                            PanelView panel = JsonConvert.DeserializeObject<PanelView>(json);
                             panelList.Add(panel);
                         }
                         catch (JsonException ex)
