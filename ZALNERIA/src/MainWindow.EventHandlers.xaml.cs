@@ -463,7 +463,6 @@ namespace ZALNERIA
                         return result;
                 
                 ProjectFilePath = fileName;
-                if (!ProjectFilePath.EndsWith(".fac")) ProjectFilePath += ".fac";
                 projectData.Save(ProjectFilePath);
             }
             saveDialog.Dispose();

@@ -320,7 +320,6 @@ namespace ZALNERIA
                             Console.WriteLine(ex.Message);
                         }
                     }
-                    configReader.Close();
                     result = true;
                 }
                 catch (Exception e)
