@@ -211,8 +211,8 @@ namespace ZALDETIX.Pdf
 		}
 
 		/// <summary>
-		/// Fills catalogue data that the engines don't carry. hef takes the Hnom value, the same as
-		/// hnom.
+		/// Fills catalogue data that the engines don't carry. hef takes the effective embedment
+		/// depth Hef, hnom the nominal Hnom.
 		/// </summary>
 		public void PopulateAnchorStaticData(Family family, Assortment assortment, MU.Data.Anchor anchor)
 		{
@@ -223,7 +223,7 @@ namespace ZALDETIX.Pdf
 			this.dnom = (double)anchor.Dnom;
 			this.d0 = (double)anchor.D0;
 			this.hnom = (double)anchor.Hnom;
-			this.hef = (double)anchor.Hnom;
+			this.hef = (double)anchor.Hef;
 			this.df = (double)anchor.Df;
 			this.tfix = (double)assortment.Tfix;
 		}

@@ -232,7 +232,7 @@ namespace ZALNERIA
                                 resDataView.Add(r);
                                 indexCalc020 += 1;
                             }
-                            else
+                            else if (family.Assessment.Contains("ETAG 001"))
                             {
                                 Populate001UsuitableReasonsList(validate, indexCalc001);
                                 ResultDataView r = new ResultDataView(family, E001calculateList[indexCalc001]);

@@ -50,7 +50,7 @@ namespace ZALNERIA
                 {
                     for (int fp = 0; fp < resultData.frames[f].beams[b].support.Count; fp++)
                     {
-                        if (resultData.frames[f].beams[b].support.Count == 3)
+                        if (resultData.frames[f].beams[b].support.Count <= 3)
                         {
                             resultData.frames[f].beams[b].n3 = projectData.maxDesignTensionValue.n3_3;
                         }

@@ -211,7 +211,7 @@ namespace ZALNERIA
                 ((double.Parse(txtMacroHeight.Text) * 100 != projectData.projectArea.macroRect.GetHeight()) ||
                 (double.Parse(txtMacroWidth.Text) * 100 != projectData.projectArea.macroRect.GetWidth())))
             {
-                CheckMacro();
+                CheckMacro(double.Parse(txtMacroHeight.Text) * 100);
             }
 
             if (txtMacroWidth.Text != "" && txtMacroHeight.Text != "" && txtMacroColumnsNumber.Text != "")
@@ -226,11 +226,11 @@ namespace ZALNERIA
                 UpdateSelectedZone(selectedColumn, selectedZone);
             }
         }
-        private void CheckMacro()
+        private void CheckMacro(double height)
         {
-            // The warning accepts stored heights from 100 to 4000, which is 1 m to 40 m at the
+            // The warning accepts heights from 100 to 4000, which is 1 m to 40 m at the
             // ×100 scale. It only shows a message and blocks nothing.
-            if (projectData.projectArea.macroRect.GetHeight() < 100 || projectData.projectArea.macroRect.GetHeight() > 4000)
+            if (height < 100 || height > 4000)
             {
                 MessageBox.Show("Applicability of static equivalence for wind forces: Out of range - Not Ordinary building.");
             }

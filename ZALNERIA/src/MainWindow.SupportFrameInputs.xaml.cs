@@ -269,9 +269,9 @@ namespace ZALNERIA
                 else if (projectData.projectArea.macroRect.GetHeight() > double.Parse(txtMacroHeight.Text) * 100)
                 {
                     double delta = projectData.projectArea.macroRect.GetHeight() - double.Parse(txtMacroHeight.Text) * 100;
-                    // The 80 cm limit here is applied to the new macro height, not to any single
-                    // zone. A bottom zone can therefore still end up smaller than delta.
-                    if (projectData.projectArea.macroRect.GetHeight() - delta > 80)
+                    // A shrink is applied only if every column's bottom zone, which absorbs it,
+                    // keeps more than 80 cm.
+                    if (projectData.projectArea.columnList.TrueForAll(c => c.zoneList[c.zoneList.Count - 1].zoneRect.GetHeight() - delta > 80))
                     {
                         //Resize Macrorect
                         projectData.projectArea.macroRect.UpdateRectangle(projectData.projectArea.macroRect.GetStartingPoint(), projectData.projectArea.macroRect.GetWidth(), double.Parse(txtMacroHeight.Text) * 100);
@@ -291,7 +291,7 @@ namespace ZALNERIA
             // These calls run after any resize, and also when nothing changed. They re-validate
             // the layout, refresh the inputs and rerun the checks without a full verification
             // (false).
-            CheckMacro();
+            CheckMacro(projectData.projectArea.macroRect.GetHeight());
             UpdateGUIInputs();
             StartChecks(false);
         }
@@ -738,8 +738,8 @@ namespace ZALNERIA
             {
 
                 case FrameType.H1:  //calcolo interasse travi lungo y
-                    // Only a zero count is rejected here, and the count is then divided by n - 1.
-                    if (oZoneData.frame.n2 != 0)
+                    // A count below two is rejected here, and the count is then divided by n - 1.
+                    if (oZoneData.frame.n2 > 1)
                     {
                         if (txtFrameBeamsNumber2.Text != "")
                         {
@@ -753,7 +753,7 @@ namespace ZALNERIA
                         System.Windows.MessageBox.Show("Inserire un numero valido");
                     break;
                 case FrameType.H2:   //calcolo interasse travi lungo y e lungo x
-                    if ((oZoneData.frame.n1 != 0) && (oZoneData.frame.n2 != 0))
+                    if ((oZoneData.frame.n1 > 1) && (oZoneData.frame.n2 > 1))
                     {
                         if (txtFrameBeamsNumber.Text != "" && txtFrameBeamsNumber2.Text != "")
                         {
@@ -771,7 +771,7 @@ namespace ZALNERIA
                         System.Windows.MessageBox.Show("Inserire un numero valido");
                     break;
                 case FrameType.V1: //calcolo interasse travi lungo x
-                    if (oZoneData.frame.n1 != 0)
+                    if (oZoneData.frame.n1 > 1)
                     {
                         if (txtFrameBeamsNumber.Text != "")
                         {
@@ -785,7 +785,7 @@ namespace ZALNERIA
                         System.Windows.MessageBox.Show("Inserire un numero valido");
                     break;
                 case FrameType.V2:
-                    if ((oZoneData.frame.n1 != 0) && (oZoneData.frame.n2 != 0))
+                    if ((oZoneData.frame.n1 > 1) && (oZoneData.frame.n2 > 1))
                     {
                         if (txtFrameBeamsNumber.Text != "" && txtFrameBeamsNumber2.Text != "")
                         {

@@ -1120,6 +1120,9 @@ namespace ZALNERIA.ACP.Calculate
             }
 
             arm.numarm = localAcpProject.anchorPositions.Count;
+            // Section area of one anchor, from its diameter d: the capacity design "b" rotation
+            // divides the anchor tension by it.
+            arm.af = Math.PI * d * d / 4;
             H = localAcpProject.Concrete.Height;
 
             // GetConcrete must run before SetEstEcm, which reads bfck.

@@ -119,7 +119,7 @@ namespace ZALNERIA.Pdf
         }
 
         /// <summary>
-        /// hef is filled from Hnom, the same source as hnom, so the two are always equal here.
+        /// hef is filled from Hef, the effective embedment depth, and hnom from Hnom.
         /// </summary>
         public void PopulateAnchorStaticData(Family family, Anchor anchor, Assortment assortment)
         {
@@ -130,7 +130,7 @@ namespace ZALNERIA.Pdf
             dnom = (double)anchor.Dnom;
             d0 = (double)anchor.D0;
             hnom = (double)anchor.Hnom;
-            hef = (double)anchor.Hnom;
+            hef = (double)anchor.Hef;
             df = (double)anchor.Df;
             tfix = (double)assortment.Tfix;
         }

@@ -122,5 +122,22 @@ namespace Suite.Tests
             Assert.Equal(0, both.StartCalc("zalneria", false));
             Assert.Equal(1, both.finalData.totalCombined.combinedUsedFormula);
         }
+
+        [Fact]
+        public void CapacityDesignBStopsAtTooSmallARotation()
+        {
+            // Weak steel keeps the strength conditions; the rotation over 100 mm of an 8 mm anchor
+            // at 1000 N is 100 x (1000 / 50.27) / 210000 = 0.00947.
+            foreach (decimal required in new[] { 0.009m, 0.01m })
+            {
+                Acp.Calculate calc = Engine('A', 1000, 0);
+                calc.nrks = 1;
+                calc.localAcpProject.Seismic.Enabled = true;
+                calc.localAcpProject.Seismic.CapacityDesign = "b";
+                calc.localAcpProject.Seismic.strLenght = 100;
+                calc.localAcpProject.Seismic.requiredRotation = required;
+                Assert.Equal(required < 0.0095m, calc.StartCalc("zalneria", false) != -1);
+            }
+        }
     }
 }

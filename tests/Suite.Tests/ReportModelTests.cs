@@ -25,6 +25,7 @@ namespace Suite.Tests
             JObject z = JObject.Parse(JsonConvert.SerializeObject(zalneria));
             Assert.Equal("BA M8x75/10", (string)z["anchorData"]["size"]);
             Assert.Equal(18.3, (double)z["anchorData"]["nrks"], 6);
+            Assert.Equal(48.0, (double)z["anchorData"]["hef"], 6);
             Assert.Equal(5.0, (double)z["ACPResultData"]["finalDataList"][0]["combinedLoadOnAnchor"][0], 6);
             Assert.Equal(3.0, (double)z["ACPResultData"]["finalDataList"][0]["methodBVerifications"]["concreteConeFailureGroup"][0]["nsdg"], 6);
             Assert.Equal("175", (string)z["pdfWords"]["approvedproduct_text"]);
@@ -38,6 +39,7 @@ namespace Suite.Tests
             JObject x = JObject.Parse(JsonConvert.SerializeObject(zaldetix));
             JToken result = x["ACPResultData"]["finalDataList"][0];
             Assert.Equal("Bolt anchor BA", (string)x["anchorData"]["name"]);
+            Assert.Equal(48.0, (double)x["anchorData"]["hef"], 6);
             Assert.Equal(1, (int)result["shearConcreteConeFailure"]["concreteConeFailureGroup"][0]["anchorId"][0]);
             Assert.Equal(1, (int)result["edgeCaseList"][0]["shearFailBodyList"][0]["anchorId"][0]);
             Assert.Equal(50.0, (double)result["edgeCaseList"][0]["shearFailBodyList"][0]["c1"], 6);

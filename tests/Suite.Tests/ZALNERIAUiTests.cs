@@ -44,7 +44,10 @@ namespace Suite.Tests
         {
             ResultData result = Evaluate(Facade());
 
-            CalcFixingPoints point = result.frames.Single().beams.Single().support[0];
+            CalcBeam beam = result.frames.Single().beams.Single();
+            // Two fixing points: the design tension of three or fewer.
+            Assert.Equal(3, beam.n3, 6);
+            CalcFixingPoints point = beam.support[0];
             Assert.Equal(0.5, point.position.X, 6);
             Assert.Equal(1.5, point.loadsArea, 6);
             // 1.5 m2 x 1 kN/m2 x 1.5; the frame weighs 0.2 kN over 3 m2 and the panel 0.5 kN/m2, x 1.3.
